@@ -1,0 +1,18 @@
+/*
+ * Returns the treasure-chest count for the current chest level, getting StoreManager lazily.
+ */
+using UnityEngine;
+
+public class BaoXiang : MonoBehaviour
+{
+	private StoreManager StoreMgrIns;
+	
+	public int  GetGoldCount()
+	{
+		if(StoreMgrIns==null)
+			StoreMgrIns = StoreManager.GetInstance();
+		int GoldCount,BevelCount;
+		StoreMgrIns.GetBaoXiangInfo(out BevelCount,out  GoldCount);
+		return GoldCount;
+	}
+}

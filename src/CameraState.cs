@@ -1,0 +1,8 @@
+using UnityEngine;
+public enum CameraState
+{
+	Normal,
+	MoveToAim,
+	LookAt,
+	Follow,
+}

@@ -1,0 +1,12 @@
+using System;
+
+namespace DataModel
+{
+	public class SerializationException:Exception
+	{
+		public SerializationException()
+		{
+			
+		}
+	}
+}

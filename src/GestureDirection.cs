@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public enum GestureDirection
+{
+	Left,
+	Right,
+	Top,
+	Bottom,
+}

@@ -1,0 +1,45 @@
+/*
+ * Fades the alpha of this object's _TintColor between 0 and 1 at one unit per second, and only in
+ * the QueryGotoStore state. A full fade in and out takes about two seconds.
+ */
+using UnityEngine;
+
+public class ImageAlpha : MonoBehaviour {
+	private float currentAlpha;
+	
+	int flag=1;
+	
+	// Use this for initialization
+	void Start () {
+
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		if(SystemControl.Instance.CurrentState == GameState.QueryGotoStore)
+		{
+			currentAlpha += Time.deltaTime*flag;
+			if(currentAlpha>1.0f)
+			{
+				currentAlpha = 1.0f;
+				flag = -1;
+			}else if(currentAlpha<0.0f)
+			{
+				currentAlpha = 0.0f;
+				flag=1;
+			}
+			SetGameObjectAlpha(gameObject, currentAlpha);
+		}
+	}
+	
+	void SetGameObjectAlpha(GameObject go, float alphaValue)
+	{
+		Color c = go.renderer.material.GetColor("_TintColor");
+		// Writes to the material only when the alpha actually changed.
+		if(c.a != alphaValue)
+		{
+			c.a = alphaValue;
+			go.renderer.material.SetColor("_TintColor", c);
+		}
+	}
+}

@@ -1,0 +1,19 @@
+/*
+ * Declares a component whose Start and Update do nothing.
+ */
+using UnityEngine;
+
+public class LogoZoom : MonoBehaviour {
+
+	// Use this for initialization
+	void Start ()
+	{
+	
+	}
+	
+	// Update is called once per frame
+	void Update ()
+	{
+	
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public enum MenuEventState
+{
+	None,
+	Down,
+	Move,
+    Up,
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class NextRoadInfos : MonoBehaviour
+{
+	
+	public bool RandomRoad;
+	
+	public NextRoadInfo[] RoadRandomRoads;
+}

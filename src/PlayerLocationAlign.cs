@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public enum PlayerLocationAlign
+{
+	Left,
+	Middle,
+	Right,
+}

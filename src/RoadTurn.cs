@@ -1,0 +1,10 @@
+using UnityEngine;
+using BiaoJi;
+public enum RoadTurn
+{
+	None,
+	TwoDirection,
+	Left,
+	Right,
+
+}

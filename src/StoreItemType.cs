@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public enum StoreItemType
+{
+    BaoXiang,
+    CiTie,
+    HongJinBi,
+    XueLiang,
+}

@@ -1,0 +1,48 @@
+using UnityEngine;
+
+public class Task_IsActiveDay_2_1 : TaskMsgBase {
+
+	// Use this for initialization
+	void Start () 
+	{
+	}
+	
+	// Update is called once per frame
+	void Update () 
+	{
+
+	}
+	
+	public override void Init()
+	{
+		ID = 36;
+		IsGetReward = false;
+		IsFinished = false;
+		IsAddUp = false;
+		TargetCount = 1000;
+		RewardGoldCount = 3000;
+		RewardDrugCount = 0;
+		TaskName = "在1000米内未损失一颗爱心";
+	}
+	
+	public override void GetRewardFunc()
+	{
+		GetGoldReward (RewardGoldCount);
+		GetDrugReward (RewardDrugCount);
+		IsGetReward = true;
+		SaveBoolValue("TaskSaveData.IsGetReward"+ID,IsGetReward);
+	}
+	
+	
+	public override void TaskFinishedFunc(Player player)
+	{
+		if (TargetCount <= player.MeterCount && player.TaskLostHp < 1) {
+			IsFinished = true;
+			SaveBoolValue("TaskSaveData.IsFinished"+ID,IsFinished);
+			if(GameUIControl.Instance)
+			{
+				GameUIControl.Instance.ShowTaskFinishTips(TaskName);
+			}
+		}
+	}
+}
