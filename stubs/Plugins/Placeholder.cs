@@ -1,0 +1,1 @@
+namespace Procurios.Public { }
