@@ -131,7 +131,7 @@ public class ChallengeUIManger : MonoBehaviour {
 	private void ParseData()
 	{
         //玩家ID
-		if (rankIstance.businessType == RankManager.BusinessType.PlayerID )
+		if (rankIstance.businessType == RankManager.BusinessType.initPlayerId )
 		{
 			rankIstance.ParsePlayerID(rankIstance.result);
 
@@ -216,7 +216,7 @@ public class ChallengeUIManger : MonoBehaviour {
 	{
 
         //若是玩家数据
-		if (rankIstance.businessType == RankManager.BusinessType.PlayerID)
+		if (rankIstance.businessType == RankManager.BusinessType.initPlayerId)
 		{
 
 			SuccessFrame.SetActive(true);

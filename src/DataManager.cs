@@ -636,7 +636,7 @@ public class DataManager
     public int GetStoreLevel(StoreItemType type)
     {
         // StoreItemType values other than these four read 0, and SaveStoreLevel ignores them.
-        if (type == StoreItemType.Baibaoxiang)
+        if (type == StoreItemType.BaoXiang)
         {
             return GetSavedInt(Key_Store_Baibaoxiang);
         }
@@ -657,7 +657,7 @@ public class DataManager
 
     public void SaveStoreLevel(StoreItemType type, int level)
     {
-        if (type == StoreItemType.Baibaoxiang)
+        if (type == StoreItemType.BaoXiang)
         {
             SaveValue_int(Key_Store_Baibaoxiang, level);
         }

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Assets.Src.UI;
 //整个游戏的大状态枚举
 public enum GameState
 {

@@ -1,6 +1,4 @@
 using UnityEngine;
-using BiaoJi;
-using Assets.Src.UI;
 
 public delegate void MoveToStartAim();
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using BiaoJi;
 public enum RoadTurn
 {
 	None,

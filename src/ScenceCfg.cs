@@ -1,12 +1,6 @@
 using UnityEngine;
 using System.Collections;
 
-public enum ScenceType
-{
-	ShiQiao = 0,	// 石桥
-	ShiTai,			// 石台
-	MuQiao,			// 木桥
-}
 public class ScenceCfg : MonoBehaviour {
 	
 	public bool EnableShiQiao = false;		// 能否生产石桥段

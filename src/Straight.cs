@@ -3,11 +3,6 @@ using System.Collections;
 using System;
 using System.Collections.Generic;
 
-public enum StraightUsage
-{
-	StartUsage = 0,
-	EndUsage,
-}
 public class Straight : MonoBehaviour 
 {
 	private StoreManager StoreMgrIns = null;

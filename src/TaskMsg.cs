@@ -13,4 +13,11 @@ public class TaskMsg : MonoBehaviour {
 	void Update () {
 	
 	}
+
+	//领取奖励按钮: 完成且未领取的任务才发奖励
+	public void GetReward () {
+		if (currentTask.IsFinished && !currentTask.IsGetReward) {
+			currentTask.GetRewardFunc ();
+		}
+	}
 }

@@ -176,7 +176,7 @@ namespace DataModel
 			
 			MemoryStream ms = new MemoryStream(bytes);
 			Reader r;
-			bool isGzip = GZipInputStream.isGzip(ms);
+			bool isGzip = ms.ReadByte() == 0x1f && ms.ReadByte() == 0x8b;
 			ms.Position = 0;
 			GZipInputStream gs = null;
 			if (isGzip)
