@@ -1,0 +1,86 @@
+// Host-facing API of the engine stand-in (not a Unity type): what the Unity player does on the
+// phone — scene builders, the frame loop, input, settings — for the host program and the tests.
+//   PrefsFolder:     env UNITY_PREFS_DIR, else <program folder>/prefs (also persistentDataPath)
+//   ResourcesFolder: <program folder>/Resources
+//   LogFile:         env UNITY_LOG_FILE, else the log goes to standard error
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public static class EngineHost
+    {
+        public static float FrameTime { get; set; } = 1f / 30f;
+        // Scene builders by level name: they create the level's objects; Awake/OnEnable follow once the builder is done.
+        public static Dictionary<string, Action> Scenes { get; } = new Dictionary<string, Action>();
+
+        static string prefs = Environment.GetEnvironmentVariable("UNITY_PREFS_DIR") is string p && p != "" ? p : Path.Combine(AppContext.BaseDirectory, "prefs");
+        public static string PrefsFolder { get => prefs; set { prefs = value; PlayerPrefs.Reload(); } }
+        public static string ResourcesFolder { get; set; } = Path.Combine(AppContext.BaseDirectory, "Resources");
+        public static string LogFile { get; set; } = Environment.GetEnvironmentVariable("UNITY_LOG_FILE");
+        public static event Action<string> OnLog;
+        internal static void RaiseLog(string line) => OnLog?.Invoke(line);
+
+        // Re-reads the prefs file, as a new launch of the game would.
+        public static void ReloadPrefs() => PlayerPrefs.Reload();
+
+        // Loads a level now: destroys what is not DontDestroyOnLoad, runs the builder, then Awake/OnEnable.
+        public static void LoadLevel(string name) => Loop.LoadLevel(name);
+        public static void Frame() => Loop.Frame();
+        // Runs frames until `seconds` of unscaled frame time passed (ends even with timeScale 0).
+        public static void Run(float seconds)
+        {
+            int frames = (int)Math.Ceiling(seconds / FrameTime - 1e-4);
+            for (int i = 0; i < frames && !HasQuit; i++) Frame();
+        }
+        // Destroys everything (also DontDestroyOnLoad objects and prefabs), resets time, input and queues.
+        public static void Reset()
+        {
+            Loop.Reset();
+            Time.Reset();
+            Input.Reset();
+            PlayerPrefs.Reload();
+            Application.quitRequested = false;
+            HasQuit = false;
+        }
+
+        // A prefab: an object outside the scene (no messages, not found, kept across levels) whose
+        // copies made by Instantiate are live. Add its components and children after this call.
+        public static GameObject NewPrefab(string name) => new GameObject(name) { prefab = true };
+
+        public static void SetTouches(params Touch[] touches) => Input.touchList = touches.ToArray();
+        public static void SetMouse(Vector3 position, bool pressed)
+        {
+            Input.mousePosition = position;
+            if (pressed && !Input.mouse) Input.mouseDown = true;
+            if (!pressed && Input.mouse) Input.mouseUp = true;
+            Input.mouse = pressed;
+        }
+        public static void SetAcceleration(Vector3 acceleration) => Input.acceleration = acceleration;
+        public static void SetAxis(string axisName, float value) => Input.axes[axisName] = value;
+        // GetKeyDown answers true during the next frame only.
+        public static void PressKey(KeyCode key) => Input.down.Add(key);
+
+        // UnitySendMessage from the host: delivered at once to the named active object.
+        public static void SendMessageTo(string objectName, string method, string arg) => Loop.Deliver(objectName, method, arg);
+        // The app goes to the background (true) or comes back (false).
+        public static void Pause(bool paused)
+        {
+            foreach (var mb in Loop.behaviours.ToArray()) if (!mb.destroyed && mb.gameObject.activeInHierarchy) Loop.Message(mb, "OnApplicationPause", paused);
+            foreach (var mb in Loop.behaviours.ToArray()) if (!mb.destroyed && mb.gameObject.activeInHierarchy) Loop.Message(mb, "OnApplicationFocus", !paused);
+        }
+
+        public static bool HasQuit { get; private set; }
+        public static event Action OnQuit;
+        // Sends OnApplicationQuit to every behaviour (also called at the end of the frame in which the game called Application.Quit).
+        public static void Quit()
+        {
+            if (HasQuit) return;
+            HasQuit = true;
+            foreach (var mb in Loop.behaviours.ToArray()) if (!mb.destroyed && mb.gameObject.activeInHierarchy) Loop.Message(mb, "OnApplicationQuit");
+            OnQuit?.Invoke();
+        }
+    }
+}

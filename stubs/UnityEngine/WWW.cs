@@ -1,0 +1,51 @@
+// Stand-in for UnityEngine.WWW and WWWForm: a real HTTP request (a POST of the form's fields as
+// application/x-www-form-urlencoded, or a GET) made by HttpClient on a background task. The
+// standard proxy variables (http_proxy...) apply as HttpClient reads them.
+using System;
+using System.Collections.Generic;
+using System.Net;
+using System.Net.Http;
+using System.Threading.Tasks;
+
+namespace UnityEngine
+{
+    public sealed class WWWForm
+    {
+        internal readonly List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
+        public void AddField(string fieldName, string value) => fields.Add(new KeyValuePair<string, string>(fieldName, value));
+        public void AddField(string fieldName, int i) => AddField(fieldName, i.ToString());
+    }
+
+    public sealed class WWW : IDisposable
+    {
+        static readonly HttpClient client = new HttpClient();
+        volatile bool done;
+        string body, failure;
+
+        public WWW(string url) : this(url, null) { }
+        public WWW(string url, WWWForm form)
+        {
+            this.url = url;
+            Task.Run(async () =>
+            {
+                try
+                {
+                    using var reply = form == null ? await client.GetAsync(url)
+                        : await client.PostAsync(url, new FormUrlEncodedContent(form.fields));
+                    body = await reply.Content.ReadAsStringAsync();
+                    if (!reply.IsSuccessStatusCode) failure = (int)reply.StatusCode + " " + reply.ReasonPhrase;
+                }
+                catch (Exception e) { failure = e.InnerException?.Message ?? e.Message; body = ""; }
+                finally { done = true; }
+            });
+        }
+        public string url { get; }
+        public bool isDone => done;
+        public float progress => done ? 1f : 0f;
+        public string error => done ? failure : null;
+        public string text => done ? body ?? "" : "";
+        public void Dispose() { }
+        public static string EscapeURL(string s) => WebUtility.UrlEncode(s);
+        public static string UnEscapeURL(string s) => WebUtility.UrlDecode(s);
+    }
+}
