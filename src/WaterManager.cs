@@ -26,6 +26,6 @@ public class WaterManager : MonoBehaviour
             return;
         }
         UVOffset += UVSpeed * Time.deltaTime;
-        renderer.material.mainTextureOffset = UVOffset;
+        renderer.material.SetTextureOffset("_MainTex", UVOffset);
     }
 }
