@@ -1,0 +1,168 @@
+/*
+ * The start: plays the Unity player's part. It loads the loading scene (which loads RandomMap), runs
+ * the frame loop at the stand-in's fixed step, and reads typed commands from standard input, one a
+ * line: wait S, tap OBJECT METHOD [ARGOBJECT], type OBJECT TEXT, swipe up|down|left|right, tilt X,
+ * key escape, show, quit. Game time moves only through commands (wait, swipe, key), so a session is
+ * repeatable. `make-config PATH` writes the road layouts with the game's ConfigManager instead.
+ * `--past-tutorial` ends the tutorial in the profile (DataManager.BeginnerEnd) before RandomMap loads.
+ */
+using System;
+using System.Globalization;
+using System.Linq;
+using UnityEngine;
+
+namespace Host
+{
+    public static class Program
+    {
+        public static int Main(string[] args)
+        {
+            if (args.Length == 2 && args[0] == "make-config")
+            {
+                Roads.MakeConfig(args[1]);
+                return 0;
+            }
+            Start(args.Contains("--past-tutorial"));
+            string line;
+            while ((line = Console.ReadLine()) != null)
+            {
+                try
+                {
+                    if (!Command(line.Trim())) break;
+                }
+                catch (Exception e)
+                {
+                    Console.WriteLine("error: " + e.Message);
+                }
+            }
+            return 0;
+        }
+
+        /// <summary>Builds the loading scene and runs until RandomMap is up (at most 30 s).</summary>
+        public static void Start(bool pastTutorial)
+        {
+            Scenes.Register();
+            Application.LoadLevel(Scenes.Loading);
+            if (pastTutorial) DataManager.GetInstance().BeginnerEnd();
+            for (float t = 0; t < 30 && (SystemControl.Instance == null || MapUpdate.Instance == null); t += EngineHost.FrameTime)
+                EngineHost.Frame();
+            EngineHost.Frame();
+        }
+
+        /// <summary>Runs one typed command; false on quit.</summary>
+        public static bool Command(string line)
+        {
+            string[] w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            if (w.Length == 0 || w[0].StartsWith("#")) return true;
+            switch (w[0])
+            {
+                case "wait": EngineHost.Run(Number(w[1])); break;
+                case "tap": Tap(Find(w[1]), w[2], w.Length > 3 ? Find(w[3]) : null); break;
+                case "type": Find(w[1]).GetComponent<UIInput>().value = line.Substring(line.IndexOf(w[1]) + w[1].Length).Trim(); break;
+                case "swipe": Swipe(w[1]); break;
+                case "tilt": EngineHost.Acceleration = new Vector3(Number(w[1]), 0, 0); break;
+                case "key": Key(w[1]); break;
+                case "show": Console.Write(Show()); break;
+                case "quit": EngineHost.Quit(); return false;
+                default: Console.WriteLine("error: unknown command " + w[0]); break;
+            }
+            return true;
+        }
+
+        static float Number(string s)
+        {
+            return float.Parse(s, CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>What an NGUI button does: SendMessage to the target, with the argument object's
+        /// UIInput or UILabel when one is named.</summary>
+        static void Tap(GameObject target, string method, GameObject arg)
+        {
+            if (arg == null) target.SendMessage(method, SendMessageOptions.RequireReceiver);
+            else target.SendMessage(method, (object)arg.GetComponent<UIInput>() ?? arg.GetComponent<UILabel>(), SendMessageOptions.RequireReceiver);
+        }
+
+        /// <summary>A scene object by path ("UI Root/StoreUI/Gold") or by name, inactive ones included.</summary>
+        public static GameObject Find(string name)
+        {
+            GameObject go = EngineHost.FindIncludingInactive(name);
+            if (go == null) throw new ArgumentException("no object " + name);
+            return go;
+        }
+
+        /// <summary>A finger drawn 120 pixels across the screen over four frames, as Gesture reads it.</summary>
+        static void Swipe(string dir)
+        {
+            Vector2 step = dir == "up" ? new Vector2(0, 40) : dir == "down" ? new Vector2(0, -40)
+                : dir == "left" ? new Vector2(-40, 0) : dir == "right" ? new Vector2(40, 0)
+                : throw new ArgumentException("swipe up|down|left|right");
+            Vector2 at = new Vector2(400, 240);
+            Touch(TouchPhase.Began, at);
+            for (int i = 1; i <= 3; i++) Touch(TouchPhase.Moved, at + step * i);
+            Touch(TouchPhase.Ended, at + step * 3);
+            EngineHost.SetTouches();
+        }
+
+        static void Touch(TouchPhase phase, Vector2 position)
+        {
+            EngineHost.SetTouches(new Touch { fingerId = 0, phase = phase, position = position });
+            EngineHost.Frame();
+        }
+
+        static void Key(string key)
+        {
+            if (key != "escape") throw new ArgumentException("key escape");
+            EngineHost.KeyDown(KeyCode.Escape);
+            EngineHost.Frame();
+        }
+
+        /// <summary>The state, the open screens, the counters, the music and the open screens' labels.</summary>
+        public static string Show()
+        {
+            var o = new System.Text.StringBuilder();
+            SystemControl sys = SystemControl.Instance;
+            if (sys == null) return "state: loading\n";
+            string[] screens = { "MainUI", "GameUI", "ActiveGameForm", "HelpUI", "TaskUI", "ChallengeUI", "ChallengeGameOverUI",
+                "PostFrame", "GamePauseUI", "GameFailUI", "GameLevelUI", "GiftUI", "StoreUI", "QueryReviveUI", "QueryBuyDragUI",
+                "MoneyTipForm", "MoneyTipForm_DirectBuy", "GameObjectQueryGotoStore", "GameTip_NewGamerEnd", "GameTip_NewRecord",
+                "GameTip_DoGood", "RedWarnning" };
+            var open = screens.Select(f => (GameObject)typeof(SystemControl).GetField(f).GetValue(sys)).Where(g => g != null && g.activeInHierarchy).ToList();
+            Player player = sys.Trans_Player.GetComponent<Player>();
+            o.AppendLine("state: " + sys.CurrentState);
+            o.AppendLine("screens: " + string.Join(" ", open.Select(g => g.name)));
+            o.AppendLine(string.Format(CultureInfo.InvariantCulture, "distance: {0}  score: {1}  gold: {2}  total gold: {3}  drugs: {4}  hearts: {5}",
+                sys.Statics3dIns.CurrentMeter, sys.Statics3dIns.CurrentScore, sys.Statics3dIns.CurrentGoldCount,
+                DataManager.TotalGoldCount, DataManager.DrugCount, player.BloodNum));
+            o.AppendLine("music: " + Music());
+            Transform t = sys.Trans_Player;
+            PlayerControl control = t.GetComponent<PlayerControl>();
+            o.AppendLine(string.Format(CultureInfo.InvariantCulture, "runner: {0} at ({1:0.00}, {2:0.00}, {3:0.00}) heading {4:0} anim {5} {6}{7}  catchers: {8}",
+                t.gameObject.activeSelf ? "on" : "off", t.position.x, t.position.y, t.position.z, t.eulerAngles.y,
+                control.GetCurrentAnimName(), player.IsInAir() ? "in air" : "grounded", player.enableDirection ? "  at junction" : "",
+                sys.CatcherLeft.activeSelf ? "on" : "off"));
+            foreach (GameObject screen in open)
+                foreach (UILabel label in screen.GetComponentsInChildren<UILabel>())
+                    o.AppendLine("label " + Path(label.transform, screen.transform) + ": " + label.text);
+            return o.ToString();
+        }
+
+        /// <summary>The background track (MusicManager keeps its source private) and whether it is muted.</summary>
+        static string Music()
+        {
+            MusicManager m = MusicManager.Instance;
+            if (m == null) return "none";
+            var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+            AudioSource source = (AudioSource)typeof(MusicManager).GetField("AudioSource_Background", flags).GetValue(m);
+            bool enabled = (bool)typeof(MusicManager).GetField("musicEnable", flags).GetValue(m);
+            string track = source != null && source.isPlaying && source.clip != null ? source.clip.name + " playing" : "none playing";
+            return track + ((!enabled || (source != null && source.mute)) ? ", muted" : ", not muted");
+        }
+
+        static string Path(Transform t, Transform top)
+        {
+            string path = t.name;
+            for (Transform p = t.parent; t != top && p != null; t = p, p = p.parent) path = p.name + "/" + path;
+            return path;
+        }
+    }
+}

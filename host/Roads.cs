@@ -1,0 +1,200 @@
+/*
+ * The road layouts, built in code as the level designer's scene would hold them: template straights
+ * (a Straight with its typed piece lists, coins, revive points and item positions) under three
+ * ScenceCfg layouts. `make-config PATH` hands them to the game's own ConfigManager, which writes
+ * Resources/config.bytes; the tutorial straights that the game scene gives to Beginner are built
+ * here the same way. Coordinates are local to a straight, which MapUpdate places at y = -5 with its
+ * length along local z; the floor surface is at local 4.12 (world -0.88), where the runner's
+ * origin rests at world -0.63.
+ */
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Host
+{
+    public static class Roads
+    {
+        public const int TurnWidth = 8;        // junction square, = MapUpdate.*Width
+        public const float RoadWidth = 4f;     // runner's band is 2 x 1.2 around the centre line
+        const float Top = 4.12f;               // floor surface
+        const float RunY = Top + 0.25f;        // runner's origin when grounded
+
+        /// <summary>The pieces one scenery type is made of: floor, two hazards that cost a heart,
+        /// a broken edge that drowns, and a decoration.</summary>
+        class Kit
+        {
+            public RoadUnitType Floor, HitA, HitB, Gap, Deco;
+            public string HitATag, HitBTag, GapTag;
+        }
+
+        static readonly Dictionary<ScenceType, Kit> Kits = new Dictionary<ScenceType, Kit>
+        {
+            { ScenceType.ShiQiao, new Kit { Floor = RoadUnitType.ShiQiao_Normals,
+                HitA = RoadUnitType.ShiQiao_ShiZhuTiao, HitATag = "GF_SHIQIAOTIAO",
+                HitB = RoadUnitType.ShiQiao_ShiZhuHua, HitBTag = "GF_SHIQIAOHUA",
+                Gap = RoadUnitType.ShiQiao_DuanCen, GapTag = "GF_SHIQIAODUANCEN", Deco = RoadUnitType.ZhuangShi_DengLong } },
+            { ScenceType.MuQiao, new Kit { Floor = RoadUnitType.MuQiao_Normals,
+                HitA = RoadUnitType.MuQiao_BanChe, HitATag = "GF_MUQIAOBANCHE",
+                HitB = RoadUnitType.MuQiao_ShuiChe, HitBTag = "GF_MUQIAOSHUICHE",
+                Gap = RoadUnitType.MuQiao_DuanCen, GapTag = "GF_MUQIAODUANCEN", Deco = RoadUnitType.ZhuangShi_ShuZhuang } },
+            { ScenceType.ShiTai, new Kit { Floor = RoadUnitType.ShiTai_Normal,
+                HitA = RoadUnitType.ShiTai_ZhuZi, HitATag = "GF_SHITAIZHUZI",
+                HitB = RoadUnitType.ZhuangShi_ZhuZi, HitBTag = "SMALLBARRIER",
+                Gap = RoadUnitType.ShiTai_DuanCen, GapTag = "GF_SHITAIDUANCEN", Deco = RoadUnitType.ZhuangShi_DengTa } },
+        };
+
+        /// <summary>Builds the three layouts and writes them with the game's ConfigManager.</summary>
+        public static void MakeConfig(string path)
+        {
+            ConfigManager manager = ConfigManager.GetInstance();
+            manager.TransferGOConfigToLogicalConfig(Layouts());
+            manager.SaveFilePath = path;
+            manager.Save();
+        }
+
+        /// <summary>A root holding three ScenceCfg layouts, easy to hard (MapUpdate switches at
+        /// its ScenceDiffcultyMeters). Level 0 keeps the centre line clear; level 1 adds a small
+        /// barrier to jump and a bar to slide under; level 2 also breaks the floor over water.</summary>
+        public static GameObject Layouts()
+        {
+            GameObject root = new GameObject("Layouts");
+            for (int level = 0; level < 3; level++)
+            {
+                GameObject go = new GameObject("Layout" + level);
+                go.transform.parent = root.transform;
+                ScenceCfg cfg = go.AddComponent<ScenceCfg>();
+                int hard = Mathf.Min(level + 1, 2);
+                cfg.EnableShiQiao = cfg.EnableMuQiao = cfg.EnableShiTai = true;
+                cfg.ShiQiaoRoads = new[] { Road(ScenceType.ShiQiao, ScenceType.ShiQiao, 60, level),
+                    Road(ScenceType.ShiQiao, ScenceType.ShiQiao, 80, level, level > 0 ? StraightUsage.Z : StraightUsage.None) };
+                cfg.MuQiaoRoads = new[] { Road(ScenceType.MuQiao, ScenceType.MuQiao, 60, level), Road(ScenceType.MuQiao, ScenceType.MuQiao, 70, level) };
+                cfg.ShiTaiRoads = new[] { Road(ScenceType.ShiTai, ScenceType.ShiTai, 64, level),
+                    Road(ScenceType.ShiTai, ScenceType.ShiTai, 80, level, level > 0 ? StraightUsage.O : StraightUsage.None) };
+                cfg.Transition_ShiQiaoToMuQiao = new[] { Road(ScenceType.ShiQiao, ScenceType.MuQiao, 60, level) };
+                cfg.Transition_ShiQiaoToShiTai = new[] { Road(ScenceType.ShiQiao, ScenceType.ShiTai, 60, level) };
+                cfg.Transition_MuQiaoToShiQiao = new[] { Road(ScenceType.MuQiao, ScenceType.ShiQiao, 60, level) };
+                cfg.Transition_ShiTaiToShiQiao = new[] { Road(ScenceType.ShiTai, ScenceType.ShiQiao, 60, level) };
+                cfg.Transition_ShiTaiToMuQiao = new[] { Road(ScenceType.ShiTai, ScenceType.MuQiao, 60, level) };
+                cfg.ShiQiao_T1 = Road(ScenceType.ShiQiao, ScenceType.ShiQiao, 56, hard);
+                cfg.MuQiao_T1 = Road(ScenceType.MuQiao, ScenceType.MuQiao, 56, hard);
+                cfg.ShiTai_T1 = Road(ScenceType.ShiTai, ScenceType.ShiTai, 56, hard);
+            }
+            return root;
+        }
+
+        /// <summary>One template straight going from scenery `from` (first half) to `to` (second half).</summary>
+        static GameObject Road(ScenceType from, ScenceType to, int length, int level, StraightUsage usage = StraightUsage.None)
+        {
+            float h = length / 2f;
+            Kit a = Kits[from], b = Kits[to];
+            Straight s = NewStraight(from == to ? from + "Road" : from + "To" + to, length, usage);
+            float bar = 2, water = h * 0.6f;
+            Floor(s, a.Floor, -h, 0);
+            if (level < 2) Floor(s, b.Floor, 0, h);
+            else
+            {
+                Floor(s, b.Floor, 0, water - 1.5f);                                         // broken floor: jump the water
+                Floor(s, b.Floor, water + 1.5f, h);
+                Piece(s, RoadUnitType.Floor, "WATER", new Vector3(0, Top - 1.5f, water), new Vector3(RoadWidth, 1, 3), true);
+            }
+            Piece(s, a.HitA, a.HitATag, new Vector3(1.6f, Top + 1, -h / 3), new Vector3(0.6f, 2, 1.2f), true);
+            Piece(s, b.HitB, b.HitBTag, new Vector3(-1.6f, Top + 1, h / 3), new Vector3(0.6f, 2, 1.2f), true);
+            Piece(s, b.Gap, b.GapTag, new Vector3(2.4f, Top - 0.5f, h * 2 / 3), new Vector3(0.8f, 1, 2), true);
+            Piece(s, a.Deco, "Untagged", new Vector3(-3, Top + 1.5f, -h / 2), new Vector3(0.5f, 3, 0.5f), null);
+            Piece(s, b.Deco, "Untagged", new Vector3(3, Top + 1.5f, h / 2), new Vector3(0.5f, 3, 0.5f), null);
+            if (level >= 1)
+            {
+                Piece(s, RoadUnitType.Floor, "SMALLBARRIER", new Vector3(0, Top + 0.25f, -h / 4), new Vector3(RoadWidth, 0.5f, 0.6f), true);
+                Piece(s, RoadUnitType.Floor, "BARRIER", new Vector3(0, Top + 1.75f, bar), new Vector3(RoadWidth, 1.5f, 0.6f), true);
+            }
+            for (float z = -h + 6; z < h - 4; z += 7)
+                if (level == 0 || (Mathf.Abs(z + h / 4) > 2 && Mathf.Abs(z - bar) > 2 && Mathf.Abs(z - water) > 3)) Coin(s, z);
+            s.Item_CiTiePosition = Mark(s, "CiTiePosition", new Vector3(0, RunY + 0.3f, -h + 3));
+            s.Item_BaoXiangPosition = Mark(s, "BaoXiangPosition", new Vector3(0, RunY + 0.3f, h - 3));
+            return s.gameObject;
+        }
+
+        /// <summary>The tutorial's straights, in the order Beginner hands them out, each followed by
+        /// the matching entry of TutorialTurns. The ShowBeginner* triggers stop the run until the
+        /// hinted swipe; the turn hints sit on the junction square beyond the straight's end, where
+        /// the DIRECTION trigger is.</summary>
+        public static GameObject[] TutorialStraights()
+        {
+            const int L = 60;
+            float h = L / 2f, atTurn = h + TurnWidth / 2f;
+            Vector3 square = new Vector3(TurnWidth, 2, TurnWidth), gate = new Vector3(RoadWidth, 2, 1);
+            Straight up = NewStraight("TutorialJump", L, StraightUsage.None);
+            Floor(up, RoadUnitType.ShiQiao_Normals, -h, 0);
+            Floor(up, RoadUnitType.ShiQiao_Normals, 0, h);
+            Piece(up, RoadUnitType.Floor, "ShowBeginnerTurnUp", new Vector3(0, Top + 1, -8), gate, true);
+            Piece(up, RoadUnitType.Floor, "SMALLBARRIER", new Vector3(0, Top + 0.25f, -4), new Vector3(RoadWidth, 0.5f, 0.6f), true);
+            Piece(up, RoadUnitType.Floor, "ShowBeginnerTurnRight", new Vector3(0, Top + 1, atTurn), square, true);
+            Straight down = NewStraight("TutorialSlide", L, StraightUsage.None);
+            Floor(down, RoadUnitType.ShiQiao_Normals, -h, 0);
+            Floor(down, RoadUnitType.ShiQiao_Normals, 0, h);
+            Piece(down, RoadUnitType.Floor, "ShowBeginnerTurnDown", new Vector3(0, Top + 1, -8), gate, true);
+            Piece(down, RoadUnitType.Floor, "SMALLBARRIER", new Vector3(0, Top + 1.75f, -4), new Vector3(RoadWidth, 1.5f, 0.6f), true);
+            Piece(down, RoadUnitType.Floor, "ShowBeginnerTurnLeft", new Vector3(0, Top + 1, atTurn), square, true);
+            Straight tilt = NewStraight("TutorialTilt", L, StraightUsage.None);
+            Floor(tilt, RoadUnitType.ShiQiao_Normals, -h, 0);
+            Floor(tilt, RoadUnitType.ShiQiao_Normals, 0, h);
+            Piece(tilt, RoadUnitType.Floor, "ShowBeginnerTurnGravity", new Vector3(0, Top + 1, -h + 8), gate, true);
+            Piece(tilt, RoadUnitType.ShiQiao_ShiZhuTiao, "GF_SHIQIAOTIAO", new Vector3(1.6f, Top + 1, 0), new Vector3(0.6f, 2, 1.2f), true);
+            Piece(tilt, RoadUnitType.Floor, "ShowBeginnerEnd", new Vector3(0, Top + 1, h - 5), gate, true);
+            foreach (Straight s in new[] { up, down, tilt })
+                for (float z = -h + 6; z < -10; z += 4) Coin(s, z);
+            return new[] { up.gameObject, down.gameObject, tilt.gameObject };
+        }
+
+        public static readonly RoadTurn[] TutorialTurns = { RoadTurn.Right, RoadTurn.Left, RoadTurn.Right };
+
+        /// <summary>A straight template: inactive (it is data, never run) with two revive points.</summary>
+        static Straight NewStraight(string name, int length, StraightUsage usage)
+        {
+            GameObject go = new GameObject(name);
+            go.SetActive(false);
+            Straight s = go.AddComponent<Straight>();
+            s.StraightLength = length;
+            s.Usage = usage;
+            float h = length / 2f;
+            s.PlayerRevivePosition = new List<GameObject> {
+                Mark(s, "Revive", new Vector3(0, RunY + 0.5f, -h + 4)), Mark(s, "Revive", new Vector3(0, RunY + 0.5f, 0)) };
+            return s;
+        }
+
+        /// <summary>A floor piece from z0 to z1 that carries the runner (BoxCollider, not a trigger).</summary>
+        static void Floor(Straight s, RoadUnitType type, float z0, float z1)
+        {
+            Piece(s, type, "Untagged", new Vector3(0, Top - 0.5f, (z0 + z1) / 2), new Vector3(RoadWidth, 1, z1 - z0), false);
+        }
+
+        /// <summary>Adds a piece to the Straight list named after its RoadUnitType (FloorBarriers
+        /// for Floor); `trigger` null means no collider.</summary>
+        static void Piece(Straight s, RoadUnitType type, string tag, Vector3 pos, Vector3 size, bool? trigger)
+        {
+            GameObject go = Mark(s, type.ToString(), pos);
+            go.transform.localScale = size;
+            go.tag = tag;
+            if (trigger.HasValue) go.AddComponent<BoxCollider>().isTrigger = trigger.Value;
+            var field = typeof(Straight).GetField(type == RoadUnitType.Floor ? "FloorBarriers" : type.ToString());
+            var list = (List<GameObject>)field.GetValue(s) ?? new List<GameObject>();
+            list.Add(go);
+            field.SetValue(s, list);
+        }
+
+        static void Coin(Straight s, float z)
+        {
+            GameObject go = Mark(s, "Coin", new Vector3(0, RunY + 0.5f, z));
+            if (s.Coins == null) s.Coins = new List<Coin>();
+            s.Coins.Add(go.AddComponent<Coin>());
+        }
+
+        static GameObject Mark(Straight s, string name, Vector3 pos)
+        {
+            GameObject go = new GameObject(name);
+            go.transform.parent = s.transform;
+            go.transform.localPosition = pos;
+            return go;
+        }
+    }
+}

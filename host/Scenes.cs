@@ -1,0 +1,545 @@
+/*
+ * The game's two scenes, built in code as the Unity scene files held them: every object the scripts
+ * reach through a public field or by name, with the game's own components on it and the fields set.
+ * Art is blank: placeholder renderers, animation clips with a name and a length, audio clips with a
+ * name. Register() puts both builders into EngineHost.Scenes, so Application.LoadLevel(Async) builds
+ * them; tests call the same methods. Every object is created inactive and switched on, in creation
+ * order, only when the whole scene is wired, so Awake and OnEnable see their fields set, as in Unity.
+ */
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Host
+{
+    public static class Scenes
+    {
+        public const string Loading = "LoadingGameScence";
+        public const string Game = "RandomMap";
+
+        /// <summary>Lets Application.LoadLevel/LoadLevelAsync build the two scenes by name.</summary>
+        public static void Register()
+        {
+            EngineHost.Scenes[Loading] = BuildLoading;
+            EngineHost.Scenes[Game] = BuildGame;
+        }
+
+        /// <summary>The loading scene: LoadingGameScence sets up a first launch and asks for
+        /// RandomMap; LoadingCtrl runs the player model across the screen with the progress.</summary>
+        public static void BuildLoading()
+        {
+            Obj("Camera").AddComponent<Camera>();
+            Obj("LoadingGameScence").AddComponent<LoadingGameScence>();
+            LoadingCtrl ctrl = Obj("LoadingCtrl").AddComponent<LoadingCtrl>();
+            ctrl.GO_StartPos = At(Obj("StartPos"), -3, 0, 5);
+            ctrl.GO_EndPos = At(Obj("EndPos"), 3, 0, 5);
+            ctrl.GO_PlayerModel = Model(Obj("PlayerModel"), ("run", 0.8f));
+            Obj("LoadingIcon").AddComponent<LoadingAnim>();
+            Activate();
+        }
+
+        /// <summary>The game scene RandomMap: menu, run, road builder, runner, catchers, screens.</summary>
+        public static void BuildGame()
+        {
+            GameObject prefabs = Obj("Prefabs", null, false);   // stands for the project's prefab assets
+            SystemControl sys = Obj("SystemControl").AddComponent<SystemControl>();
+            AndroidPlugins android = Obj("AndroidPlugins").AddComponent<AndroidPlugins>();
+            MusicManager music = Music(sys);
+
+            // cameras and the runner
+            Camera mainCamera = At(Obj("Main Camera"), 0, 2, 34, 8, 180).AddComponent<Camera>();
+            mainCamera.tag = "MainCamera";
+            Camera particleCamera = Obj("ParticleCamera").AddComponent<Camera>();
+            GameObject uiRoot = Obj("UI Root");
+            Camera uiCamera = Obj("Camera", uiRoot).AddComponent<Camera>();
+            GameObject playerGo = At(Obj("Player"), 0, 2, 20);
+            playerGo.tag = "PLAYER";
+            CharacterController cc = playerGo.AddComponent<CharacterController>();
+            cc.center = new Vector3(0, 0.75f, 0);    // feet 0.25 below the origin, as in the slide shape
+            cc.height = 2;
+            cc.radius = 0.5f;
+            CharacterMotor motor = playerGo.AddComponent<CharacterMotor>();
+            Player player = playerGo.AddComponent<Player>();
+            PlayerControl control = playerGo.AddComponent<PlayerControl>();
+            playerGo.AddComponent<GestureTriger>();
+            GameObject model = Model(Obj("Model", playerGo), ("run", 0.8f), ("jump", 0.9f), ("jump2", 0.9f), ("tang", 1.0f), ("fall", 1.0f));
+            GameObject gestures = Obj("GestureObj", playerGo);
+            foreach (string hint in new[] { "TurnUp", "TurnDown", "TurnLeft", "TurnRight", "MobileShake" })
+                Model(Obj(hint, gestures, false), ("show", 1.0f));
+            AimFollowPlayer aim = At(Obj("AimFollowPlayer"), 0, 2.5f, 20).AddComponent<AimFollowPlayer>();
+            aim.Player = playerGo.transform;
+            aim.PositionFollow = aim.RotationFollow = aim.Smooth = true;
+            SmartCamera smart = mainCamera.gameObject.AddComponent<SmartCamera>();
+            smart.Target = aim.transform;
+            smart.Player = playerGo.transform;
+            smart.SystemControlIns = sys;
+            smart.MusicManagerIns = music;
+
+            // counters: Statistics3d keeps the numbers, Distance draws them on the fore HUD
+            Statistics3d stats = Obj("Statistics").AddComponent<Statistics3d>();
+            stats.PlayerIns = player;
+            GameObject fore = Obj("Fore");
+            stats.ForeCamera = Obj("ForeCamera", fore).AddComponent<Camera>();
+            fore.AddComponent<Distance>().Statistics = stats;
+            foreach (string tag in new[] { "RUNNUMBERS", "COINNUMBERS" })
+            {
+                GameObject numbers = Obj(tag == "RUNNUMBERS" ? "RunNumbers" : "CoinNumbers", fore);
+                numbers.tag = tag;
+                numbers.AddComponent<MeshFilter>();
+                numbers.AddComponent<MeshRenderer>();
+            }
+
+            // the road: MapUpdate builds it from config.bytes through RoadUnitConfig; Beginner has the tutorial
+            GameObject mapGo = Obj("MapUpdate");
+            RoadUnitConfig units = mapGo.AddComponent<RoadUnitConfig>();
+            MapUpdate map = mapGo.AddComponent<MapUpdate>();
+            Beginner beginner = Obj("Beginner", mapGo).AddComponent<Beginner>();
+            beginner.Straights = Roads.TutorialStraights();
+            foreach (GameObject s in beginner.Straights) s.transform.parent = beginner.transform;
+            beginner.Turns = Roads.TutorialTurns;
+            beginner.PlayerIns = player;
+            units.UnitPrefabs = UnitPrefabs(prefabs, sys);
+            map.SystemControlIns = sys;
+            map.PlayerControl = control;
+            map.BeginnerCtrl = beginner;
+            map.ScenceDiffcultyCfgs = new ScenceCfg[3];
+            map.ScenceDiffcultyMeters = new[] { 0, 300, 900 };
+            map.ScenceChangeCount = 1;
+            map.CleanExpired = true;
+            map.RoadUnitLength = map.ShiQiaoWidth = map.MuQiaoWidth = map.ShiTaiWidth = Roads.TurnWidth;
+            map.go_RightDirction_ShiQiao = Turn(prefabs, "TurnRoad_ShiQiao", "WANDAO");
+            map.go_RightDirction_MuQiao = Turn(prefabs, "TurnRoad_MuQiao", "WANDAO");
+            map.go_RightDirction_ShiTai = Turn(prefabs, "TurnRoad_ShiTai", "WANDAO");
+            map.go_DoubleDirection_ShiQiao = Turn(prefabs, "SanRoad_ShiQiao", "SAN");
+            map.go_DoubleDirection_MuQiao = Turn(prefabs, "SanRoad_MuQiao", "SAN");
+            map.go_DoubleDirection_ShiTai = Turn(prefabs, "SanRoad_ShiTai", "SAN");
+            // the start area before the first straight (which begins at z 47.5): floor, then the triggers
+            GameObject start = Obj("StartScence");
+            Box(At(Obj("Floor", start), 0, -1.38f, 0), "Untagged", false, Roads.RoadWidth + 4, 1, 95);
+            Box(At(Obj("BeginCalculate", start), 0, 0, 30), "BEGINCALCULATE", true, Roads.RoadWidth, 4, 1);
+            Box(At(Obj("HideStart", start), 0, 0, 52), "HIDESTART", true, Roads.RoadWidth, 4, 1);
+            map.StartScence = start;
+            WaterManager water = At(Obj("Water"), 0, -3, 0).AddComponent<WaterManager>();
+            water.gameObject.AddComponent<MeshRenderer>();
+
+            // catchers: two pursuers behind the runner
+            GameObject[] catchers = new GameObject[2];
+            for (int i = 0; i < 2; i++)
+            {
+                GameObject go = Box(Obj(i == 0 ? "CatcherLeft" : "CatcherRight"), "CATCHER", true, 1, 2, 1);
+                PlayerCatcher catcher = go.AddComponent<PlayerCatcher>();
+                catcher.SystemControlIns = sys;
+                catcher.CurrentAlign = i == 0 ? PlayerLocationAlign.Left : PlayerLocationAlign.Right;
+                catcher.GO_Player = playerGo;
+                catcher.GO_Model = Model(Obj("Model", go), ("run", 0.8f), ("tang", 1.0f), ("jump", 0.9f));
+                catcher.disX = 1;
+                catchers[i] = go;
+            }
+
+            // game HUD
+            GameObject gameUI = Obj("GameUI", uiRoot, false);
+            GameUIControl gameControl = gameUI.AddComponent<GameUIControl>();
+            gameControl.Distance = Label(gameUI, "Distance");
+            gameControl.Coins = Label(gameUI, "Coins");
+            gameControl.DragCount = Label(gameUI, "DrugCount");
+            gameControl.TaskFinishTips = Obj("TaskFinishTips", gameUI, false);
+            gameControl.TaskName = Label(gameControl.TaskFinishTips, "TaskName");
+            gameControl.ChallengeMeterCount = Obj("ChallengeMeterCount", gameUI, false);
+            gameControl.ChallengeMeter = Label(gameControl.ChallengeMeterCount, "ChallengeMeter");
+            Obj("PauseButton", gameUI).AddComponent<UIButton>();
+            HeartsControl heartsControl = Obj("Hearts", gameUI).AddComponent<HeartsControl>();
+            heartsControl.hearts = new GameObject[10];
+            for (int i = 0; i < 10; i++) heartsControl.hearts[i] = Sprite(heartsControl.gameObject, "Heart" + i).gameObject;
+            sys.DaoShu = new[] { Obj("DaoShu1", gameUI, false), Obj("DaoShu2", gameUI, false), Obj("DaoShu3", gameUI, false) };
+            GameObject lostHp = Obj("LostHPAnim", uiRoot, false);
+            Label(lostHp, "lostnum");
+            GameObject starGold = Obj("StarGoldAnim", uiRoot, false);
+            Label(starGold, "GoldNumbers");
+            CiTieAnim citieAnim = Obj("CiTieAnim", uiRoot, false).AddComponent<CiTieAnim>();
+            citieAnim.UI_Camera = uiCamera;
+            citieAnim.MainCamera = mainCamera;
+            citieAnim.GO_Player = playerGo;
+            PlayerFloorLight dust = Obj("Dust", uiRoot, false).AddComponent<PlayerFloorLight>();
+            dust.gameObject.AddComponent<UISpriteAnimation>();
+            dust.Player = playerGo;
+            dust.UI_Camera = uiCamera;
+            GameObject redWarning = Obj("RedWarnning", uiRoot, false);
+            redWarning.AddComponent<MeshRenderer>();
+            redWarning.AddComponent<CatcherWarning>();
+            GameObject waitingLight = Obj("WaitingLight", uiRoot, false);
+            waitingLight.AddComponent<MeshRenderer>();
+
+            // the runner's fields
+            player.BeginnerIns = beginner;
+            player.SystemControlCmp = sys;
+            player.CiTieAnim = citieAnim.gameObject;
+            player.MusicManagerIns = music;
+            player.MainCamera = mainCamera;
+            player.ParticleCamera = particleCamera;
+            player.BaoXiangGoldAnim = Obj("BaoXiangGoldAnim", prefabs);
+            player.GoldStarAnim = Obj("GoldStarAnim", prefabs);
+            player.StatisticsGameObject = stats.gameObject;
+            player.MapManager = map;
+            player.DifficultySpeeds = new[] { 10f, 11f, 12f, 13f, 14f };
+            player.DifficultyMeters = new[] { 0, 500, 1500, 3000, 6000 };
+            player.AimFollowPlayerIns = aim;
+            player.heartsControl = heartsControl;
+            player.hearts = heartsControl.hearts;
+            player.LostHPAnim = lostHp;
+            player.StarGoldAnim = starGold;
+            player.GestureObj = gestures;
+            player.model = new[] { model };
+            control.Model = model;
+            control.Dust = dust;
+            control.MusicMangerIns = music;
+            control.SystemControlCmp = sys;
+            control.LookAtPlayerCamera = mainCamera;
+            control.TransformCamera = mainCamera;
+            control.LeftRightMoveLimit = 1.2f;
+            control.SideSpeed = 15;
+            control.vSpeed = 1;
+
+            // screens
+            sys.MainUI = Obj("MainUI", uiRoot, false);
+            foreach (string button in new[] { "StartButton", "StoreButton", "TaskButton", "ChallengeButton", "HelpButton", "LevelButton", "GiftButton" })
+                Obj(button, sys.MainUI).AddComponent<UIButton>();
+            sys.GameUI = gameUI;
+            sys.ActiveGameForm = PayForm(uiRoot, "ActiveGameForm");
+            sys.QueryBuyDragUI = PayForm(uiRoot, "QueryBuyDragUI");
+            sys.MoneyTipForm = PayForm(uiRoot, "MoneyTipForm");
+            sys.MoneyTipForm_DirectBuy = PayForm(uiRoot, "MoneyTipForm_DirectBuy");
+            sys.HelpUI = Obj("HelpUI", uiRoot, false);
+            sys.HelpUI.AddComponent<helpUIControl>().gameVersion = Label(sys.HelpUI, "Version");
+            TaskScreen(sys, uiRoot, prefabs, player);
+            ChallengeScreens(sys, uiRoot, prefabs);
+            sys.GamePauseUI = Obj("GamePauseUI", uiRoot, false);
+            sys.GameFailUI = Obj("GameFailUI", uiRoot, false);
+            sys.GameLevelUI = Obj("GameLevelUI", uiRoot, false);
+            LevelsUIControl levels = sys.GameLevelUI.AddComponent<LevelsUIControl>();
+            levels.GoldStar = Sprite(sys.GameLevelUI, "GoldStar");
+            levels.PlayerLevel = Sprite(sys.GameLevelUI, "PlayerLevel");
+            levels.LevelTip = Sprite(sys.GameLevelUI, "LevelTip");
+            sys.GiftUI = Obj("GiftUI", uiRoot, false);
+            sys.StoreUI = Obj("StoreUI", uiRoot, false);
+            StoreControl store = sys.StoreUI.AddComponent<StoreControl>();
+            sys.StoreUI.AddComponent<Store>();
+            store.musicManager = music;
+            store.AndroidPlugin = android;
+            store.player = player;
+            sys.StoreGold = store.TotalGoldCount = Label(sys.StoreUI, "Gold");
+            store.BloodLevelSprite = Sprite(sys.StoreUI, "Blood/Level"); store.BloodCost = Label(sys.StoreUI, "Blood/Cost"); store.BloodDescribe = Sprite(sys.StoreUI, "Blood/Describe");
+            store.JewelLevelSprite = Sprite(sys.StoreUI, "Jewel/Level"); store.JewelCost = Label(sys.StoreUI, "Jewel/Cost"); store.JewelDescribe = Sprite(sys.StoreUI, "Jewel/Describe");
+            store.MagnetLevelSprite = Sprite(sys.StoreUI, "Magnet/Level"); store.MagnetCost = Label(sys.StoreUI, "Magnet/Cost"); store.MagnetDescribe = Sprite(sys.StoreUI, "Magnet/Describe");
+            store.CoinsLevelSprite = Sprite(sys.StoreUI, "Coins/Level"); store.CoinsCost = Label(sys.StoreUI, "Coins/Cost"); store.CoinsDescribe = Sprite(sys.StoreUI, "Coins/Describe");
+            sys.QueryReviveUI = Obj("QueryReviveUI", uiRoot, false);
+            ReviveForm revive = sys.QueryReviveUI.AddComponent<ReviveForm>();
+            revive.DrugCount = Label(sys.QueryReviveUI, "DrugCount");
+            revive.ActivateTip = Obj("ActivateTip", sys.QueryReviveUI, false);
+            sys.ReviveCountDownNum = Label(sys.QueryReviveUI, "CountDown");
+            sys.GameObjectQueryGotoStore = Obj("QueryGotoStoreUI", uiRoot, false);
+            sys.GameTip_NewGamerEnd = Obj("GameTip_NewGamerEnd", uiRoot, false);
+            sys.GameTip_NewRecord = Obj("GameTip_NewRecord", uiRoot, false);
+            sys.GameTip_DoGood = Obj("GameTip_DoGood", uiRoot, false);
+            sys.GoldAnim = Obj("GoldAnim", uiRoot, false);
+            sys.LostHPAnim = lostHp;
+            sys.RewardLightAnim = Obj("RewardLightAnim", uiRoot, false);
+            sys.ChallengePieceAnim = Obj("ChallengePieceAnim", uiRoot, false);
+            sys.CiTieEffectAnim = Obj("CiTieEffectAnim", uiRoot, false);
+
+            // SystemControl's other fields
+            sys.WaterMgrIns = water;
+            sys.NormalCamera = smart;
+            sys.GameObjectGoldAnim = sys.GoldAnim;
+            sys.Statics3dIns = stats;
+            sys.Trans_Player = playerGo.transform;
+            sys.GO_AimFollowPlayer = aim.gameObject;
+            sys.MusicManagerIns = music;
+            sys.MapManager = map;
+            sys.AndroidPlugin = android;
+            sys.BaoXiang = Box(Obj("BaoXiang", prefabs), "BAOXIANG", true, 1, 1, 1);
+            sys.BaoXiang.AddComponent<BaoXiang>();
+            sys.CiTie = Box(Obj("CiTie", prefabs), "CITIE", true, 1, 1, 1);
+            sys.CiTie.AddComponent<CiTie>();
+            sys.CoinMaterial_Yellow = new Material(Shader.Find("Diffuse")) { name = "CoinYellow" };
+            sys.CoinMaterial_Blue = new Material(Shader.Find("Diffuse")) { name = "CoinBlue" };
+            sys.CoinMaterial_Red = new Material(Shader.Find("Diffuse")) { name = "CoinRed" };
+            sys.CatcherLeft = catchers[0];
+            sys.CatcherRight = catchers[1];
+            sys.StartScence = start;
+            sys.waitingLight = waitingLight;
+            sys.RedWarnning = redWarning;
+            Activate();
+        }
+
+        /// <summary>MusicManager with its named clips; the background clips are long.</summary>
+        static MusicManager Music(SystemControl sys)
+        {
+            MusicManager m = Obj("MusicManager").AddComponent<MusicManager>();
+            m.SystemControlIns = sys;
+            m.AudioCount = 8;
+            m.Audio_Run = Sound("run", 0.3f);
+            m.Audio_Runs = new[] { Sound("run1", 0.3f), Sound("run2", 0.3f), Sound("run3", 0.3f) };
+            m.Audio_Golds = new[] { Sound("gold1", 0.3f), Sound("gold2", 0.3f), Sound("gold3", 0.3f) };
+            m.Audio_CiTie = Sound("citie", 2);
+            m.Audio_Jump = Sound("jump", 0.5f);
+            m.Audio_Slide = Sound("slide", 0.5f);
+            m.Audio_RenWuJianJiao = Sound("scream", 1);
+            m.Audio_FallInWater = Sound("fallinwater", 1);
+            m.Audio_DaoJiShi = Sound("countdown", 0.5f);
+            m.Audio_DaoJiShiZero = Sound("countdownzero", 0.5f);
+            m.Audio_ButtonClick = Sound("click", 0.2f);
+            m.Audio_BeginnerComplete = Sound("beginnercomplete", 1);
+            m.Audio_BaiBaoXiang = Sound("baoxiang", 1);
+            m.Audio_Congratulation = Sound("congratulation", 1);
+            m.Audio_BuyItemSuccess = Sound("buysuccess", 0.5f);
+            m.Audio_BuyItemFalse = Sound("buyfalse", 0.5f);
+            m.Audio_StoreBtnClick = Sound("storeclick", 0.2f);
+            m.Audio_MainMenu = Sound("menu", 120);
+            m.Audio_BackgroundSound = Sound("game", 120);
+            return m;
+        }
+
+        /// <summary>The task and achievement screen: four task rows (TaskandAchManager adds the
+        /// day's Task_* component to each) and eleven achievement rows with their Achievement_*.</summary>
+        static void TaskScreen(SystemControl sys, GameObject uiRoot, GameObject prefabs, Player player)
+        {
+            sys.TaskUI = Obj("TaskUI", uiRoot, false);
+            Sprite(sys.TaskUI, "ShowTaskAnim");
+            Sprite(sys.TaskUI, "ShowAchievementAnim");
+            sys.TaskContainer = Obj("TaskContainer", sys.TaskUI);
+            sys.AchievementContainer = Obj("AchievementContainer", sys.TaskUI, false);
+            TaskLoad tasks = sys.TaskContainer.AddComponent<TaskLoad>();
+            tasks.player = player;
+            tasks.TaskInstance = new GameObject[4];
+            for (int i = 0; i < 4; i++) tasks.TaskInstance[i] = TaskRow(sys.TaskContainer, "Task" + (i + 1));
+            AchievementLoad achievements = sys.AchievementContainer.AddComponent<AchievementLoad>();
+            achievements.player = player;
+            achievements.AchievementInstance = new GameObject[11];
+            TaskandAchManager manager = Obj("TaskandAchManager").AddComponent<TaskandAchManager>();
+            manager.player = player;
+            manager.TaskList = tasks.TaskInstance;
+            manager.AchievementList = new TaskMsgBase[11];
+            for (int i = 0; i < 11; i++)
+            {
+                GameObject row = TaskRow(sys.AchievementContainer, "Achievement" + (i + 1));
+                achievements.AchievementInstance[i] = row;
+                manager.AchievementList[i] = (TaskMsgBase)row.AddComponent("Achievement_" + (i + 1));
+            }
+            tasks.DrugImg = achievements.DrugImg = Sprite(prefabs, "DrugImg").gameObject;
+            tasks.GoldImg = achievements.GoldImg = Sprite(prefabs, "GoldImg").gameObject;
+        }
+
+        /// <summary>One list row: TaskMsg (its GetRewardButton sends GetReward to it) and the
+        /// labels TaskLoad/AchievementLoad fill.</summary>
+        static GameObject TaskRow(GameObject parent, string name)
+        {
+            GameObject row = Obj(name, parent);
+            row.AddComponent<TaskMsg>();
+            Label(row, "TaskName");
+            Obj("GetRewardButton", row).AddComponent<UIButton>();
+            Sprite(row, "UnFinish");
+            Label(row, "x/rewardnums");
+            Label(row, "per/targetCount");
+            Label(row, "per/currentCount");
+            return row;
+        }
+
+        /// <summary>The challenge (ranking) screen, its game-over screen and the post frame.</summary>
+        static void ChallengeScreens(SystemControl sys, GameObject uiRoot, GameObject prefabs)
+        {
+            GameObject ui = sys.ChallengeUI = Obj("ChallengeUI", uiRoot, false);
+            ui.AddComponent<ChallengeClickMethod>();
+            ChallengeUI_Controller controller = ui.AddComponent<ChallengeUI_Controller>();
+            ChallengeUIManger manager = ui.AddComponent<ChallengeUIManger>();
+            GameObject top = Obj("ChallengeTop", ui);
+            Label(top, "myOrder");
+            Label(top, "ChallengeClock");
+            Label(top, "ChallengeTimes");
+            GameObject players = Obj("PlayersContainer", ui, false);
+            GameObject node = Obj("PlayersNode", prefabs);
+            Label(node, "Ranking");
+            Label(node, "PlayerName");
+            Label(node, "Score");
+            Obj("ChallengeBtn", node).AddComponent<UIButton>();
+            players.AddComponent<PlayersData_Load>().PlayersNode = node;
+            GameObject input = Obj("InputFrame", ui, false);
+            Obj("NameInput", input).AddComponent<UIInput>();
+            GameObject success = Obj("CreateIdSuccesslFrame", ui, false);
+            controller.InputFrame = input;
+            controller.SuccessFrame = manager.SuccessFrame = success;
+            controller.PlayersContainer = manager.PlayersContainer = players;
+            controller.ChallengeTop = manager.ChallengeTop = top;
+            manager.WaitAnim = Obj("WaitAnim", ui, false);
+            Label(manager.WaitAnim, "Label");
+            manager.MsgTipFrame = Obj("MsgTipFrame", ui, false);
+            Label(manager.MsgTipFrame, "Label");
+            manager.ReUploadBtn = Obj("ReUploadBtn", ui, false);
+            manager.Timing = Obj("Timing", ui, false);
+            Label(manager.Timing, null);
+            Obj("BuyChallengeTimes", ui, false);
+            Obj("helpFrame", ui, false);
+
+            GameObject rewardFrame = Obj("RewardFrame", ui, false);
+            Reward_Control reward = rewardFrame.AddComponent<Reward_Control>();
+            Obj("reward/rewardBtn", rewardFrame).AddComponent<UIButton>();
+            reward.RewardBtn = Obj("RewardBtn", rewardFrame);
+            reward.UnRewardBtn = Obj("UnRewardBtn", rewardFrame);
+            reward.LotteryBtn = Obj("LotteryBtn", rewardFrame);
+            reward.UnLotteryBtn = Obj("UnLotteryBtn", rewardFrame);
+            reward.surplusTime = Label(rewardFrame, "surplusTime");
+            reward.challengePiece = Label(rewardFrame, "challengePiece");
+            reward.GoLotteryBtn = Obj("GoLotteryBtn", rewardFrame).AddComponent<UIButton>();
+            reward.UnLotteryTips = Obj("UnLotteryTips", rewardFrame);
+            GameObject tip = Obj("TipFrame", rewardFrame, false);
+            Label(tip, "Label");
+            Label(Obj("rewardLabel", tip, false), null);
+            Label(Obj("lotteryLabel", tip, false), null);
+            GameObject tableShow = Obj("lottery/turnTableShow", rewardFrame, false);
+            TurnTableControl table = Obj("lottery/turnTable", rewardFrame, false).AddComponent<TurnTableControl>();
+            table.rewardIphoneAnim = Obj("IphoneAnim", table.gameObject, false);
+            table.rewardPillowAnim = Obj("PillowAnim", table.gameObject, false);
+            table.rewardTelFareAnim = Obj("TelFareAnim", table.gameObject, false);
+            table.rewardMobilePowerAnim = Obj("MobilePowerAnim", table.gameObject, false);
+            table.reward500GoldAnim = Obj("GoldAnim", table.gameObject, false);
+            table.reward3DrugAnim = Obj("DrugAnim", table.gameObject, false);
+            table.rewardLight = Obj("rewardLight", table.gameObject, false);
+            table.TipFrame = tip;
+            table.TableShow = tableShow;
+
+            sys.ChallengeGameOverUI = Obj("ChallengeGameOverUI", uiRoot, false);
+            ChallengeGameOverUI_Control over = sys.ChallengeGameOverUI.AddComponent<ChallengeGameOverUI_Control>();
+            over.gameSuccess = Obj("gameSuccess", sys.ChallengeGameOverUI, false);
+            over.gameFail = Obj("gameFail", sys.ChallengeGameOverUI, false);
+            over.particles = Obj("SuccessParticles", prefabs);
+            sys.PostFrame = Obj("PostFrame", uiRoot, false);
+            Label(Obj("MsgTipFrame", sys.PostFrame, false), "Label");
+        }
+
+        /// <summary>A pay form with the three operators' notes, which OperatorsChoose switches.</summary>
+        static GameObject PayForm(GameObject uiRoot, string name)
+        {
+            GameObject form = Obj(name, uiRoot, false);
+            OperatorsChoose choose = form.AddComponent<OperatorsChoose>();
+            choose.chinaMobile = Obj("chinaMobile", form, false);
+            choose.chinaUnicom = Obj("chinaUnicom", form, false);
+            choose.chinaTelecom = Obj("chinaTelecom", form, false);
+            return form;
+        }
+
+        /// <summary>One blank piece per RoadUnitType, indexed by it, as RoadUnitConfig takes them
+        /// from the pool; the Coin piece carries Coin and its Model child.</summary>
+        static GameObject[] UnitPrefabs(GameObject prefabs, SystemControl sys)
+        {
+            var types = (RoadUnitType[])System.Enum.GetValues(typeof(RoadUnitType));
+            GameObject[] units = new GameObject[types.Length];
+            foreach (RoadUnitType type in types)
+            {
+                GameObject go = Obj(type.ToString(), prefabs);
+                go.AddComponent<MeshRenderer>();
+                if (type == RoadUnitType.Coin)
+                {
+                    Coin coin = go.AddComponent<Coin>();
+                    coin.Model = Obj("Model", go);
+                    coin.Model.AddComponent<MeshRenderer>();
+                }
+                units[(int)type] = go;
+            }
+            return units;
+        }
+
+        /// <summary>A junction square (right turn WANDAO or T-junction SAN): floor, and the
+        /// DIRECTION trigger whose centre is the lane centre of both roads leaving it.</summary>
+        static GameObject Turn(GameObject prefabs, string name, string tag)
+        {
+            GameObject go = Obj(name, prefabs);
+            go.tag = tag;
+            go.AddComponent<RoadTurnNode>();
+            Box(At(Obj("Floor", go), 0, 3.62f, 0), "Untagged", false, Roads.TurnWidth, 1, Roads.TurnWidth);
+            Box(At(Obj("Direction", go), 0, 5, 0), "DIRECTION", true, Roads.TurnWidth, 4, Roads.TurnWidth);
+            return go;
+        }
+
+        // ---- small builders ----
+
+        static readonly List<GameObject> order = new List<GameObject>();
+        static readonly Dictionary<GameObject, bool> wanted = new Dictionary<GameObject, bool>();
+
+        /// <summary>The object at `path` under `parent` (a root when null), made with any missing
+        /// step; a new object starts inactive and gets `active` (steps: true) when Activate() runs.</summary>
+        static GameObject Obj(string path, GameObject parent = null, bool active = true)
+        {
+            string[] names = path.Split('/');
+            GameObject go = null;
+            for (int i = 0; i < names.Length; i++, parent = go)
+            {
+                Transform found = parent != null ? parent.transform.Find(names[i]) : RootNamed(names[i]);
+                if (found != null) { go = found.gameObject; continue; }
+                go = new GameObject(names[i]);
+                go.SetActive(false);
+                if (parent != null) go.transform.parent = parent.transform;
+                order.Add(go);
+                wanted[go] = active || i < names.Length - 1;
+            }
+            return go;
+        }
+
+        static Transform RootNamed(string name)
+        {
+            foreach (GameObject go in order)
+                if (go != null && go.transform.parent == null && go.name == name) return go.transform;
+            return null;
+        }
+
+        /// <summary>Switches the scene on, parents before children, then forgets it.</summary>
+        static void Activate()
+        {
+            foreach (GameObject go in order)
+                if (go != null && wanted[go]) go.SetActive(true);
+            order.Clear();
+            wanted.Clear();
+        }
+
+        static GameObject At(GameObject go, float x, float y, float z, float pitch = 0, float yaw = 0)
+        {
+            go.transform.localPosition = new Vector3(x, y, z);
+            go.transform.localEulerAngles = new Vector3(pitch, yaw, 0);
+            return go;
+        }
+
+        /// <summary>A BoxCollider of the object's scale (unit box), a trigger or a solid.</summary>
+        static GameObject Box(GameObject go, string tag, bool trigger, float sx, float sy, float sz)
+        {
+            go.tag = tag;
+            go.transform.localScale = new Vector3(sx, sy, sz);
+            go.AddComponent<BoxCollider>().isTrigger = trigger;
+            return go;
+        }
+
+        /// <summary>A UILabel on the object at `path` under `parent` (on `parent` itself when null).</summary>
+        static UILabel Label(GameObject parent, string path, string text = "")
+        {
+            UILabel label = (path == null ? parent : Obj(path, parent)).AddComponent<UILabel>();
+            label.text = text;
+            return label;
+        }
+
+        static UISprite Sprite(GameObject parent, string path)
+        {
+            return Obj(path, parent).AddComponent<UISprite>();
+        }
+
+        /// <summary>A blank model with a renderer and an Animation holding the named clips.</summary>
+        static GameObject Model(GameObject go, params (string name, float length)[] clips)
+        {
+            go.AddComponent<MeshRenderer>();
+            Animation animation = go.AddComponent<Animation>();
+            foreach (var clip in clips) animation.AddClip(EngineHost.Clip(clip.name, clip.length), clip.name);
+            animation.clip = animation[clips[0].name].clip;
+            return go;
+        }
+
+        static AudioClip Sound(string name, float length)
+        {
+            return EngineHost.Sound(name, length);
+        }
+    }
+}
