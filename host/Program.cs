@@ -42,7 +42,7 @@ namespace Host
         public static void Start(bool pastTutorial)
         {
             Scenes.Register();
-            Application.LoadLevel(Scenes.Loading);
+            EngineHost.LoadLevel(Scenes.Loading);
             if (pastTutorial) DataManager.GetInstance().BeginnerEnd();
             for (float t = 0; t < 30 && (SystemControl.Instance == null || MapUpdate.Instance == null); t += EngineHost.FrameTime)
                 EngineHost.Frame();
@@ -60,7 +60,7 @@ namespace Host
                 case "tap": Tap(Find(w[1]), w[2], w.Length > 3 ? Find(w[3]) : null); break;
                 case "type": Find(w[1]).GetComponent<UIInput>().value = line.Substring(line.IndexOf(w[1]) + w[1].Length).Trim(); break;
                 case "swipe": Swipe(w[1]); break;
-                case "tilt": EngineHost.Acceleration = new Vector3(Number(w[1]), 0, 0); break;
+                case "tilt": EngineHost.SetAcceleration(new Vector3(Number(w[1]), 0, 0)); break;
                 case "key": Key(w[1]); break;
                 case "show": Console.Write(Show()); break;
                 case "quit": EngineHost.Quit(); return false;
@@ -78,16 +78,34 @@ namespace Host
         /// UIInput or UILabel when one is named.</summary>
         static void Tap(GameObject target, string method, GameObject arg)
         {
+            if (!target.activeInHierarchy) throw new ArgumentException(target.name + " is not active");
             if (arg == null) target.SendMessage(method, SendMessageOptions.RequireReceiver);
             else target.SendMessage(method, (object)arg.GetComponent<UIInput>() ?? arg.GetComponent<UILabel>(), SendMessageOptions.RequireReceiver);
         }
 
-        /// <summary>A scene object by path ("UI Root/StoreUI/Gold") or by name, inactive ones included.</summary>
+        /// <summary>A scene object by path ("UI Root/StoreUI/Gold") or by name, inactive ones of
+        /// the built scene included.</summary>
         public static GameObject Find(string name)
         {
-            GameObject go = EngineHost.FindIncludingInactive(name);
-            if (go == null) throw new ArgumentException("no object " + name);
-            return go;
+            string[] path = name.Split('/', 2);
+            foreach (GameObject root in Scenes.Roots)
+            {
+                if (root == null) continue;
+                Transform t = root.name == path[0] ? (path.Length > 1 ? root.transform.Find(path[1]) : root.transform) : null;
+                if (path.Length == 1 && t == null) t = Below(root.transform, name);
+                if (t != null) return t.gameObject;
+            }
+            return GameObject.Find(name) ?? throw new ArgumentException("no object " + name);
+        }
+
+        static Transform Below(Transform t, string name)
+        {
+            foreach (Transform child in t)
+            {
+                Transform found = child.name == name ? child : Below(child, name);
+                if (found != null) return found;
+            }
+            return null;
         }
 
         /// <summary>A finger drawn 120 pixels across the screen over four frames, as Gesture reads it.</summary>
@@ -100,7 +118,6 @@ namespace Host
             Touch(TouchPhase.Began, at);
             for (int i = 1; i <= 3; i++) Touch(TouchPhase.Moved, at + step * i);
             Touch(TouchPhase.Ended, at + step * 3);
-            EngineHost.SetTouches();
         }
 
         static void Touch(TouchPhase phase, Vector2 position)
@@ -112,7 +129,7 @@ namespace Host
         static void Key(string key)
         {
             if (key != "escape") throw new ArgumentException("key escape");
-            EngineHost.KeyDown(KeyCode.Escape);
+            EngineHost.PressKey(KeyCode.Escape);
             EngineHost.Frame();
         }
 
@@ -138,12 +155,25 @@ namespace Host
             PlayerControl control = t.GetComponent<PlayerControl>();
             o.AppendLine(string.Format(CultureInfo.InvariantCulture, "runner: {0} at ({1:0.00}, {2:0.00}, {3:0.00}) heading {4:0} anim {5} {6}{7}  catchers: {8}",
                 t.gameObject.activeSelf ? "on" : "off", t.position.x, t.position.y, t.position.z, t.eulerAngles.y,
-                control.GetCurrentAnimName(), player.IsInAir() ? "in air" : "grounded", player.enableDirection ? "  at junction" : "",
+                control.GetCurrentAnimName(), t.GetComponent<CharacterMotor>().grounded ? "grounded" : "in air", player.enableDirection ? "  at junction:" + Ways() : "",
                 sys.CatcherLeft.activeSelf ? "on" : "off"));
+            foreach (Transform hint in player.GestureObj.transform)
+                if (hint.gameObject.activeSelf) o.AppendLine("tutorial hint: " + hint.name);
+            MapUpdate map = MapUpdate.Instance;
+            if (map != null && map.go_NextTurn != null)
+                o.AppendLine(string.Format(CultureInfo.InvariantCulture, "road: {0} (layout {1})  next junction at ({2:0.0}, {3:0.0})  passed roads not yet pooled: {4}",
+                    map.CurrentScenceType, map.ScenceDiffcultyCurrentIndex, map.go_NextTurn.transform.position.x, map.go_NextTurn.transform.position.z, map.go_ExpiredRoads.Count));
             foreach (GameObject screen in open)
                 foreach (UILabel label in screen.GetComponentsInChildren<UILabel>())
                     o.AppendLine("label " + Path(label.transform, screen.transform) + ": " + label.text);
             return o.ToString();
+        }
+
+        /// <summary>Which ways the junction ahead lets the runner turn.</summary>
+        static string Ways()
+        {
+            MapUpdate map = MapUpdate.Instance;
+            return (map.go_NexeLeftRoad != null ? " left" : "") + (map.go_NextRightRoad != null ? " right" : "");
         }
 
         /// <summary>The background track (MusicManager keeps its source private) and whether it is muted.</summary>

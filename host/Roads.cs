@@ -105,7 +105,7 @@ namespace Host
             if (level >= 1)
             {
                 Piece(s, RoadUnitType.Floor, "SMALLBARRIER", new Vector3(0, Top + 0.25f, -h / 4), new Vector3(RoadWidth, 0.5f, 0.6f), true);
-                Piece(s, RoadUnitType.Floor, "BARRIER", new Vector3(0, Top + 1.75f, bar), new Vector3(RoadWidth, 1.5f, 0.6f), true);
+                Piece(s, RoadUnitType.Floor, "BARRIER", new Vector3(0, Top + 1.9f, bar), new Vector3(RoadWidth, 1.5f, 0.6f), true);
             }
             for (float z = -h + 6; z < h - 4; z += 7)
                 if (level == 0 || (Mathf.Abs(z + h / 4) > 2 && Mathf.Abs(z - bar) > 2 && Mathf.Abs(z - water) > 3)) Coin(s, z);
@@ -116,28 +116,23 @@ namespace Host
 
         /// <summary>The tutorial's straights, in the order Beginner hands them out, each followed by
         /// the matching entry of TutorialTurns. The ShowBeginner* triggers stop the run until the
-        /// hinted swipe; the turn hints sit on the junction square beyond the straight's end, where
-        /// the DIRECTION trigger is.</summary>
+        /// hinted swipe. A turn hint covers the junction square, where the DIRECTION trigger is, and
+        /// belongs to the straight the turn leads into (its entry, behind local -z): that straight
+        /// stays while the runner leaves the square, so the hint's OnTriggerExit hides it.</summary>
         public static GameObject[] TutorialStraights()
         {
             const int L = 60;
-            float h = L / 2f, atTurn = h + TurnWidth / 2f;
+            float h = L / 2f, entry = -h - TurnWidth / 2f;
             Vector3 square = new Vector3(TurnWidth, 2, TurnWidth), gate = new Vector3(RoadWidth, 2, 1);
-            Straight up = NewStraight("TutorialJump", L, StraightUsage.None);
-            Floor(up, RoadUnitType.ShiQiao_Normals, -h, 0);
-            Floor(up, RoadUnitType.ShiQiao_Normals, 0, h);
+            Straight up = Tutorial("TutorialJump", L);
             Piece(up, RoadUnitType.Floor, "ShowBeginnerTurnUp", new Vector3(0, Top + 1, -8), gate, true);
-            Piece(up, RoadUnitType.Floor, "SMALLBARRIER", new Vector3(0, Top + 0.25f, -4), new Vector3(RoadWidth, 0.5f, 0.6f), true);
-            Piece(up, RoadUnitType.Floor, "ShowBeginnerTurnRight", new Vector3(0, Top + 1, atTurn), square, true);
-            Straight down = NewStraight("TutorialSlide", L, StraightUsage.None);
-            Floor(down, RoadUnitType.ShiQiao_Normals, -h, 0);
-            Floor(down, RoadUnitType.ShiQiao_Normals, 0, h);
+            Piece(up, RoadUnitType.Floor, "SMALLBARRIER", new Vector3(0, Top + 0.25f, -5.5f), new Vector3(RoadWidth, 0.5f, 0.6f), true);
+            Straight down = Tutorial("TutorialSlide", L);
             Piece(down, RoadUnitType.Floor, "ShowBeginnerTurnDown", new Vector3(0, Top + 1, -8), gate, true);
-            Piece(down, RoadUnitType.Floor, "SMALLBARRIER", new Vector3(0, Top + 1.75f, -4), new Vector3(RoadWidth, 1.5f, 0.6f), true);
-            Piece(down, RoadUnitType.Floor, "ShowBeginnerTurnLeft", new Vector3(0, Top + 1, atTurn), square, true);
-            Straight tilt = NewStraight("TutorialTilt", L, StraightUsage.None);
-            Floor(tilt, RoadUnitType.ShiQiao_Normals, -h, 0);
-            Floor(tilt, RoadUnitType.ShiQiao_Normals, 0, h);
+            Piece(down, RoadUnitType.Floor, "SMALLBARRIER", new Vector3(0, Top + 1.9f, -4), new Vector3(RoadWidth, 1.5f, 0.6f), true);
+            Piece(down, RoadUnitType.Floor, "ShowBeginnerTurnRight", new Vector3(0, Top + 1, entry), square, true);
+            Straight tilt = Tutorial("TutorialTilt", L);
+            Piece(tilt, RoadUnitType.Floor, "ShowBeginnerTurnLeft", new Vector3(0, Top + 1, entry), square, true);
             Piece(tilt, RoadUnitType.Floor, "ShowBeginnerTurnGravity", new Vector3(0, Top + 1, -h + 8), gate, true);
             Piece(tilt, RoadUnitType.ShiQiao_ShiZhuTiao, "GF_SHIQIAOTIAO", new Vector3(1.6f, Top + 1, 0), new Vector3(0.6f, 2, 1.2f), true);
             Piece(tilt, RoadUnitType.Floor, "ShowBeginnerEnd", new Vector3(0, Top + 1, h - 5), gate, true);
@@ -147,6 +142,16 @@ namespace Host
         }
 
         public static readonly RoadTurn[] TutorialTurns = { RoadTurn.Right, RoadTurn.Left, RoadTurn.Right };
+
+        /// <summary>A plain stone-bridge straight with a lantern, for the tutorial to add its gates to.</summary>
+        static Straight Tutorial(string name, int length)
+        {
+            Straight s = NewStraight(name, length, StraightUsage.None);
+            Floor(s, RoadUnitType.ShiQiao_Normals, -length / 2f, 0);
+            Floor(s, RoadUnitType.ShiQiao_Normals, 0, length / 2f);
+            Piece(s, RoadUnitType.ZhuangShi_DengLong, "Untagged", new Vector3(-3, Top + 1.5f, 0), new Vector3(0.5f, 3, 0.5f), null);
+            return s;
+        }
 
         /// <summary>A straight template: inactive (it is data, never run) with two revive points.</summary>
         static Straight NewStraight(string name, int length, StraightUsage usage)

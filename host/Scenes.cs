@@ -3,8 +3,8 @@
  * reach through a public field or by name, with the game's own components on it and the fields set.
  * Art is blank: placeholder renderers, animation clips with a name and a length, audio clips with a
  * name. Register() puts both builders into EngineHost.Scenes, so Application.LoadLevel(Async) builds
- * them; tests call the same methods. Every object is created inactive and switched on, in creation
- * order, only when the whole scene is wired, so Awake and OnEnable see their fields set, as in Unity.
+ * them (tests do the same); the stand-in holds Awake and OnEnable back until a scene is built, as
+ * Unity does when it loads a scene file, so the builders may set fields after AddComponent.
  */
 using System.Collections.Generic;
 using UnityEngine;
@@ -27,6 +27,7 @@ namespace Host
         /// RandomMap; LoadingCtrl runs the player model across the screen with the progress.</summary>
         public static void BuildLoading()
         {
+            Roots.Clear();
             Obj("Camera").AddComponent<Camera>();
             Obj("LoadingGameScence").AddComponent<LoadingGameScence>();
             LoadingCtrl ctrl = Obj("LoadingCtrl").AddComponent<LoadingCtrl>();
@@ -34,24 +35,23 @@ namespace Host
             ctrl.GO_EndPos = At(Obj("EndPos"), 3, 0, 5);
             ctrl.GO_PlayerModel = Model(Obj("PlayerModel"), ("run", 0.8f));
             Obj("LoadingIcon").AddComponent<LoadingAnim>();
-            Activate();
         }
 
         /// <summary>The game scene RandomMap: menu, run, road builder, runner, catchers, screens.</summary>
         public static void BuildGame()
         {
-            GameObject prefabs = Obj("Prefabs", null, false);   // stands for the project's prefab assets
+            Roots.Clear();
             SystemControl sys = Obj("SystemControl").AddComponent<SystemControl>();
             AndroidPlugins android = Obj("AndroidPlugins").AddComponent<AndroidPlugins>();
             MusicManager music = Music(sys);
 
             // cameras and the runner
-            Camera mainCamera = At(Obj("Main Camera"), 0, 2, 34, 8, 180).AddComponent<Camera>();
+            Camera mainCamera = At(Obj("Main Camera"), 0, 2, 42, 8, 180).AddComponent<Camera>();
             mainCamera.tag = "MainCamera";
             Camera particleCamera = Obj("ParticleCamera").AddComponent<Camera>();
             GameObject uiRoot = Obj("UI Root");
             Camera uiCamera = Obj("Camera", uiRoot).AddComponent<Camera>();
-            GameObject playerGo = At(Obj("Player"), 0, 2, 20);
+            GameObject playerGo = At(Obj("Player"), 0, 2, 30);
             playerGo.tag = "PLAYER";
             CharacterController cc = playerGo.AddComponent<CharacterController>();
             cc.center = new Vector3(0, 0.75f, 0);    // feet 0.25 below the origin, as in the slide shape
@@ -65,7 +65,7 @@ namespace Host
             GameObject gestures = Obj("GestureObj", playerGo);
             foreach (string hint in new[] { "TurnUp", "TurnDown", "TurnLeft", "TurnRight", "MobileShake" })
                 Model(Obj(hint, gestures, false), ("show", 1.0f));
-            AimFollowPlayer aim = At(Obj("AimFollowPlayer"), 0, 2.5f, 20).AddComponent<AimFollowPlayer>();
+            AimFollowPlayer aim = At(Obj("AimFollowPlayer"), 0, 2.5f, 30).AddComponent<AimFollowPlayer>();
             aim.Player = playerGo.transform;
             aim.PositionFollow = aim.RotationFollow = aim.Smooth = true;
             SmartCamera smart = mainCamera.gameObject.AddComponent<SmartCamera>();
@@ -97,7 +97,7 @@ namespace Host
             foreach (GameObject s in beginner.Straights) s.transform.parent = beginner.transform;
             beginner.Turns = Roads.TutorialTurns;
             beginner.PlayerIns = player;
-            units.UnitPrefabs = UnitPrefabs(prefabs, sys);
+            units.UnitPrefabs = UnitPrefabs();
             map.SystemControlIns = sys;
             map.PlayerControl = control;
             map.BeginnerCtrl = beginner;
@@ -106,26 +106,27 @@ namespace Host
             map.ScenceChangeCount = 1;
             map.CleanExpired = true;
             map.RoadUnitLength = map.ShiQiaoWidth = map.MuQiaoWidth = map.ShiTaiWidth = Roads.TurnWidth;
-            map.go_RightDirction_ShiQiao = Turn(prefabs, "TurnRoad_ShiQiao", "WANDAO");
-            map.go_RightDirction_MuQiao = Turn(prefabs, "TurnRoad_MuQiao", "WANDAO");
-            map.go_RightDirction_ShiTai = Turn(prefabs, "TurnRoad_ShiTai", "WANDAO");
-            map.go_DoubleDirection_ShiQiao = Turn(prefabs, "SanRoad_ShiQiao", "SAN");
-            map.go_DoubleDirection_MuQiao = Turn(prefabs, "SanRoad_MuQiao", "SAN");
-            map.go_DoubleDirection_ShiTai = Turn(prefabs, "SanRoad_ShiTai", "SAN");
+            map.go_RightDirction_ShiQiao = Turn("TurnRoad_ShiQiao", "WANDAO");
+            map.go_RightDirction_MuQiao = Turn("TurnRoad_MuQiao", "WANDAO");
+            map.go_RightDirction_ShiTai = Turn("TurnRoad_ShiTai", "WANDAO");
+            map.go_DoubleDirection_ShiQiao = Turn("SanRoad_ShiQiao", "SAN");
+            map.go_DoubleDirection_MuQiao = Turn("SanRoad_MuQiao", "SAN");
+            map.go_DoubleDirection_ShiTai = Turn("SanRoad_ShiTai", "SAN");
             // the start area before the first straight (which begins at z 47.5): floor, then the triggers
             GameObject start = Obj("StartScence");
             Box(At(Obj("Floor", start), 0, -1.38f, 0), "Untagged", false, Roads.RoadWidth + 4, 1, 95);
-            Box(At(Obj("BeginCalculate", start), 0, 0, 30), "BEGINCALCULATE", true, Roads.RoadWidth, 4, 1);
+            Box(At(Obj("BeginCalculate", start), 0, 0, 45), "BEGINCALCULATE", true, Roads.RoadWidth, 4, 1);
             Box(At(Obj("HideStart", start), 0, 0, 52), "HIDESTART", true, Roads.RoadWidth, 4, 1);
             map.StartScence = start;
             WaterManager water = At(Obj("Water"), 0, -3, 0).AddComponent<WaterManager>();
             water.gameObject.AddComponent<MeshRenderer>();
 
-            // catchers: two pursuers behind the runner
+            // catchers: two pursuers behind the runner (no CATCHER trigger: PlayerCatcher.Init first
+            // puts them on the runner, which would end every run at its start)
             GameObject[] catchers = new GameObject[2];
             for (int i = 0; i < 2; i++)
             {
-                GameObject go = Box(Obj(i == 0 ? "CatcherLeft" : "CatcherRight"), "CATCHER", true, 1, 2, 1);
+                GameObject go = Obj(i == 0 ? "CatcherLeft" : "CatcherRight");
                 PlayerCatcher catcher = go.AddComponent<PlayerCatcher>();
                 catcher.SystemControlIns = sys;
                 catcher.CurrentAlign = i == 0 ? PlayerLocationAlign.Left : PlayerLocationAlign.Right;
@@ -175,8 +176,8 @@ namespace Host
             player.MusicManagerIns = music;
             player.MainCamera = mainCamera;
             player.ParticleCamera = particleCamera;
-            player.BaoXiangGoldAnim = Obj("BaoXiangGoldAnim", prefabs);
-            player.GoldStarAnim = Obj("GoldStarAnim", prefabs);
+            player.BaoXiangGoldAnim = Prefab("BaoXiangGoldAnim");
+            player.GoldStarAnim = Prefab("GoldStarAnim");
             player.StatisticsGameObject = stats.gameObject;
             player.MapManager = map;
             player.DifficultySpeeds = new[] { 10f, 11f, 12f, 13f, 14f };
@@ -209,8 +210,8 @@ namespace Host
             sys.MoneyTipForm_DirectBuy = PayForm(uiRoot, "MoneyTipForm_DirectBuy");
             sys.HelpUI = Obj("HelpUI", uiRoot, false);
             sys.HelpUI.AddComponent<helpUIControl>().gameVersion = Label(sys.HelpUI, "Version");
-            TaskScreen(sys, uiRoot, prefabs, player);
-            ChallengeScreens(sys, uiRoot, prefabs);
+            TaskScreen(sys, uiRoot, player);
+            ChallengeScreens(sys, uiRoot);
             sys.GamePauseUI = Obj("GamePauseUI", uiRoot, false);
             sys.GameFailUI = Obj("GameFailUI", uiRoot, false);
             sys.GameLevelUI = Obj("GameLevelUI", uiRoot, false);
@@ -236,8 +237,8 @@ namespace Host
             revive.ActivateTip = Obj("ActivateTip", sys.QueryReviveUI, false);
             sys.ReviveCountDownNum = Label(sys.QueryReviveUI, "CountDown");
             sys.GameObjectQueryGotoStore = Obj("QueryGotoStoreUI", uiRoot, false);
-            sys.GameTip_NewGamerEnd = Obj("GameTip_NewGamerEnd", uiRoot, false);
-            sys.GameTip_NewRecord = Obj("GameTip_NewRecord", uiRoot, false);
+            sys.GameTip_NewGamerEnd = Tip(uiRoot, "GameTip_NewGamerEnd", uiCamera);
+            sys.GameTip_NewRecord = Tip(uiRoot, "GameTip_NewRecord", uiCamera);
             sys.GameTip_DoGood = Obj("GameTip_DoGood", uiRoot, false);
             sys.GoldAnim = Obj("GoldAnim", uiRoot, false);
             sys.LostHPAnim = lostHp;
@@ -255,9 +256,9 @@ namespace Host
             sys.MusicManagerIns = music;
             sys.MapManager = map;
             sys.AndroidPlugin = android;
-            sys.BaoXiang = Box(Obj("BaoXiang", prefabs), "BAOXIANG", true, 1, 1, 1);
+            sys.BaoXiang = Box(Prefab("BaoXiang"), "BAOXIANG", true, 1, 1, 1);
             sys.BaoXiang.AddComponent<BaoXiang>();
-            sys.CiTie = Box(Obj("CiTie", prefabs), "CITIE", true, 1, 1, 1);
+            sys.CiTie = Box(Prefab("CiTie"), "CITIE", true, 1, 1, 1);
             sys.CiTie.AddComponent<CiTie>();
             sys.CoinMaterial_Yellow = new Material(Shader.Find("Diffuse")) { name = "CoinYellow" };
             sys.CoinMaterial_Blue = new Material(Shader.Find("Diffuse")) { name = "CoinBlue" };
@@ -267,7 +268,6 @@ namespace Host
             sys.StartScence = start;
             sys.waitingLight = waitingLight;
             sys.RedWarnning = redWarning;
-            Activate();
         }
 
         /// <summary>MusicManager with its named clips; the background clips are long.</summary>
@@ -300,7 +300,7 @@ namespace Host
 
         /// <summary>The task and achievement screen: four task rows (TaskandAchManager adds the
         /// day's Task_* component to each) and eleven achievement rows with their Achievement_*.</summary>
-        static void TaskScreen(SystemControl sys, GameObject uiRoot, GameObject prefabs, Player player)
+        static void TaskScreen(SystemControl sys, GameObject uiRoot, Player player)
         {
             sys.TaskUI = Obj("TaskUI", uiRoot, false);
             Sprite(sys.TaskUI, "ShowTaskAnim");
@@ -324,8 +324,8 @@ namespace Host
                 achievements.AchievementInstance[i] = row;
                 manager.AchievementList[i] = (TaskMsgBase)row.AddComponent("Achievement_" + (i + 1));
             }
-            tasks.DrugImg = achievements.DrugImg = Sprite(prefabs, "DrugImg").gameObject;
-            tasks.GoldImg = achievements.GoldImg = Sprite(prefabs, "GoldImg").gameObject;
+            tasks.DrugImg = achievements.DrugImg = Prefab("DrugImg").AddComponent<UISprite>().gameObject;
+            tasks.GoldImg = achievements.GoldImg = Prefab("GoldImg").AddComponent<UISprite>().gameObject;
         }
 
         /// <summary>One list row: TaskMsg (its GetRewardButton sends GetReward to it) and the
@@ -344,7 +344,7 @@ namespace Host
         }
 
         /// <summary>The challenge (ranking) screen, its game-over screen and the post frame.</summary>
-        static void ChallengeScreens(SystemControl sys, GameObject uiRoot, GameObject prefabs)
+        static void ChallengeScreens(SystemControl sys, GameObject uiRoot)
         {
             GameObject ui = sys.ChallengeUI = Obj("ChallengeUI", uiRoot, false);
             ui.AddComponent<ChallengeClickMethod>();
@@ -355,7 +355,7 @@ namespace Host
             Label(top, "ChallengeClock");
             Label(top, "ChallengeTimes");
             GameObject players = Obj("PlayersContainer", ui, false);
-            GameObject node = Obj("PlayersNode", prefabs);
+            GameObject node = Prefab("PlayersNode");
             Label(node, "Ranking");
             Label(node, "PlayerName");
             Label(node, "Score");
@@ -409,9 +409,20 @@ namespace Host
             ChallengeGameOverUI_Control over = sys.ChallengeGameOverUI.AddComponent<ChallengeGameOverUI_Control>();
             over.gameSuccess = Obj("gameSuccess", sys.ChallengeGameOverUI, false);
             over.gameFail = Obj("gameFail", sys.ChallengeGameOverUI, false);
-            over.particles = Obj("SuccessParticles", prefabs);
+            over.particles = Prefab("SuccessParticles");
             sys.PostFrame = Obj("PostFrame", uiRoot, false);
             Label(Obj("MsgTipFrame", sys.PostFrame, false), "Label");
+        }
+
+        /// <summary>A tip that GoodTip fades in and out, then hides (its picture starts transparent).</summary>
+        static GameObject Tip(GameObject uiRoot, string name, Camera uiCamera)
+        {
+            GameObject go = Obj(name, uiRoot, false);
+            GoodTip tip = go.AddComponent<GoodTip>();
+            tip.LookAtCamera = uiCamera;
+            tip.goodTip = Obj("Picture", go);
+            tip.goodTip.AddComponent<MeshRenderer>().material.color = new Color(1, 1, 1, 0);
+            return go;
         }
 
         /// <summary>A pay form with the three operators' notes, which OperatorsChoose switches.</summary>
@@ -427,13 +438,13 @@ namespace Host
 
         /// <summary>One blank piece per RoadUnitType, indexed by it, as RoadUnitConfig takes them
         /// from the pool; the Coin piece carries Coin and its Model child.</summary>
-        static GameObject[] UnitPrefabs(GameObject prefabs, SystemControl sys)
+        static GameObject[] UnitPrefabs()
         {
             var types = (RoadUnitType[])System.Enum.GetValues(typeof(RoadUnitType));
             GameObject[] units = new GameObject[types.Length];
             foreach (RoadUnitType type in types)
             {
-                GameObject go = Obj(type.ToString(), prefabs);
+                GameObject go = Prefab(type.ToString());
                 go.AddComponent<MeshRenderer>();
                 if (type == RoadUnitType.Coin)
                 {
@@ -448,9 +459,9 @@ namespace Host
 
         /// <summary>A junction square (right turn WANDAO or T-junction SAN): floor, and the
         /// DIRECTION trigger whose centre is the lane centre of both roads leaving it.</summary>
-        static GameObject Turn(GameObject prefabs, string name, string tag)
+        static GameObject Turn(string name, string tag)
         {
-            GameObject go = Obj(name, prefabs);
+            GameObject go = Prefab(name);
             go.tag = tag;
             go.AddComponent<RoadTurnNode>();
             Box(At(Obj("Floor", go), 0, 3.62f, 0), "Untagged", false, Roads.TurnWidth, 1, Roads.TurnWidth);
@@ -460,42 +471,32 @@ namespace Host
 
         // ---- small builders ----
 
-        static readonly List<GameObject> order = new List<GameObject>();
-        static readonly Dictionary<GameObject, bool> wanted = new Dictionary<GameObject, bool>();
+        /// <summary>The scene's root objects made by the last build (Program finds inactive objects through them).</summary>
+        public static readonly List<GameObject> Roots = new List<GameObject>();
 
-        /// <summary>The object at `path` under `parent` (a root when null), made with any missing
-        /// step; a new object starts inactive and gets `active` (steps: true) when Activate() runs.</summary>
+        /// <summary>The object at `path` under `parent` (a new root when null), made with any
+        /// missing step; a new leaf is left inactive when `active` is false.</summary>
         static GameObject Obj(string path, GameObject parent = null, bool active = true)
         {
             string[] names = path.Split('/');
-            GameObject go = null;
-            for (int i = 0; i < names.Length; i++, parent = go)
+            GameObject go = parent;
+            for (int i = 0; i < names.Length; i++)
             {
-                Transform found = parent != null ? parent.transform.Find(names[i]) : RootNamed(names[i]);
+                Transform found = go != null ? go.transform.Find(names[i]) : null;
                 if (found != null) { go = found.gameObject; continue; }
-                go = new GameObject(names[i]);
-                go.SetActive(false);
-                if (parent != null) go.transform.parent = parent.transform;
-                order.Add(go);
-                wanted[go] = active || i < names.Length - 1;
+                GameObject made = new GameObject(names[i]);
+                if (go != null) made.transform.parent = go.transform;
+                else Roots.Add(made);
+                if (!active && i == names.Length - 1) made.SetActive(false);
+                go = made;
             }
             return go;
         }
 
-        static Transform RootNamed(string name)
+        /// <summary>A prefab: outside the scene, live only in the copies Instantiate makes.</summary>
+        static GameObject Prefab(string name)
         {
-            foreach (GameObject go in order)
-                if (go != null && go.transform.parent == null && go.name == name) return go.transform;
-            return null;
-        }
-
-        /// <summary>Switches the scene on, parents before children, then forgets it.</summary>
-        static void Activate()
-        {
-            foreach (GameObject go in order)
-                if (go != null && wanted[go]) go.SetActive(true);
-            order.Clear();
-            wanted.Clear();
+            return EngineHost.NewPrefab(name);
         }
 
         static GameObject At(GameObject go, float x, float y, float z, float pitch = 0, float yaw = 0)
@@ -532,14 +533,13 @@ namespace Host
         {
             go.AddComponent<MeshRenderer>();
             Animation animation = go.AddComponent<Animation>();
-            foreach (var clip in clips) animation.AddClip(EngineHost.Clip(clip.name, clip.length), clip.name);
-            animation.clip = animation[clips[0].name].clip;
+            foreach (var clip in clips) animation.AddClip(new AnimationClip(clip.name, clip.length), clip.name);
             return go;
         }
 
         static AudioClip Sound(string name, float length)
         {
-            return EngineHost.Sound(name, length);
+            return new AudioClip(name, length);
         }
     }
 }
