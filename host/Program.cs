@@ -164,8 +164,12 @@ namespace Host
                 o.AppendLine(string.Format(CultureInfo.InvariantCulture, "road: {0} (layout {1})  next junction at ({2:0.0}, {3:0.0})  passed roads not yet pooled: {4}",
                     map.CurrentScenceType, map.ScenceDiffcultyCurrentIndex, map.go_NextTurn.transform.position.x, map.go_NextTurn.transform.position.z, map.go_ExpiredRoads.Count));
             foreach (GameObject screen in open)
+            {
                 foreach (UILabel label in screen.GetComponentsInChildren<UILabel>())
                     o.AppendLine("label " + Path(label.transform, screen.transform) + ": " + label.text);
+                foreach (UIInput input in screen.GetComponentsInChildren<UIInput>())
+                    o.AppendLine("input " + Path(input.transform, screen.transform) + ": " + input.value);
+            }
             return o.ToString();
         }
 
