@@ -44,7 +44,7 @@ namespace Host
             Scenes.Register();
             EngineHost.LoadLevel(Scenes.Loading);
             if (pastTutorial) DataManager.GetInstance().BeginnerEnd();
-            for (float t = 0; t < 30 && (SystemControl.Instance == null || MapUpdate.Instance == null); t += EngineHost.FrameTime)
+            for (float t = 0; t < 30 && (Application.loadedLevelName != Scenes.Game || SystemControl.Instance == null || MapUpdate.Instance == null); t += EngineHost.FrameTime)
                 EngineHost.Frame();
             EngineHost.Frame();
         }

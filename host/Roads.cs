@@ -16,7 +16,7 @@ namespace Host
     {
         public const int TurnWidth = 8;        // junction square, = MapUpdate.*Width
         public const float RoadWidth = 4f;     // runner's band is 2 x 1.2 around the centre line
-        const float Top = 4.12f;               // floor surface
+        public const float Top = 4.12f;        // floor surface
         const float RunY = Top + 0.25f;        // runner's origin when grounded
 
         /// <summary>The pieces one scenery type is made of: floor, two hazards that cost a heart,
@@ -53,8 +53,10 @@ namespace Host
         }
 
         /// <summary>A root holding three ScenceCfg layouts, easy to hard (MapUpdate switches at
-        /// its ScenceDiffcultyMeters). Level 0 keeps the centre line clear; level 1 adds a small
-        /// barrier to jump and a bar to slide under; level 2 also breaks the floor over water.</summary>
+        /// its ScenceDiffcultyMeters); a T-junction's harder road (the *_T1) is one level up. Level 0
+        /// keeps the centre line clear; level 1 adds a small barrier to jump (it costs a heart);
+        /// level 2 adds a bar to slide under and a break in the floor over water (both end the run).
+        /// Obstacles lie ahead of the revive points, with room to react.</summary>
         public static GameObject Layouts()
         {
             GameObject root = new GameObject("Layouts");
@@ -88,27 +90,30 @@ namespace Host
             float h = length / 2f;
             Kit a = Kits[from], b = Kits[to];
             Straight s = NewStraight(from == to ? from + "Road" : from + "To" + to, length, usage);
-            float bar = 2, water = h * 0.6f;
+            float bar = h / 3 + 4, water = h * 2 / 3 + 2;
+            var obstacles = new List<float>();
             Floor(s, a.Floor, -h, 0);
             if (level < 2) Floor(s, b.Floor, 0, h);
             else
             {
-                Floor(s, b.Floor, 0, water - 1.5f);                                         // broken floor: jump the water
+                Floor(s, b.Floor, 0, water - 1.5f);
                 Floor(s, b.Floor, water + 1.5f, h);
                 Piece(s, RoadUnitType.Floor, "WATER", new Vector3(0, Top - 1.5f, water), new Vector3(RoadWidth, 1, 3), true);
+                Piece(s, RoadUnitType.Floor, "BARRIER", new Vector3(0, Top + 1.9f, bar), new Vector3(RoadWidth, 1.5f, 0.6f), true);
+                obstacles.AddRange(new[] { water, bar });
+            }
+            if (level >= 1)
+            {
+                Piece(s, RoadUnitType.Floor, "SMALLBARRIER", new Vector3(0, Top + 0.25f, 0), new Vector3(RoadWidth, 0.5f, 0.6f), true);
+                obstacles.Add(0);
             }
             Piece(s, a.HitA, a.HitATag, new Vector3(1.6f, Top + 1, -h / 3), new Vector3(0.6f, 2, 1.2f), true);
             Piece(s, b.HitB, b.HitBTag, new Vector3(-1.6f, Top + 1, h / 3), new Vector3(0.6f, 2, 1.2f), true);
             Piece(s, b.Gap, b.GapTag, new Vector3(2.4f, Top - 0.5f, h * 2 / 3), new Vector3(0.8f, 1, 2), true);
             Piece(s, a.Deco, "Untagged", new Vector3(-3, Top + 1.5f, -h / 2), new Vector3(0.5f, 3, 0.5f), null);
             Piece(s, b.Deco, "Untagged", new Vector3(3, Top + 1.5f, h / 2), new Vector3(0.5f, 3, 0.5f), null);
-            if (level >= 1)
-            {
-                Piece(s, RoadUnitType.Floor, "SMALLBARRIER", new Vector3(0, Top + 0.25f, -h / 4), new Vector3(RoadWidth, 0.5f, 0.6f), true);
-                Piece(s, RoadUnitType.Floor, "BARRIER", new Vector3(0, Top + 1.9f, bar), new Vector3(RoadWidth, 1.5f, 0.6f), true);
-            }
             for (float z = -h + 6; z < h - 4; z += 7)
-                if (level == 0 || (Mathf.Abs(z + h / 4) > 2 && Mathf.Abs(z - bar) > 2 && Mathf.Abs(z - water) > 3)) Coin(s, z);
+                if (obstacles.TrueForAll(o => Mathf.Abs(z - o) > 3)) Coin(s, z);
             s.Item_CiTiePosition = Mark(s, "CiTiePosition", new Vector3(0, RunY + 0.3f, -h + 3));
             s.Item_BaoXiangPosition = Mark(s, "BaoXiangPosition", new Vector3(0, RunY + 0.3f, h - 3));
             return s.gameObject;
@@ -163,7 +168,7 @@ namespace Host
             s.Usage = usage;
             float h = length / 2f;
             s.PlayerRevivePosition = new List<GameObject> {
-                Mark(s, "Revive", new Vector3(0, RunY + 0.5f, -h + 4)), Mark(s, "Revive", new Vector3(0, RunY + 0.5f, 0)) };
+                Mark(s, "Revive", new Vector3(0, RunY + 0.5f, -h + 4)), Mark(s, "Revive", new Vector3(0, RunY + 0.5f, -h / 2)) };
             return s;
         }
 

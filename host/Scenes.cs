@@ -57,7 +57,7 @@ namespace Host
             cc.center = new Vector3(0, 0.75f, 0);    // feet 0.25 below the origin, as in the slide shape
             cc.height = 2;
             cc.radius = 0.5f;
-            CharacterMotor motor = playerGo.AddComponent<CharacterMotor>();
+            playerGo.AddComponent<CharacterMotor>();
             Player player = playerGo.AddComponent<Player>();
             PlayerControl control = playerGo.AddComponent<PlayerControl>();
             playerGo.AddComponent<GestureTriger>();
@@ -114,7 +114,7 @@ namespace Host
             map.go_DoubleDirection_ShiTai = Turn("SanRoad_ShiTai", "SAN");
             // the start area before the first straight (which begins at z 47.5): floor, then the triggers
             GameObject start = Obj("StartScence");
-            Box(At(Obj("Floor", start), 0, -1.38f, 0), "Untagged", false, Roads.RoadWidth + 4, 1, 95);
+            Box(At(Obj("Floor", start), 0, map.defaultY + Roads.Top - 0.5f, 0), "Untagged", false, Roads.RoadWidth + 4, 1, 95);
             Box(At(Obj("BeginCalculate", start), 0, 0, 45), "BEGINCALCULATE", true, Roads.RoadWidth, 4, 1);
             Box(At(Obj("HideStart", start), 0, 0, 52), "HIDESTART", true, Roads.RoadWidth, 4, 1);
             map.StartScence = start;
@@ -464,7 +464,7 @@ namespace Host
             GameObject go = Prefab(name);
             go.tag = tag;
             go.AddComponent<RoadTurnNode>();
-            Box(At(Obj("Floor", go), 0, 3.62f, 0), "Untagged", false, Roads.TurnWidth, 1, Roads.TurnWidth);
+            Box(At(Obj("Floor", go), 0, Roads.Top - 0.5f, 0), "Untagged", false, Roads.TurnWidth, 1, Roads.TurnWidth);
             Box(At(Obj("Direction", go), 0, 5, 0), "DIRECTION", true, Roads.TurnWidth, 4, Roads.TurnWidth);
             return go;
         }
