@@ -58,7 +58,7 @@ namespace Host
             {
                 case "wait": EngineHost.Run(Number(w[1])); break;
                 case "tap": Tap(Find(w[1]), w[2], w.Length > 3 ? Find(w[3]) : null); break;
-                case "type": Find(w[1]).GetComponent<UIInput>().value = line.Substring(line.IndexOf(w[1]) + w[1].Length).Trim(); break;
+                case "type": Find(w[1]).GetComponent<UIInput>().value = w.Length > 2 ? line.Split(' ', 3, StringSplitOptions.RemoveEmptyEntries)[2] : ""; break;
                 case "swipe": Swipe(w[1]); break;
                 case "tilt": EngineHost.SetAcceleration(new Vector3(Number(w[1]), 0, 0)); break;
                 case "key": Key(w[1]); break;
