@@ -146,7 +146,6 @@ namespace Host
             gameControl.TaskName = Label(gameControl.TaskFinishTips, "TaskName");
             gameControl.ChallengeMeterCount = Obj("ChallengeMeterCount", gameUI, false);
             gameControl.ChallengeMeter = Label(gameControl.ChallengeMeterCount, "ChallengeMeter");
-            Obj("PauseButton", gameUI).AddComponent<UIButton>();
             HeartsControl heartsControl = Obj("Hearts", gameUI).AddComponent<HeartsControl>();
             heartsControl.hearts = new GameObject[10];
             for (int i = 0; i < 10; i++) heartsControl.hearts[i] = Sprite(heartsControl.gameObject, "Heart" + i).gameObject;
@@ -201,8 +200,6 @@ namespace Host
 
             // screens
             sys.MainUI = Obj("MainUI", uiRoot, false);
-            foreach (string button in new[] { "StartButton", "StoreButton", "TaskButton", "ChallengeButton", "HelpButton", "LevelButton", "GiftButton" })
-                Obj(button, sys.MainUI).AddComponent<UIButton>();
             sys.GameUI = gameUI;
             sys.ActiveGameForm = PayForm(uiRoot, "ActiveGameForm");
             sys.QueryBuyDragUI = PayForm(uiRoot, "QueryBuyDragUI");
@@ -227,10 +224,12 @@ namespace Host
             store.AndroidPlugin = android;
             store.player = player;
             sys.StoreGold = store.TotalGoldCount = Label(sys.StoreUI, "Gold");
-            store.BloodLevelSprite = Sprite(sys.StoreUI, "Blood/Level"); store.BloodCost = Label(sys.StoreUI, "Blood/Cost"); store.BloodDescribe = Sprite(sys.StoreUI, "Blood/Describe");
-            store.JewelLevelSprite = Sprite(sys.StoreUI, "Jewel/Level"); store.JewelCost = Label(sys.StoreUI, "Jewel/Cost"); store.JewelDescribe = Sprite(sys.StoreUI, "Jewel/Describe");
-            store.MagnetLevelSprite = Sprite(sys.StoreUI, "Magnet/Level"); store.MagnetCost = Label(sys.StoreUI, "Magnet/Cost"); store.MagnetDescribe = Sprite(sys.StoreUI, "Magnet/Describe");
-            store.CoinsLevelSprite = Sprite(sys.StoreUI, "Coins/Level"); store.CoinsCost = Label(sys.StoreUI, "Coins/Cost"); store.CoinsDescribe = Sprite(sys.StoreUI, "Coins/Describe");
+            (UISprite, UILabel, UISprite) Item(string name) =>
+                (Sprite(sys.StoreUI, name + "/Level"), Label(sys.StoreUI, name + "/Cost"), Sprite(sys.StoreUI, name + "/Describe"));
+            (store.BloodLevelSprite, store.BloodCost, store.BloodDescribe) = Item("Blood");
+            (store.JewelLevelSprite, store.JewelCost, store.JewelDescribe) = Item("Jewel");
+            (store.MagnetLevelSprite, store.MagnetCost, store.MagnetDescribe) = Item("Magnet");
+            (store.CoinsLevelSprite, store.CoinsCost, store.CoinsDescribe) = Item("Coins");
             sys.QueryReviveUI = Obj("QueryReviveUI", uiRoot, false);
             ReviveForm revive = sys.QueryReviveUI.AddComponent<ReviveForm>();
             revive.DrugCount = Label(sys.QueryReviveUI, "DrugCount");
