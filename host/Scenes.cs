@@ -302,8 +302,8 @@ namespace Host
         static void TaskScreen(SystemControl sys, GameObject uiRoot, Player player)
         {
             sys.TaskUI = Obj("TaskUI", uiRoot, false);
-            Sprite(sys.TaskUI, "ShowTaskAnim");
-            Sprite(sys.TaskUI, "ShowAchievementAnim");
+            Sprite(sys.TaskUI, "ShowTaskAnim").gameObject.AddComponent<UITweener>();          // the tabs, tweened by SystemControl
+            Sprite(sys.TaskUI, "ShowAchievementAnim").gameObject.AddComponent<UITweener>();
             sys.TaskContainer = Obj("TaskContainer", sys.TaskUI);
             sys.AchievementContainer = Obj("AchievementContainer", sys.TaskUI, false);
             TaskLoad tasks = sys.TaskContainer.AddComponent<TaskLoad>();
