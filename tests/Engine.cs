@@ -1,7 +1,12 @@
-// Each test starts on an empty engine with a new, empty PlayerPrefs file; the engine is one
-// static world, so the tests run one at a time.
+// Each test starts as a new launch of the program would: an empty engine, a new, empty
+// PlayerPrefs file, and the game's static fields as they were before any test ran. The engine is
+// one static world, so the tests run one at a time.
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.CompilerServices;
 using UnityEngine;
 using Xunit;
 
@@ -11,8 +16,25 @@ public abstract class EngineTest : IDisposable
 {
     protected readonly string Folder = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
 
+    static readonly List<(FieldInfo field, object value)> Statics = FreshStatics();
+
+    static List<(FieldInfo, object)> FreshStatics()
+    {
+        Type[] types = typeof(SystemControl).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters).ToArray();
+        foreach (Type t in types)
+        {
+            RuntimeHelpers.RunClassConstructor(t.TypeHandle);
+        }
+        return types.SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+            .Where(f => !f.IsLiteral && !f.IsInitOnly).Select(f => (f, f.GetValue(null))).ToList();
+    }
+
     protected EngineTest()
     {
+        foreach ((FieldInfo field, object value) in Statics)
+        {
+            field.SetValue(null, value);
+        }
         Directory.CreateDirectory(Folder);
         EngineHost.Reset();
         EngineHost.PrefsFolder = Folder;

@@ -1,0 +1,149 @@
+// The run, played through the scenes as the host builds them and the stand-in's frame loop.
+using System;
+using Host;
+using UnityEngine;
+using Xunit;
+
+public class RunTests : EngineTest
+{
+    static SystemControl Sys { get { return SystemControl.Instance; } }
+    static Transform Runner { get { return Sys.Trans_Player; } }
+    static Player RunnerPlayer { get { return Runner.GetComponent<Player>(); } }
+
+    static void Do(string command)
+    {
+        Program.Command(command);
+    }
+
+    static bool RunUntil(Func<bool> done, float seconds)
+    {
+        for (float t = 0; t < seconds; t += EngineHost.FrameTime)
+        {
+            if (done()) return true;
+            EngineHost.Frame();
+        }
+        return done();
+    }
+
+    static void StartRun()
+    {
+        Program.Start(true);
+        Do("tap SystemControl DoStartGame");
+        Assert.True(RunUntil(() => Sys.CurrentState == GameState.Normal, 10));
+    }
+
+    static string OpenWay()
+    {
+        return MapUpdate.Instance.go_NexeLeftRoad != null ? "left" : "right";
+    }
+
+    [Fact]
+    public void LaunchReachesTheMainMenuWithItsMusic()
+    {
+        Program.Start(false);
+
+        Assert.Equal(GameState.Menu, Sys.CurrentState);
+        Assert.True(Sys.MainUI.activeInHierarchy);
+        Assert.True(DataManager.IsBeginner);
+        Assert.Contains("menu playing, not muted", Program.Show());
+    }
+
+    [Fact]
+    public void StartedRunBuildsTheRoadAndCountsDistance()
+    {
+        Program.Start(true);
+        Do("tap SystemControl DoStartGame");
+        Assert.Equal(GameState.PrepareRun, Sys.CurrentState);
+        Assert.True(Sys.RedWarnning.activeSelf);
+
+        Do("wait 5");
+
+        Assert.Equal(GameState.Normal, Sys.CurrentState);
+        Assert.True(MapUpdate.Instance.GetCurrentMetersRun() > 10);
+        Assert.True(Sys.Statics3dIns.CurrentScore > 0 || Sys.Statics3dIns.CurrentMeter > 10);
+        Straight road = MapUpdate.Instance.go_CurrentRoad.GetComponent<Straight>();
+        Assert.NotEmpty(road.ChildrensComponent);
+        Assert.NotNull(MapUpdate.Instance.go_NextTurn);
+    }
+
+    [Fact]
+    public void SwipeUpJumpsAndLandsAndSwipeDownSlides()
+    {
+        StartRun();
+        float floor = Runner.position.y;
+
+        Do("swipe up");
+        Assert.True(RunUntil(() => Runner.position.y > floor + 0.5f, 1));
+        Do("swipe up");
+        Assert.True(RunUntil(() => Runner.GetComponent<CharacterMotor>().grounded && Math.Abs(Runner.position.y - floor) < 0.01f, 3));
+        Assert.Equal(1, DataManager.SaveJumpCount);
+        Assert.Equal(1, PlayerPrefs.GetInt("Key_SaveJumpCount_Ach"));
+
+        float height = Runner.GetComponent<CharacterController>().height;
+        Do("swipe down");
+        Assert.Equal("tang", Runner.GetComponent<PlayerControl>().GetCurrentAnimName());
+        Assert.True(Runner.GetComponent<CharacterController>().height < height);
+        Assert.Equal(1, DataManager.SaveRollCount);
+    }
+
+    [Fact]
+    public void SwipeAtAJunctionTurnsAndRunningOnDrops()
+    {
+        StartRun();
+        Assert.True(RunUntil(() => RunnerPlayer.enableDirection, 30));
+        Do("swipe " + OpenWay());
+        Do("wait 1");
+        Assert.Contains(Mathf.RoundToInt(Runner.eulerAngles.y), new[] { 90, 270 });
+        Assert.True(RunUntil(() => MapUpdate.Instance.go_ExpiredRoads.Count == 0, 5));
+
+        Assert.True(RunUntil(() => RunnerPlayer.enableDirection, 30));
+        Assert.True(RunUntil(() => Sys.CurrentState == GameState.QueryRevive, 10));
+    }
+
+    [Fact]
+    public void TurningOnChangesTheScenery()
+    {
+        StartRun();
+        MapUpdate.Instance.ScenceChangeCount = 0;
+        Assert.Equal(ScenceType.ShiQiao, MapUpdate.Instance.CurrentScenceType);
+        // The next scenery is drawn at random at each junction: 8 draws all giving ShiQiao again
+        // would take a 1 in 6561 chance.
+        for (int turns = 0; turns < 8 && MapUpdate.Instance.CurrentScenceType == ScenceType.ShiQiao; turns++)
+        {
+            Assert.True(RunUntil(() => RunnerPlayer.enableDirection, 30));
+            Do("swipe " + OpenWay());
+            Do("wait 1");
+        }
+        Assert.NotEqual(ScenceType.ShiQiao, MapUpdate.Instance.CurrentScenceType);
+    }
+
+    [Fact]
+    public void SwipeAwayFromAJunctionDoesNotTurn()
+    {
+        StartRun();
+        Do("swipe left");
+        Do("swipe right");
+        Do("wait 0.5");
+
+        Assert.Equal(0, Runner.eulerAngles.y, 0);
+    }
+
+    [Fact]
+    public void TiltSteersWithinTheBand()
+    {
+        StartRun();
+        Do("tilt 0.5");
+        Do("wait 0.1");
+        Assert.True(Runner.position.x > 0.3f);
+
+        Do("wait 0.5");
+        float edge = Runner.position.x;
+        Do("wait 0.3");
+        Assert.Equal(edge, Runner.position.x, 2);
+        Assert.True(edge < 2);
+
+        Do("tilt -0.5");
+        Do("wait 0.5");
+        Assert.True(Runner.position.x < -0.3f);
+    }
+}
