@@ -70,7 +70,7 @@ namespace UnityEngine
         internal void Tick(float dt)
         {
             bool active = enabled && gameObject.activeInHierarchy;
-            if (active && !wasActive && playAutomatically) Play();
+            if (active && !wasActive && playAutomatically && !isPlaying) Play();
             wasActive = active;
             if (!active) return;
             foreach (var s in states.Where(s => s.enabled))

@@ -94,7 +94,7 @@ namespace UnityEngine
     {
         internal static Touch[] touchList = new Touch[0];
         internal static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
-        internal static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
+        internal static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>(), tapped = new HashSet<KeyCode>();
         internal static bool mouse, mouseDown, mouseUp;
         public static int touchCount => touchList.Length;
         public static Touch[] touches => touchList.ToArray();
@@ -102,7 +102,10 @@ namespace UnityEngine
         public static Vector3 mousePosition { get; internal set; }
         public static Vector3 acceleration { get; internal set; }
         public static float GetAxis(string axisName) => axes.TryGetValue(axisName, out var v) ? v : 0f;
+        public static bool GetKey(KeyCode key) => held.Contains(key);
         public static bool GetKeyDown(KeyCode key) => down.Contains(key);
+        public static bool GetKeyUp(KeyCode key) => up.Contains(key);
+        public static bool GetMouseButton(int button) => button == 0 && mouse;
         public static bool GetMouseButtonDown(int button) => button == 0 && mouseDown;
         public static bool GetMouseButtonUp(int button) => button == 0 && mouseUp;
 
@@ -110,12 +113,14 @@ namespace UnityEngine
         internal static void EndFrame()
         {
             down.Clear(); up.Clear(); mouseDown = mouseUp = false;
+            foreach (var k in tapped) { held.Remove(k); up.Add(k); }   // a tapped key is released next frame
+            tapped.Clear();
             touchList = touchList.Where(t => t.phase != TouchPhase.Ended && t.phase != TouchPhase.Canceled)
                 .Select(t => { t.phase = TouchPhase.Stationary; t.deltaPosition = Vector2.zero; return t; }).ToArray();
         }
         internal static void Reset()
         {
-            touchList = new Touch[0]; axes.Clear(); held.Clear(); down.Clear(); up.Clear();
+            touchList = new Touch[0]; axes.Clear(); held.Clear(); down.Clear(); up.Clear(); tapped.Clear();
             mouse = mouseDown = mouseUp = false; mousePosition = acceleration = Vector3.zero;
         }
     }
@@ -205,7 +210,7 @@ namespace UnityEngine
     }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-    public sealed class RequireComponent : Attribute { public RequireComponent(Type requiredComponent) { } }
+    public sealed class RequireComponent : Attribute { internal readonly Type type; public RequireComponent(Type requiredComponent) { type = requiredComponent; } }
     public sealed class ExecuteInEditMode : Attribute { }
     public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } }
 }

@@ -2,7 +2,8 @@
 // phone — scene builders, the frame loop, input, settings — for the host program and the tests.
 //   PrefsFolder:     env UNITY_PREFS_DIR, else <program folder>/prefs (also persistentDataPath)
 //   ResourcesFolder: <program folder>/Resources
-//   LogFile:         env UNITY_LOG_FILE, else the log goes to standard error
+//   LogFile:         env UNITY_LOG_FILE, else the log goes to standard error (OnLog sees every line)
+//   UNITY_MUSIC_CONTROL: the activity's answer to getmusiccontrol ("1" when unset)
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -35,7 +36,8 @@ namespace UnityEngine
             int frames = (int)Math.Ceiling(seconds / FrameTime - 1e-4);
             for (int i = 0; i < frames && !HasQuit; i++) Frame();
         }
-        // Destroys everything (also DontDestroyOnLoad objects and prefabs), resets time, input and queues.
+        // Destroys everything (also DontDestroyOnLoad objects and prefabs), resets time, input, queues
+        // and the quit state, and re-reads the prefs file. Settings and Scenes stay.
         public static void Reset()
         {
             Loop.Reset();
@@ -60,8 +62,13 @@ namespace UnityEngine
         }
         public static void SetAcceleration(Vector3 acceleration) => Input.acceleration = acceleration;
         public static void SetAxis(string axisName, float value) => Input.axes[axisName] = value;
-        // GetKeyDown answers true during the next frame only.
-        public static void PressKey(KeyCode key) => Input.down.Add(key);
+        public static void SetKey(KeyCode key, bool pressed)
+        {
+            if (pressed && Input.held.Add(key)) Input.down.Add(key);
+            if (!pressed && Input.held.Remove(key)) Input.up.Add(key);
+        }
+        // A tap: GetKeyDown/GetKey during the next frame, GetKeyUp in the frame after.
+        public static void PressKey(KeyCode key) { SetKey(key, true); Input.tapped.Add(key); }
 
         // UnitySendMessage from the host: delivered at once to the named active object.
         public static void SendMessageTo(string objectName, string method, string arg) => Loop.Deliver(objectName, method, arg);

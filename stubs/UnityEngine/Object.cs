@@ -78,6 +78,9 @@ namespace UnityEngine
 
         public Component AddComponent(Type type)
         {
+            // As in Unity, [RequireComponent] types missing from the object are added first.
+            foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
+                if (GetComponent(r.type) == null) AddComponent(r.type);
             var c = AddRaw(type);
             if (c is MonoBehaviour mb) Loop.Sync(mb);
             return c;
@@ -117,12 +120,6 @@ namespace UnityEngine
                 Debug.LogError("SendMessage " + methodName + " has no receiver on " + name + "!");
         }
         public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
-        public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            bool any = false;
-            foreach (var g in Tree(false).ToArray()) any |= Loop.Send(g, methodName, value);
-            if (!any && options == SendMessageOptions.RequireReceiver) Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
-        }
 
         // Only active scene objects are found; a path "A/B/C" starts at a root object.
         public static GameObject Find(string name)
@@ -142,8 +139,6 @@ namespace UnityEngine
             return Loop.objects.FirstOrDefault(g => g.name == name && g.activeInHierarchy);
         }
         public static GameObject FindGameObjectWithTag(string tag) => Loop.objects.FirstOrDefault(g => g.tag == tag && g.activeInHierarchy);
-        public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
-        public static GameObject[] FindGameObjectsWithTag(string tag) => Loop.objects.Where(g => g.tag == tag && g.activeInHierarchy).ToArray();
 
         public Animation animation => GetComponent<Animation>();
         public Renderer renderer => GetComponent<Renderer>();
@@ -173,7 +168,6 @@ namespace UnityEngine
         public T GetComponentInChildren<T>() => go.GetComponentInChildren<T>();
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
         public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => go.SendMessage(methodName, value, options);
-        public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => go.BroadcastMessage(methodName, value, options);
 
         public Animation animation => go.animation;
         public Renderer renderer => go.renderer;

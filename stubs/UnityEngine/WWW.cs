@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.WWW and WWWForm: a real HTTP request (a POST of the form's fields as
-// application/x-www-form-urlencoded, or a GET) made by HttpClient on a background task. The
+// application/x-www-form-urlencoded) made by HttpClient on a background task. The
 // standard proxy variables (http_proxy...) apply as HttpClient reads them.
 using System;
 using System.Collections.Generic;
@@ -22,16 +22,13 @@ namespace UnityEngine
         volatile bool done;
         string body, failure;
 
-        public WWW(string url) : this(url, null) { }
         public WWW(string url, WWWForm form)
         {
-            this.url = url;
             Task.Run(async () =>
             {
                 try
                 {
-                    using var reply = form == null ? await client.GetAsync(url)
-                        : await client.PostAsync(url, new FormUrlEncodedContent(form.fields));
+                    using var reply = await client.PostAsync(url, new FormUrlEncodedContent(form.fields));
                     body = await reply.Content.ReadAsStringAsync();
                     if (!reply.IsSuccessStatusCode) failure = (int)reply.StatusCode + " " + reply.ReasonPhrase;
                 }
@@ -39,7 +36,6 @@ namespace UnityEngine
                 finally { done = true; }
             });
         }
-        public string url { get; }
         public bool isDone => done;
         public float progress => done ? 1f : 0f;
         public string error => done ? failure : null;
