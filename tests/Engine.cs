@@ -40,6 +40,27 @@ public abstract class EngineTest : IDisposable
         EngineHost.PrefsFolder = Folder;
     }
 
+    protected static SystemControl Sys { get { return SystemControl.Instance; } }
+    protected static Transform Runner { get { return Sys.Trans_Player; } }
+    protected static Player RunnerPlayer { get { return Runner.GetComponent<Player>(); } }
+
+    /// <summary>A command typed to the host.</summary>
+    protected static void Do(string command)
+    {
+        Host.Program.Command(command);
+    }
+
+    /// <summary>Runs frames until done, for at most the given game seconds.</summary>
+    protected static bool RunUntil(Func<bool> done, float seconds)
+    {
+        for (float t = 0; t < seconds; t += EngineHost.FrameTime)
+        {
+            if (done()) return true;
+            EngineHost.Frame();
+        }
+        return done();
+    }
+
     public void Dispose()
     {
         EngineHost.Reset();

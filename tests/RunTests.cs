@@ -6,25 +6,6 @@ using Xunit;
 
 public class RunTests : EngineTest
 {
-    static SystemControl Sys { get { return SystemControl.Instance; } }
-    static Transform Runner { get { return Sys.Trans_Player; } }
-    static Player RunnerPlayer { get { return Runner.GetComponent<Player>(); } }
-
-    static void Do(string command)
-    {
-        Program.Command(command);
-    }
-
-    static bool RunUntil(Func<bool> done, float seconds)
-    {
-        for (float t = 0; t < seconds; t += EngineHost.FrameTime)
-        {
-            if (done()) return true;
-            EngineHost.Frame();
-        }
-        return done();
-    }
-
     static void StartRun()
     {
         Program.Start(true);
