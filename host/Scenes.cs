@@ -267,6 +267,35 @@ namespace Host
             sys.StartScence = start;
             sys.waitingLight = waitingLight;
             sys.RedWarnning = redWarning;
+            MenuButtons(sys, uiRoot);
+        }
+
+        /// <summary>The 3D menu buttons, driven by MenuEvent: a touch carries the CLICK pointer in front
+        /// of MenuCamera (far from the roads) into the button's trigger, and the release clicks it.
+        /// Each sits at a screen corner, clear of the swipes that start at the centre.</summary>
+        static void MenuButtons(SystemControl sys, GameObject uiRoot)
+        {
+            Camera camera = At(Obj("MenuCamera"), 0, 500, 0).AddComponent<Camera>();
+            GameObject pointer = At(Obj("MenuPointer"), 0, 500, 0);
+            pointer.tag = "CLICK";
+            pointer.AddComponent<CharacterController>();
+            pointer.AddComponent<MenuEvent>().MenuCamera = camera;
+            Menu menu = Obj("Menu3D").AddComponent<Menu>();
+            menu.JuanZhuBackLight = Model(Obj("JuanZhuBackLight", menu.gameObject), ("JuanZhuBackLight", 0.5f), ("JuanZhuBackLightHide", 0.5f));
+            void MenuButton(GameObject parent, string tag, float x, float y)
+            {
+                GameObject go = Box(Obj(tag, parent), tag, true, 1, 1, 1);
+                go.transform.position = camera.ScreenToWorldPoint(new Vector3(x, y, 10));
+                go.AddComponent<MeshRenderer>().material = new Material(Shader.Find("Diffuse"));
+                Button button = go.AddComponent<Button>();
+                button.SystemControlIns = sys;
+                button.Menu = menu;
+            }
+            MenuButton(menu.gameObject, "BTNSTART", 60, 60);
+            MenuButton(sys.GameUI, "BTNPAUSE", 740, 420);
+            MenuButton(sys.GamePauseUI, "BTNRETURNGAME", 60, 420);
+            MenuButton(sys.GameFailUI, "BTNMAINMENU", 60, 60);
+            MenuButton(sys.GameFailUI, "BTNNEWGAME", 740, 60);
         }
 
         /// <summary>MusicManager with its named clips; the background clips are long.</summary>

@@ -43,8 +43,8 @@ public class MenuEvent : MonoBehaviour
         }
         if (EventState == MenuEventState.Up)
         {
-            // 手指抬起, 触点离开所有按钮
-            Pointer.Move(Vector3.down * 1000f);
+            // 手指抬起, 触点回到摄像机处, 离开所有按钮
+            Pointer.Move(MenuCamera.transform.position - transform.position);
         }
     }
 }
