@@ -133,7 +133,8 @@ namespace Host
             EngineHost.Frame();
         }
 
-        /// <summary>The state, the open screens, the counters, the music and the open screens' labels.</summary>
+        /// <summary>The state, the open screens, the counters, the music and the open screens' labels,
+        /// inputs, named sprites and buttons.</summary>
         public static string Show()
         {
             var o = new System.Text.StringBuilder();
@@ -169,6 +170,10 @@ namespace Host
                     o.AppendLine("label " + Path(label.transform, screen.transform) + ": " + label.text);
                 foreach (UIInput input in screen.GetComponentsInChildren<UIInput>())
                     o.AppendLine("input " + Path(input.transform, screen.transform) + ": " + input.value);
+                foreach (UISprite sprite in screen.GetComponentsInChildren<UISprite>())
+                    if (sprite.spriteName != "") o.AppendLine("sprite " + Path(sprite.transform, screen.transform) + ": " + sprite.spriteName + " width " + sprite.width);
+                foreach (UIButton button in screen.GetComponentsInChildren<UIButton>())
+                    o.AppendLine("button " + Path(button.transform, screen.transform) + ": " + (button.isEnabled ? "enabled" : "disabled"));
             }
             return o.ToString();
         }
