@@ -213,7 +213,7 @@ namespace Host
             sys.GameFailUI = Obj("GameFailUI", uiRoot, false);
             sys.GameLevelUI = Obj("GameLevelUI", uiRoot, false);
             LevelsUIControl levels = sys.GameLevelUI.AddComponent<LevelsUIControl>();
-            levels.GoldStar = Sprite(sys.GameLevelUI, "GoldStar");
+            levels.GoldStar = Sprite(sys.GameLevelUI, "GoldStar", "GoldStar");
             levels.PlayerLevel = Sprite(sys.GameLevelUI, "PlayerLevel");
             levels.LevelTip = Sprite(sys.GameLevelUI, "LevelTip");
             sys.GiftUI = Obj("GiftUI", uiRoot, false);
@@ -225,7 +225,7 @@ namespace Host
             store.player = player;
             sys.StoreGold = store.TotalGoldCount = Label(sys.StoreUI, "Gold");
             (UISprite, UILabel, UISprite) Item(string name) =>
-                (Sprite(sys.StoreUI, name + "/Level"), Label(sys.StoreUI, name + "/Cost"), Sprite(sys.StoreUI, name + "/Describe"));
+                (Sprite(sys.StoreUI, name + "/Level", "LevelBar"), Label(sys.StoreUI, name + "/Cost"), Sprite(sys.StoreUI, name + "/Describe"));
             (store.BloodLevelSprite, store.BloodCost, store.BloodDescribe) = Item("Blood");
             (store.JewelLevelSprite, store.JewelCost, store.JewelDescribe) = Item("Jewel");
             (store.MagnetLevelSprite, store.MagnetCost, store.MagnetDescribe) = Item("Magnet");
@@ -323,8 +323,10 @@ namespace Host
                 achievements.AchievementInstance[i] = row;
                 manager.AchievementList[i] = (TaskMsgBase)row.AddComponent("Achievement_" + (i + 1));
             }
-            tasks.DrugImg = achievements.DrugImg = Prefab("DrugImg").AddComponent<UISprite>().gameObject;
-            tasks.GoldImg = achievements.GoldImg = Prefab("GoldImg").AddComponent<UISprite>().gameObject;
+            tasks.DrugImg = achievements.DrugImg = Prefab("DrugImg");
+            tasks.DrugImg.AddComponent<UISprite>().spriteName = "Drug";
+            tasks.GoldImg = achievements.GoldImg = Prefab("GoldImg");
+            tasks.GoldImg.AddComponent<UISprite>().spriteName = "Gold";
         }
 
         /// <summary>One list row: TaskMsg (its GetRewardButton sends GetReward to it) and the
@@ -335,7 +337,7 @@ namespace Host
             row.AddComponent<TaskMsg>();
             Label(row, "TaskName");
             Obj("GetRewardButton", row).AddComponent<UIButton>();
-            Sprite(row, "UnFinish");
+            Sprite(row, "UnFinish", "UnFinish");
             Label(row, "x/rewardnums");
             Label(row, "per/targetCount");
             Label(row, "per/currentCount");
@@ -522,9 +524,11 @@ namespace Host
             return label;
         }
 
-        static UISprite Sprite(GameObject parent, string path)
+        static UISprite Sprite(GameObject parent, string path, string name = "")
         {
-            return Obj(path, parent).AddComponent<UISprite>();
+            UISprite sprite = Obj(path, parent).AddComponent<UISprite>();
+            sprite.spriteName = name;
+            return sprite;
         }
 
         /// <summary>A blank model with a renderer and an Animation holding the named clips.</summary>
