@@ -53,16 +53,21 @@ public class RunTests : EngineTest
         StartRun();
         float floor = Runner.position.y;
 
+        PlayerControl control = Runner.GetComponent<PlayerControl>();
         Do("swipe up");
         Assert.True(RunUntil(() => Runner.position.y > floor + 0.5f, 1));
-        Do("swipe up");
-        Assert.True(RunUntil(() => Runner.GetComponent<CharacterMotor>().grounded && Math.Abs(Runner.position.y - floor) < 0.01f, 3));
         Assert.Equal(1, DataManager.SaveJumpCount);
         Assert.Equal(1, PlayerPrefs.GetInt("Key_SaveJumpCount_Ach"));
 
+        // A swipe up in the air does not jump again there: it waits for the landing.
+        Do("swipe up");
+        Assert.Equal(1, DataManager.SaveJumpCount);
+        Assert.True(RunUntil(() => DataManager.SaveJumpCount == 2, 3));
+        Assert.True(RunUntil(() => control.GetCurrentAnimName() == "run" && Math.Abs(Runner.position.y - floor) < 0.01f, 3));
+
         float height = Runner.GetComponent<CharacterController>().height;
         Do("swipe down");
-        Assert.Equal("tang", Runner.GetComponent<PlayerControl>().GetCurrentAnimName());
+        Assert.Equal("tang", control.GetCurrentAnimName());
         Assert.True(Runner.GetComponent<CharacterController>().height < height);
         Assert.Equal(1, DataManager.SaveRollCount);
     }
