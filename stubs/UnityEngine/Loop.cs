@@ -162,7 +162,7 @@ namespace UnityEngine
             switch (co.wait)
             {
                 case WaitForSeconds _: return Time.time >= co.resumeAt;
-                case WWW w: return w.isDone;
+                case WWW w: return w.Wait();
                 case AsyncOperation a: return a.isDone;
                 case Coroutine c: return c.done;
                 default: return co.frame < Time.frameCount;

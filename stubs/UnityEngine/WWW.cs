@@ -1,6 +1,8 @@
 // Stand-in for UnityEngine.WWW and WWWForm: a real HTTP request (a POST of the form's fields as
 // application/x-www-form-urlencoded) made by HttpClient on a background task. The
-// standard proxy variables (http_proxy...) apply as HttpClient reads them.
+// standard proxy variables (http_proxy...) apply as HttpClient reads them. A coroutine that
+// yields the WWW resumes in the next frame with the answer: the frame loop waits for it (at most
+// 30 s of real time), so game time does not depend on how long the server takes.
 using System;
 using System.Collections.Generic;
 using System.Net;
@@ -21,10 +23,11 @@ namespace UnityEngine
         static readonly HttpClient client = new HttpClient();
         volatile bool done;
         string body, failure;
+        readonly Task request;
 
         public WWW(string url, WWWForm form)
         {
-            Task.Run(async () =>
+            request = Task.Run(async () =>
             {
                 try
                 {
@@ -37,6 +40,7 @@ namespace UnityEngine
             });
         }
         public bool isDone => done;
+        internal bool Wait() { request.Wait(TimeSpan.FromSeconds(30)); return done; }
         public float progress => done ? 1f : 0f;
         public string error => done ? failure : null;
         public string text => done ? body ?? "" : "";
