@@ -1,7 +1,8 @@
 // Stand-in for UnityEngine.Animation, AnimationState, AnimationClip and WrapMode: named clips with
 // a length and a wrap mode whose time advances with game time. Nothing is sampled onto the
 // transforms. A Once/Default clip stops (and rewinds) at its end; Loop/PingPong go on;
-// ClampForever stays playing at its end.
+// ClampForever stays playing at its end. A clip's AnimationEvents send their function to the
+// animated object when the clip's time passes theirs, as the scene's clips do in Unity.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -14,8 +15,16 @@ namespace UnityEngine
     {
         public float length { get; }
         public WrapMode wrapMode;
+        internal readonly List<AnimationEvent> events = new List<AnimationEvent>();
         // Host-facing: Unity imports clips from assets; here the host makes them with a length.
         public AnimationClip(string name, float length, WrapMode wrapMode = WrapMode.Default) { this.name = name; this.length = length; this.wrapMode = wrapMode; }
+        public void AddEvent(AnimationEvent evt) => events.Add(evt);
+    }
+
+    public class AnimationEvent
+    {
+        public float time;
+        public string functionName;
     }
 
     [Serializable]
@@ -73,9 +82,12 @@ namespace UnityEngine
             if (active && !wasActive && playAutomatically && !isPlaying) Play();
             wasActive = active;
             if (!active) return;
-            foreach (var s in states.Where(s => s.enabled))
+            foreach (var s in states.Where(s => s.enabled).ToArray())
             {
+                float before = s.time;
                 s.time += dt * s.speed;
+                foreach (var e in s.clip.events)
+                    if (before < e.time && e.time <= s.time) gameObject.SendMessage(e.functionName, null, SendMessageOptions.DontRequireReceiver);
                 var mode = s.Mode;
                 if ((mode == WrapMode.Once || mode == WrapMode.Default) && s.length > 0 && (s.time >= s.length || s.time < 0)) { s.enabled = false; s.time = 0; }
                 else if (mode == WrapMode.ClampForever) s.time = Mathf.Clamp(s.time, 0, s.length);
