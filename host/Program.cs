@@ -38,13 +38,15 @@ namespace Host
             return 0;
         }
 
-        /// <summary>Builds the loading scene and runs until RandomMap is up (at most 30 s).</summary>
+        /// <summary>Builds the loading scene and runs until RandomMap is up and the challenge
+        /// server's answer to the launch's reward check is handled (at most 30 s).</summary>
         public static void Start(bool pastTutorial)
         {
             Scenes.Register();
             EngineHost.LoadLevel(Scenes.Loading);
             if (pastTutorial) DataManager.GetInstance().BeginnerEnd();
-            for (float t = 0; t < 30 && (Application.loadedLevelName != Scenes.Game || SystemControl.Instance == null || MapUpdate.Instance == null); t += EngineHost.FrameTime)
+            for (float t = 0; t < 30 && (Application.loadedLevelName != Scenes.Game || SystemControl.Instance == null || MapUpdate.Instance == null
+                || RankManager.Instance.postState != RankManager.PostState.Empty); t += EngineHost.FrameTime)
                 EngineHost.Frame();
             EngineHost.Frame();
         }
@@ -79,14 +81,19 @@ namespace Host
         static void Tap(GameObject target, string method, GameObject arg)
         {
             if (!target.activeInHierarchy) throw new ArgumentException(target.name + " is not active");
+            if (target.GetComponent<UIButton>() is UIButton button && !button.isEnabled) throw new ArgumentException(target.name + " is disabled");
             if (arg == null) target.SendMessage(method, SendMessageOptions.RequireReceiver);
             else target.SendMessage(method, (object)arg.GetComponent<UIInput>() ?? arg.GetComponent<UILabel>(), SendMessageOptions.RequireReceiver);
         }
 
         /// <summary>A scene object by path ("UI Root/StoreUI/Gold") or by name, inactive ones of
-        /// the built scene included.</summary>
+        /// the built scene included; "NAME#N" is the Nth object of that name (list rows).</summary>
         public static GameObject Find(string name)
         {
+            int hash = name.LastIndexOf('#');
+            if (hash > 0 && int.TryParse(name.Substring(hash + 1), out int n))
+                return Scenes.Roots.Where(r => r != null).SelectMany(r => r.GetComponentsInChildren<Transform>(true))
+                    .Where(t => t.name == name.Substring(0, hash)).Skip(n - 1).FirstOrDefault()?.gameObject ?? throw new ArgumentException("no object " + name);
             string[] path = name.Split('/', 2);
             foreach (GameObject root in Scenes.Roots)
             {

@@ -342,75 +342,100 @@ namespace Host
             return row;
         }
 
-        /// <summary>The challenge (ranking) screen, its game-over screen and the post frame.</summary>
+        /// <summary>The challenge screens. RankManager posts to the server; ChallengeUIManger (on
+        /// PostFrame, which stays active so answers are read with the challenge screen closed, as
+        /// for the score upload after a run) handles the answers and shows PostFrame/MsgTipFrame.
+        /// Buttons carry ChallengeClickMethod, so a hidden or disabled one cannot be tapped.</summary>
         static void ChallengeScreens(SystemControl sys, GameObject uiRoot)
         {
+            Obj("RankManager").AddComponent<RankManager>();
             GameObject ui = sys.ChallengeUI = Obj("ChallengeUI", uiRoot, false);
             ui.AddComponent<ChallengeClickMethod>();
             ChallengeUI_Controller controller = ui.AddComponent<ChallengeUI_Controller>();
-            ChallengeUIManger manager = ui.AddComponent<ChallengeUIManger>();
             GameObject top = Obj("ChallengeTop", ui);
             Label(top, "myOrder");
             Label(top, "ChallengeClock");
             Label(top, "ChallengeTimes");
             GameObject players = Obj("PlayersContainer", ui, false);
-            GameObject node = Prefab("PlayersNode");
+            GameObject node = Prefab("PlayersNode");    // a row: rank, name, "N米", challenge button
             Label(node, "Ranking");
             Label(node, "PlayerName");
             Label(node, "Score");
-            Obj("ChallengeBtn", node).AddComponent<UIButton>();
+            Button(node, "ChallengeBtn", "挑战");
             players.AddComponent<PlayersData_Load>().PlayersNode = node;
             GameObject input = Obj("InputFrame", ui, false);
+            Label(input, "Title", "请输入昵称");
             Obj("NameInput", input).AddComponent<UIInput>();
             GameObject success = Obj("CreateIdSuccesslFrame", ui, false);
+            Label(success, "Label", "创建成功");
             controller.InputFrame = input;
-            controller.SuccessFrame = manager.SuccessFrame = success;
-            controller.PlayersContainer = manager.PlayersContainer = players;
-            controller.ChallengeTop = manager.ChallengeTop = top;
-            manager.WaitAnim = Obj("WaitAnim", ui, false);
-            Label(manager.WaitAnim, "Label");
-            manager.MsgTipFrame = Obj("MsgTipFrame", ui, false);
-            Label(manager.MsgTipFrame, "Label");
-            manager.ReUploadBtn = Obj("ReUploadBtn", ui, false);
-            manager.Timing = Obj("Timing", ui, false);
-            Label(manager.Timing, null);
-            Obj("BuyChallengeTimes", ui, false);
-            Obj("helpFrame", ui, false);
+            controller.SuccessFrame = success;
+            controller.PlayersContainer = players;
+            controller.ChallengeTop = top;
+            Label(Obj("BuyChallengeTimes", ui, false), "Label", "今日挑战次数已用完, 购买3次挑战机会");
+            Label(Obj("helpFrame", ui, false), "Label", "挑战排名在你之前的玩家, 超越他的成绩");
 
             GameObject rewardFrame = Obj("RewardFrame", ui, false);
             Reward_Control reward = rewardFrame.AddComponent<Reward_Control>();
-            Obj("reward/rewardBtn", rewardFrame).AddComponent<UIButton>();
-            reward.RewardBtn = Obj("RewardBtn", rewardFrame);
-            reward.UnRewardBtn = Obj("UnRewardBtn", rewardFrame);
-            reward.LotteryBtn = Obj("LotteryBtn", rewardFrame);
-            reward.UnLotteryBtn = Obj("UnLotteryBtn", rewardFrame);
+            reward.RewardBtn = Button(rewardFrame, "reward/rewardBtn", "领取奖励").gameObject;
+            reward.UnRewardBtn = Button(rewardFrame, "reward/unRewardBtn", "领取奖励(灰)").gameObject;
+            reward.LotteryBtn = Button(rewardFrame, "lottery/lotteryBtn", "抽奖").gameObject;
+            reward.UnLotteryBtn = Button(rewardFrame, "lottery/unLotteryBtn", "抽奖(灰)").gameObject;
             reward.surplusTime = Label(rewardFrame, "surplusTime");
             reward.challengePiece = Label(rewardFrame, "challengePiece");
-            reward.GoLotteryBtn = Obj("GoLotteryBtn", rewardFrame).AddComponent<UIButton>();
-            reward.UnLotteryTips = Obj("UnLotteryTips", rewardFrame);
-            GameObject tip = Obj("TipFrame", rewardFrame, false);
-            Label(tip, "Label");
-            Label(Obj("rewardLabel", tip, false), null);
-            Label(Obj("lotteryLabel", tip, false), null);
+            reward.UnLotteryTips = Label(rewardFrame, "lottery/UnLotteryTips", "集齐5个挑战碎片可以抽奖").gameObject;
             GameObject tableShow = Obj("lottery/turnTableShow", rewardFrame, false);
-            TurnTableControl table = Obj("lottery/turnTable", rewardFrame, false).AddComponent<TurnTableControl>();
-            table.rewardIphoneAnim = Obj("IphoneAnim", table.gameObject, false);
-            table.rewardPillowAnim = Obj("PillowAnim", table.gameObject, false);
-            table.rewardTelFareAnim = Obj("TelFareAnim", table.gameObject, false);
-            table.rewardMobilePowerAnim = Obj("MobilePowerAnim", table.gameObject, false);
-            table.reward500GoldAnim = Obj("GoldAnim", table.gameObject, false);
-            table.reward3DrugAnim = Obj("DrugAnim", table.gameObject, false);
-            table.rewardLight = Obj("rewardLight", table.gameObject, false);
-            table.TipFrame = tip;
+            reward.GoLotteryBtn = Button(tableShow, "GoLotteryBtn", "开始抽奖");
+            GameObject tip = Obj("TipFrame", rewardFrame, false);
+            Label(Obj("rewardLabel", tip, false), null, "暂无奖励可以领取");
+            Label(Obj("lotteryLabel", tip, false), null, "挑战碎片不足5个");
+            // the wheel spins 3 s when shown; the clip's end event stops it on the prize
+            GameObject wheel = Model(Obj("lottery/turnTable", rewardFrame, false), ("spin", 3f));
+            wheel.animation.clip.AddEvent(new AnimationEvent { time = 3f, functionName = "ShowRewardLight" });
+            TurnTableControl table = wheel.AddComponent<TurnTableControl>();
+            table.rewardIphoneAnim = Obj("IphoneAnim", wheel, false);
+            table.rewardMobilePowerAnim = Obj("MobilePowerAnim", wheel, false);
+            table.rewardPillowAnim = Obj("PillowAnim", wheel, false);
+            table.rewardTelFareAnim = Obj("TelFareAnim", wheel, false);
+            table.reward500GoldAnim = Obj("GoldAnim", wheel, false);
+            table.reward3DrugAnim = Obj("DrugAnim", wheel, false);
+            table.rewardLight = Obj("rewardLight", wheel, false);
+            table.TipFrame = Obj("lottery/prizeTip", rewardFrame, false);
+            Label(table.TipFrame, "Label");
             table.TableShow = tableShow;
 
             sys.ChallengeGameOverUI = Obj("ChallengeGameOverUI", uiRoot, false);
+            sys.ChallengeGameOverUI.AddComponent<ChallengeClickMethod>();
             ChallengeGameOverUI_Control over = sys.ChallengeGameOverUI.AddComponent<ChallengeGameOverUI_Control>();
             over.gameSuccess = Obj("gameSuccess", sys.ChallengeGameOverUI, false);
+            Label(over.gameSuccess, "Label", "挑战成功");
             over.gameFail = Obj("gameFail", sys.ChallengeGameOverUI, false);
+            Label(over.gameFail, "Label", "挑战失败");
             over.particles = Prefab("SuccessParticles");
-            sys.PostFrame = Obj("PostFrame", uiRoot, false);
-            Label(Obj("MsgTipFrame", sys.PostFrame, false), "Label");
+
+            sys.PostFrame = Obj("PostFrame", uiRoot);
+            sys.PostFrame.AddComponent<ChallengeClickMethod>();
+            ChallengeUIManger manager = sys.PostFrame.AddComponent<ChallengeUIManger>();
+            manager.SuccessFrame = success;
+            manager.PlayersContainer = players;
+            manager.ChallengeTop = top;
+            manager.WaitAnim = Obj("WaitAnim", sys.PostFrame, false);
+            Label(manager.WaitAnim, "Label");
+            manager.MsgTipFrame = Obj("MsgTipFrame", sys.PostFrame, false);
+            Label(manager.MsgTipFrame, "Label");
+            manager.ReUploadBtn = Button(over.gameSuccess, "ReUploadBtn", "重新上传").gameObject;
+            manager.ReUploadBtn.SetActive(false);
+            manager.Timing = Obj("Timing", manager.WaitAnim, false);
+            Label(manager.Timing, null);
+        }
+
+        /// <summary>An NGUI button with its caption, whose clicks ChallengeClickMethod (on the
+        /// button) hands on.</summary>
+        static UIButton Button(GameObject parent, string path, string caption)
+        {
+            GameObject go = Label(parent, path, caption).gameObject;
+            go.AddComponent<ChallengeClickMethod>();
+            return go.AddComponent<UIButton>();
         }
 
         /// <summary>A tip that GoodTip fades in and out, then hides (its picture starts transparent).</summary>
