@@ -142,7 +142,7 @@ namespace Host
             string[] screens = { "MainUI", "GameUI", "ActiveGameForm", "HelpUI", "TaskUI", "ChallengeUI", "ChallengeGameOverUI",
                 "PostFrame", "GamePauseUI", "GameFailUI", "GameLevelUI", "GiftUI", "StoreUI", "QueryReviveUI", "QueryBuyDragUI",
                 "MoneyTipForm", "MoneyTipForm_DirectBuy", "GameObjectQueryGotoStore", "GameTip_NewGamerEnd", "GameTip_NewRecord",
-                "GameTip_DoGood", "RedWarnning" };
+                "GameTip_DoGood", "RedWarnning", "GoldAnim", "LostHPAnim", "CiTieEffectAnim" };
             var open = screens.Select(f => (GameObject)typeof(SystemControl).GetField(f).GetValue(sys)).Where(g => g != null && g.activeInHierarchy).ToList();
             Player player = sys.Trans_Player.GetComponent<Player>();
             o.AppendLine("state: " + sys.CurrentState);
@@ -151,12 +151,15 @@ namespace Host
                 sys.Statics3dIns.CurrentMeter, sys.Statics3dIns.CurrentScore, sys.Statics3dIns.CurrentGoldCount,
                 DataManager.TotalGoldCount, DataManager.DrugCount, player.BloodNum));
             o.AppendLine("music: " + Music());
+            o.AppendLine(Effects(sys));
             Transform t = sys.Trans_Player;
             PlayerControl control = t.GetComponent<PlayerControl>();
             o.AppendLine(string.Format(CultureInfo.InvariantCulture, "runner: {0} at ({1:0.00}, {2:0.00}, {3:0.00}) heading {4:0} anim {5} {6}{7}  catchers: {8}",
                 t.gameObject.activeSelf ? "on" : "off", t.position.x, t.position.y, t.position.z, t.eulerAngles.y,
                 control.GetCurrentAnimName(), t.GetComponent<CharacterMotor>().grounded ? "grounded" : "in air", player.enableDirection ? "  at junction:" + Ways() : "",
                 sys.CatcherLeft.activeSelf ? "on" : "off"));
+            string ahead = Ahead(t);
+            if (ahead != null) o.AppendLine("ahead: " + ahead);
             foreach (Transform hint in player.GestureObj.transform)
                 if (hint.gameObject.activeSelf) o.AppendLine("tutorial hint: " + hint.name);
             MapUpdate map = MapUpdate.Instance;
@@ -171,6 +174,39 @@ namespace Host
                     o.AppendLine("input " + Path(input.transform, screen.transform) + ": " + input.value);
             }
             return o.ToString();
+        }
+
+        /// <summary>The 3D counters as Distance drew them (each quad's digit read back from the
+        /// atlas), the magnet's time left, the countdown digit and a shaking camera.</summary>
+        static string Effects(SystemControl sys)
+        {
+            var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+            Distance fore = GameObject.Find("Fore").GetComponent<Distance>();
+            Rect[] atlas = (Rect[])typeof(Distance).GetField("mImgsDatas", flags).GetValue(fore);
+            string Digits(string tag)
+            {
+                Vector2[] uv = GameObject.FindGameObjectWithTag(tag).GetComponent<MeshFilter>().mesh.uv;
+                string d = string.Concat(Enumerable.Range(0, uv.Length / 4).Select(q => Array.FindIndex(atlas, r => r.x == uv[q * 4].x)));
+                return d == "" ? "none" : d;
+            }
+            string s = "fore: distance " + Digits("RUNNUMBERS") + "  gold " + Digits("COINNUMBERS");
+            if (sys.Trans_Player.GetComponent<Player>().CiTieAnim.activeSelf) s += string.Format(CultureInfo.InvariantCulture, "  magnet: {0:0.0} s left", Player.CiTieTime);
+            int count = Array.FindIndex(sys.DaoShu, d => d.activeSelf);
+            if (count >= 0) s += "  countdown: " + (count + 1);
+            if (sys.CurrentState == GameState.Normal && (float)typeof(SmartCamera).GetField("ShakeTime", flags).GetValue(sys.NormalCamera) > 0) s += "  camera shaking";
+            return s;
+        }
+
+        /// <summary>The nearest hazard in the runner's lane within 20 m, as a player sees it coming.</summary>
+        static string Ahead(Transform runner)
+        {
+            Vector3 forward = runner.TransformDirection(Vector3.forward), side = runner.TransformDirection(Vector3.right);
+            var near = UnityEngine.Object.FindObjectsOfType(typeof(BoxCollider)).Cast<BoxCollider>()
+                .Where(b => b.isTrigger && (b.tag == "BARRIER" || b.tag == "SMALLBARRIER" || b.tag == "WATER" || b.tag.StartsWith("GF_")))
+                .Select(b => (b.tag, along: Vector3.Dot(b.transform.position - runner.position, forward),
+                    off: Math.Abs(Vector3.Dot(b.transform.position - runner.position, side)) - b.transform.lossyScale.x / 2))
+                .Where(h => h.along > 0 && h.along < 20 && h.off < 0.5f).OrderBy(h => h.along).FirstOrDefault();
+            return near.tag == null ? null : string.Format(CultureInfo.InvariantCulture, "{0} in {1:0.0} m", near.tag, near.along);
         }
 
         /// <summary>Which ways the junction ahead lets the runner turn.</summary>

@@ -150,14 +150,14 @@ namespace Host
             heartsControl.hearts = new GameObject[10];
             for (int i = 0; i < 10; i++) heartsControl.hearts[i] = Sprite(heartsControl.gameObject, "Heart" + i).gameObject;
             sys.DaoShu = new[] { Obj("DaoShu1", gameUI, false), Obj("DaoShu2", gameUI, false), Obj("DaoShu3", gameUI, false) };
-            GameObject lostHp = Obj("LostHPAnim", uiRoot, false);
-            Label(lostHp, "lostnum");
-            GameObject starGold = Obj("StarGoldAnim", uiRoot, false);
-            Label(starGold, "GoldNumbers");
+            GameObject lostHp = Popup(uiRoot, "LostHPAnim", "lostnum", sys, "ResetLostHPAnim");
+            GameObject starGold = Popup(uiRoot, "StarGoldAnim", "GoldNumbers", sys, "ResetGoldAnim");
             CiTieAnim citieAnim = Obj("CiTieAnim", uiRoot, false).AddComponent<CiTieAnim>();
             citieAnim.UI_Camera = uiCamera;
             citieAnim.MainCamera = mainCamera;
             citieAnim.GO_Player = playerGo;
+            sys.CiTieEffectAnim = Obj("CiTieEffectAnim", uiRoot, false);
+            citieAnim.gameObject.AddComponent<ResetOjbOnDisable>().Object = sys.CiTieEffectAnim;   // the effect ends with the magnet
             PlayerFloorLight dust = Obj("Dust", uiRoot, false).AddComponent<PlayerFloorLight>();
             dust.gameObject.AddComponent<UISpriteAnimation>();
             dust.Player = playerGo;
@@ -239,11 +239,10 @@ namespace Host
             sys.GameTip_NewGamerEnd = Tip(uiRoot, "GameTip_NewGamerEnd", uiCamera);
             sys.GameTip_NewRecord = Tip(uiRoot, "GameTip_NewRecord", uiCamera);
             sys.GameTip_DoGood = Obj("GameTip_DoGood", uiRoot, false);
-            sys.GoldAnim = Obj("GoldAnim", uiRoot, false);
+            sys.GoldAnim = starGold;
             sys.LostHPAnim = lostHp;
             sys.RewardLightAnim = Obj("RewardLightAnim", uiRoot, false);
             sys.ChallengePieceAnim = Obj("ChallengePieceAnim", uiRoot, false);
-            sys.CiTieEffectAnim = Obj("CiTieEffectAnim", uiRoot, false);
 
             // SystemControl's other fields
             sys.WaterMgrIns = water;
@@ -421,6 +420,19 @@ namespace Host
             tip.LookAtCamera = uiCamera;
             tip.goodTip = Obj("Picture", go);
             tip.goodTip.AddComponent<MeshRenderer>().material.color = new Color(1, 1, 1, 0);
+            return go;
+        }
+
+        /// <summary>A "+N"/"-N" popup: its label, and a tween that, when done, sends `finished`
+        /// to SystemControl (which hides it); ResetTweenOnDisable rewinds it for the next time.</summary>
+        static GameObject Popup(GameObject uiRoot, string name, string label, SystemControl sys, string finished)
+        {
+            GameObject go = Obj(name, uiRoot, false);
+            Label(go, label);
+            UITweener tween = go.AddComponent<UITweener>();
+            tween.eventReceiver = sys.gameObject;
+            tween.callWhenFinished = finished;
+            go.AddComponent<ResetTweenOnDisable>();
             return go;
         }
 

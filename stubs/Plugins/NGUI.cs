@@ -26,17 +26,21 @@ public class UIButton : MonoBehaviour
 }
 
 // A tween's factor runs from 0 to 1 (forward) or back (reverse) in `duration` seconds; the
-// tweener switches itself off at the end.
+// tweener switches itself off at the end and sends `callWhenFinished` to `eventReceiver`.
 public class UITweener : MonoBehaviour
 {
     public float duration = 1f;
     public float tweenFactor;
+    public GameObject eventReceiver;
+    public string callWhenFinished;
     int direction = 1;
 
     protected virtual void Update()
     {
         tweenFactor = Mathf.Clamp01(tweenFactor + (duration > 0f ? Time.deltaTime / duration : 1f) * direction);
-        if ((direction > 0 && tweenFactor >= 1f) || (direction < 0 && tweenFactor <= 0f)) enabled = false;
+        if ((direction > 0 && tweenFactor < 1f) || (direction < 0 && tweenFactor > 0f)) return;
+        enabled = false;
+        if (eventReceiver != null && !string.IsNullOrEmpty(callWhenFinished)) eventReceiver.SendMessage(callWhenFinished, this, SendMessageOptions.DontRequireReceiver);
     }
     public void PlayForward() { direction = 1; enabled = true; }
     public void PlayReverse() { direction = -1; enabled = true; }
