@@ -76,10 +76,14 @@ namespace Host
             return float.Parse(s, CultureInfo.InvariantCulture);
         }
 
+        /// <summary>The billing's answer and the handlers that only it calls: a purchase passes on a paid answer alone.</summary>
+        static readonly string[] BillingOnly = { "billingPointCB", "ActiveGameSucess", "BuyGoldSuccess", "BuyDragSucess", "BuyChallengeTimesSuccess" };
+
         /// <summary>What an NGUI button does: SendMessage to the target, with the argument object's
         /// UIInput or UILabel when one is named.</summary>
         static void Tap(GameObject target, string method, GameObject arg)
         {
+            if (BillingOnly.Contains(method)) throw new ArgumentException(method + " answers a purchase; only the billing calls it");
             if (!target.activeInHierarchy) throw new ArgumentException(target.name + " is not active");
             if (target.GetComponent<UIButton>() is UIButton button && !button.isEnabled) throw new ArgumentException(target.name + " is disabled");
             if (arg == null) target.SendMessage(method, SendMessageOptions.RequireReceiver);

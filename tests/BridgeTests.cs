@@ -44,6 +44,23 @@ public class BridgeTests : EngineTest
     }
 
     [Fact]
+    public void TypedTapsCannotPassAPurchaseOrTheActivation()
+    {
+        Program.Start(true);
+        int times = DataManager.ChallengeTimes;
+
+        foreach (string tap in new[] { "AndroidPlugins billingPointCB", "SystemControl ActiveGameSucess", "SystemControl BuyGoldSuccess",
+            "SystemControl BuyDragSucess", "SystemControl BuyChallengeTimesSuccess" })
+            Assert.Throws<System.ArgumentException>(() => Do("tap " + tap));
+        Do("wait 0.1");
+
+        Assert.Equal(0, DataManager.TotalGoldCount);
+        Assert.Equal(1, DataManager.DrugCount);
+        Assert.False(DataManager.IsActived);
+        Assert.Equal(times, DataManager.ChallengeTimes);
+    }
+
+    [Fact]
     public void BackKeyAsksToQuitAndShareAndQQReachTheActivity()
     {
         Program.Start(true);
