@@ -1,7 +1,7 @@
 /*
  * The start: plays the Unity player's part. It loads the loading scene (which loads RandomMap), runs
  * the frame loop at the stand-in's fixed step, and reads typed commands from standard input, one a
- * line: wait S, tap OBJECT METHOD [ARGOBJECT], type OBJECT TEXT, swipe up|down|left|right, tilt X,
+ * line: wait S, tap OBJECT METHOD [ARGOBJECT], type OBJECT TEXT, swipe up|down|left|right, touch X Y, tilt X,
  * key escape, show, quit. Game time moves only through commands (wait, swipe, key), so a session is
  * repeatable. `make-config PATH` writes the road layouts with the game's ConfigManager instead.
  * `--past-tutorial` ends the tutorial in the profile (DataManager.BeginnerEnd) before RandomMap loads.
@@ -62,6 +62,7 @@ namespace Host
                 case "tap": Tap(Find(w[1]), w[2], w.Length > 3 ? Find(w[3]) : null); break;
                 case "type": Find(w[1]).GetComponent<UIInput>().value = w.Length > 2 ? line.Split(' ', 3, StringSplitOptions.RemoveEmptyEntries)[2] : ""; break;
                 case "swipe": Swipe(w[1]); break;
+                case "touch": Touch(TouchPhase.Began, new Vector2(Number(w[1]), Number(w[2]))); Touch(TouchPhase.Ended, new Vector2(Number(w[1]), Number(w[2]))); break;
                 case "tilt": EngineHost.SetAcceleration(new Vector3(Number(w[1]), 0, 0)); break;
                 case "key": Key(w[1]); break;
                 case "show": Console.Write(Show()); break;

@@ -271,7 +271,8 @@ namespace Host
 
         /// <summary>The 3D menu buttons, driven by MenuEvent: a touch carries the CLICK pointer in front
         /// of MenuCamera (far from the roads) into the button's trigger, and the release clicks it.
-        /// Each sits at a screen corner, clear of the swipes that start at the centre.</summary>
+        /// Each sits at a screen corner, clear of the swipes that start at the centre; the start menu
+        /// lies in the start scenery, shown in the menu and hidden once the run passes HIDESTART.</summary>
         static void MenuButtons(SystemControl sys, GameObject uiRoot)
         {
             Camera camera = At(Obj("MenuCamera"), 0, 500, 0).AddComponent<Camera>();
@@ -279,7 +280,7 @@ namespace Host
             pointer.tag = "CLICK";
             pointer.AddComponent<CharacterController>();
             pointer.AddComponent<MenuEvent>().MenuCamera = camera;
-            Menu menu = Obj("Menu3D").AddComponent<Menu>();
+            Menu menu = Obj("Menu3D", sys.StartScence).AddComponent<Menu>();
             menu.JuanZhuBackLight = Model(Obj("JuanZhuBackLight", menu.gameObject), ("JuanZhuBackLight", 0.5f), ("JuanZhuBackLightHide", 0.5f));
             void MenuButton(GameObject parent, string tag, float x, float y)
             {

@@ -57,6 +57,7 @@ public class Gesture
         start = true;
         Result = SlideDirction.None;
         this.LastSwipePoint = touchPoint;
+        this.TouchEndPoint = touchPoint;
     }
 
     public void TouchMoved(Vector2 touchPoint)

@@ -87,14 +87,22 @@ public class BridgeTests : EngineTest
         Assert.Equal(GameState.PrepareRun, Sys.CurrentState);
         Assert.Contains(Object.FindObjectsOfType(typeof(AudioSource)).Cast<AudioSource>(), s => s.isPlaying && s.clip.name == "click");
 
-        Assert.True(RunUntil(() => Sys.CurrentState == GameState.Normal, 10));
+        Do("wait 5");
+        Assert.Equal(GameState.Normal, Sys.CurrentState);
+        float distance = MapUpdate.Instance.GetCurrentMetersRun();
+        Do("touch 60 60");
+        Do("wait 1");
+        Assert.Equal(GameState.Normal, Sys.CurrentState);
+        Assert.True(MapUpdate.Instance.GetCurrentMetersRun() > distance);
+
         Touch(TouchPhase.Began, 740, 420);
         Touch(TouchPhase.Moved, 400, 240);
         Touch(TouchPhase.Ended, 400, 240);
         Assert.Equal(GameState.Normal, Sys.CurrentState);
 
-        Touch(TouchPhase.Began, 740, 420);
-        Touch(TouchPhase.Ended, 740, 420);
+        Do("touch 740 420");
         Assert.Equal(GameState.Pause, Sys.CurrentState);
+        Do("touch 60 420");
+        Assert.True(RunUntil(() => Sys.CurrentState == GameState.Normal, 5));
     }
 }
