@@ -98,7 +98,7 @@ namespace Host
             {
                 Floor(s, b.Floor, 0, water - 1.5f);
                 Floor(s, b.Floor, water + 1.5f, h);
-                Piece(s, RoadUnitType.Floor, "WATER", new Vector3(0, Top - 1.5f, water), new Vector3(RoadWidth, 1, 3), true);
+                Piece(s, RoadUnitType.Floor, "WATER", new Vector3(0, Top - 0.6f, water), new Vector3(RoadWidth, 1, 3), true);
                 Piece(s, RoadUnitType.Floor, "BARRIER", new Vector3(0, Top + 1.9f, bar), new Vector3(RoadWidth, 1.5f, 0.6f), true);
                 obstacles.AddRange(new[] { water, bar });
             }
@@ -109,7 +109,7 @@ namespace Host
             }
             Piece(s, a.HitA, a.HitATag, new Vector3(1.6f, Top + 1, -h / 3), new Vector3(0.6f, 2, 1.2f), true);
             Piece(s, b.HitB, b.HitBTag, new Vector3(-1.6f, Top + 1, h / 3), new Vector3(0.6f, 2, 1.2f), true);
-            Piece(s, b.Gap, b.GapTag, new Vector3(2.4f, Top - 0.5f, h * 2 / 3), new Vector3(0.8f, 1, 2), true);
+            Piece(s, b.Gap, b.GapTag, new Vector3(1.6f, Top, h * 2 / 3), new Vector3(0.8f, 1, 2), true);
             Piece(s, a.Deco, "Untagged", new Vector3(-3, Top + 1.5f, -h / 2), new Vector3(0.5f, 3, 0.5f), null);
             Piece(s, b.Deco, "Untagged", new Vector3(3, Top + 1.5f, h / 2), new Vector3(0.5f, 3, 0.5f), null);
             for (float z = -h + 6; z < h - 4; z += 7)
@@ -140,6 +140,7 @@ namespace Host
             Piece(tilt, RoadUnitType.Floor, "ShowBeginnerTurnLeft", new Vector3(0, Top + 1, entry), square, true);
             Piece(tilt, RoadUnitType.Floor, "ShowBeginnerTurnGravity", new Vector3(0, Top + 1, -h + 8), gate, true);
             Piece(tilt, RoadUnitType.ShiQiao_ShiZhuTiao, "GF_SHIQIAOTIAO", new Vector3(1.6f, Top + 1, 0), new Vector3(0.6f, 2, 1.2f), true);
+            Piece(tilt, RoadUnitType.ShiQiao_DuanCen, "GF_SHIQIAODUANCEN", new Vector3(-1.6f, Top, 10), new Vector3(0.8f, 1, 2), true);
             Piece(tilt, RoadUnitType.Floor, "ShowBeginnerEnd", new Vector3(0, Top + 1, h - 5), gate, true);
             foreach (Straight s in new[] { up, down, tilt })
                 for (float z = -h + 6; z < -10; z += 4) Coin(s, z);

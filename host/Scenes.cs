@@ -142,16 +142,16 @@ namespace Host
             gameControl.Distance = Label(gameUI, "Distance");
             gameControl.Coins = Label(gameUI, "Coins");
             gameControl.DragCount = Label(gameUI, "DrugCount");
-            gameControl.TaskFinishTips = Obj("TaskFinishTips", gameUI, false);
-            gameControl.TaskName = Label(gameControl.TaskFinishTips, "TaskName");
+            gameControl.TaskFinishTips = Popup(gameUI, "TaskFinishTips", "TaskName", gameUI, "HideTaskFinishTips");
+            gameControl.TaskName = gameControl.TaskFinishTips.transform.Find("TaskName").GetComponent<UILabel>();
             gameControl.ChallengeMeterCount = Obj("ChallengeMeterCount", gameUI, false);
             gameControl.ChallengeMeter = Label(gameControl.ChallengeMeterCount, "ChallengeMeter");
             HeartsControl heartsControl = Obj("Hearts", gameUI).AddComponent<HeartsControl>();
             heartsControl.hearts = new GameObject[10];
             for (int i = 0; i < 10; i++) heartsControl.hearts[i] = Sprite(heartsControl.gameObject, "Heart" + i).gameObject;
             sys.DaoShu = new[] { Obj("DaoShu1", gameUI, false), Obj("DaoShu2", gameUI, false), Obj("DaoShu3", gameUI, false) };
-            GameObject lostHp = Popup(uiRoot, "LostHPAnim", "lostnum", sys, "ResetLostHPAnim");
-            GameObject starGold = Popup(uiRoot, "StarGoldAnim", "GoldNumbers", sys, "ResetGoldAnim");
+            GameObject lostHp = Popup(uiRoot, "LostHPAnim", "lostnum", sys.gameObject, "ResetLostHPAnim");
+            GameObject starGold = Popup(uiRoot, "StarGoldAnim", "GoldNumbers", sys.gameObject, "ResetGoldAnim");
             CiTieAnim citieAnim = Obj("CiTieAnim", uiRoot, false).AddComponent<CiTieAnim>();
             citieAnim.UI_Camera = uiCamera;
             citieAnim.MainCamera = mainCamera;
@@ -159,7 +159,9 @@ namespace Host
             sys.CiTieEffectAnim = Obj("CiTieEffectAnim", uiRoot, false);
             citieAnim.gameObject.AddComponent<ResetOjbOnDisable>().Object = sys.CiTieEffectAnim;   // the effect ends with the magnet
             PlayerFloorLight dust = Obj("Dust", uiRoot, false).AddComponent<PlayerFloorLight>();
-            dust.gameObject.AddComponent<UISpriteAnimation>();
+            UISpriteAnimation puff = dust.gameObject.AddComponent<UISpriteAnimation>();
+            puff.frames = 8;
+            puff.loop = false;   // PlayerFloorLight hides the dust once it stops
             dust.Player = playerGo;
             dust.UI_Camera = uiCamera;
             GameObject redWarning = Obj("RedWarnning", uiRoot, false);
@@ -480,14 +482,14 @@ namespace Host
             return go;
         }
 
-        /// <summary>A "+N"/"-N" popup: its label, and a tween that, when done, sends `finished`
-        /// to SystemControl (which hides it); ResetTweenOnDisable rewinds it for the next time.</summary>
-        static GameObject Popup(GameObject uiRoot, string name, string label, SystemControl sys, string finished)
+        /// <summary>A popup ("+N", "-N", a finished task): its label, and a tween that, when done, sends
+        /// `finished` to the receiver (which hides it); ResetTweenOnDisable rewinds it for the next time.</summary>
+        static GameObject Popup(GameObject parent, string name, string label, GameObject receiver, string finished)
         {
-            GameObject go = Obj(name, uiRoot, false);
+            GameObject go = Obj(name, parent, false);
             Label(go, label);
             UITweener tween = go.AddComponent<UITweener>();
-            tween.eventReceiver = sys.gameObject;
+            tween.eventReceiver = receiver;
             tween.callWhenFinished = finished;
             go.AddComponent<ResetTweenOnDisable>();
             return go;

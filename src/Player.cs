@@ -494,6 +494,7 @@ public class Player : MonoBehaviour
         goldcount=0;
         timeAfterEat=0;
         MaxBloodNum = StoreManager.GetInstance().getXueLianginfo();
+        MaxHP_Ach = MaxBloodNum;
         BloodNum = MaxBloodNum;
         ResetHearts(BloodNum);
     }

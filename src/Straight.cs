@@ -208,7 +208,7 @@ public class Straight : MonoBehaviour
 			{
 				isactive = GetProbability(50);
 			}
-			if(isactive)
+			if(isactive && CiTie == null)
 			{
 				GameObject citie = pool.GetGameObject("STOREITEM_CITIE", SystemControlIns.CiTie, Vector3.zero, Vector3.zero);
 				if(!citie.activeSelf)
@@ -238,7 +238,7 @@ public class Straight : MonoBehaviour
 			{
 				isactive = GetProbability(50);
 			}
-			if(isactive)
+			if(isactive && BaoXiang == null)
 			{
 				GameObject baoxiang = pool.GetGameObject("STOREITEM_BaoXiang", SystemControlIns.BaoXiang, Vector3.zero, Vector3.zero);
 				if(!baoxiang.activeSelf)

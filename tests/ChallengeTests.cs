@@ -162,6 +162,19 @@ public class ChallengeTests : EngineTest, IDisposable
     }
 
     [Fact]
+    public void AWonChallengeShowsTheTaskTipWhichThenHides()
+    {
+        Player("阿强", 20);
+        Registered("小明");
+        Program.Start(true);
+        Challenge(1);
+        GameObject tip = Program.Find("TaskFinishTips");    // task 4 of a new profile's day: win a challenge
+        Assert.True(RunUntil(() => tip.activeInHierarchy, 20));
+        Assert.Equal(Program.Find("Task4").GetComponent<TaskMsgBase>().TaskName, tip.GetComponentInChildren<UILabel>().text);
+        Assert.True(RunUntil(() => !tip.activeSelf, 2));
+    }
+
+    [Fact]
     public void AFailedUploadShowsTheErrorAndTheReuploadButton()
     {
         Player("阿强", 20);

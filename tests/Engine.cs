@@ -61,6 +61,22 @@ public abstract class EngineTest : IDisposable
         return done();
     }
 
+    /// <summary>Runs until done, turning the open way (left first) at junctions, jumping the small
+    /// barriers and the water and sliding under the bars that `show` sees ahead.</summary>
+    protected static bool Play(Func<bool> done, float seconds, bool jumpWater = true)
+    {
+        return RunUntil(() =>
+        {
+            if (done()) return true;
+            bool normal = Sys.CurrentState == GameState.Normal;
+            string show = normal ? Host.Program.Show() : "";
+            if (normal && RunnerPlayer.enableDirection) { Do("swipe " + (MapUpdate.Instance.go_NexeLeftRoad != null ? "left" : "right")); Do("wait 1"); }
+            else if (show.Contains("ahead: SMALLBARRIER in 3") || (jumpWater && show.Contains("ahead: WATER in 3"))) Do("swipe up");
+            else if (show.Contains("ahead: BARRIER in 3")) Do("swipe down");
+            return false;
+        }, seconds);
+    }
+
     public void Dispose()
     {
         EngineHost.Reset();

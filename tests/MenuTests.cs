@@ -158,6 +158,22 @@ public class MenuTests : EngineTest
     }
 
     [Fact]
+    public void EightStartingHeartsFinishAchievement4AndItsClaimPaysOnce()
+    {
+        Program.Start(true);
+        DataManager.GetInstance().SaveStoreLevel(StoreItemType.XueLiang, 3);   // 8 hearts
+        Do("tap SystemControl DoStartGame");
+        Do("wait 0.1");
+        Do("tap SystemControl LoadMainMenu");
+        int gold = DataManager.TotalGoldCount;
+        Do("tap SystemControl ShowTaskUI");
+        Do("tap SystemControl ShowAchievement");
+        Do("tap Achievement4 GetReward");
+        Do("tap Achievement4 GetReward");
+        Assert.Equal(gold + 10000, DataManager.TotalGoldCount);
+    }
+
+    [Fact]
     public void TitleLevelHelpAndGiftScreens()
     {
         Program.Start(true);

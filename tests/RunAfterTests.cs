@@ -25,17 +25,6 @@ public class RunAfterTests : EngineTest
 
     static GameObject Hit(string tag) { return Hit(new GameObject(tag) { tag = tag }); }
 
-    // Runs until done, turning at junctions and jumping the small barriers `show` sees ahead.
-    static bool Play(Func<bool> done, float seconds)
-    {
-        return RunUntil(() =>
-        {
-            if (Normal && RunnerPlayer.enableDirection) { Do("swipe " + (MapUpdate.Instance.go_NexeLeftRoad != null ? "left" : "right")); Do("wait 1"); }
-            else if (Normal && Program.Show().Contains("ahead: SMALLBARRIER in 3")) Do("swipe up");
-            return done();
-        }, seconds);
-    }
-
     // Plays until done; true when that took min to max seconds of game time.
     static bool Took(Func<bool> done, float min, float max)
     {
@@ -72,7 +61,7 @@ public class RunAfterTests : EngineTest
         DataManager.GetInstance().SaveStoreLevel(StoreItemType.CiTie, 1);
         Hit((GameObject)UnityEngine.Object.Instantiate(Sys.CiTie));
         Assert.True(Player.CiTieTime == 15 && RunnerPlayer.CiTieAnim.activeSelf && Sys.CiTieEffectAnim.activeSelf);
-        Do("tilt 0.6");   // off the line of coins: only the magnet brings them
+        Do("tilt -0.6");   // off the line of coins: only the magnet brings them
         Do("wait 2");
         Assert.True(Stats.CurrentGoldCount > 0);
         Do("tilt 0");
@@ -106,7 +95,6 @@ public class RunAfterTests : EngineTest
 
     [Theory]
     [InlineData("GF_SHIQIAOTIAO", 4, GameState.Normal)]
-    [InlineData("WATER", 0, GameState.QueryRevive)]
     [InlineData("BARRIER", 5, GameState.QueryRevive)]
     [InlineData("CATCHER", 5, GameState.QueryRevive)]
     public void EachTagCostsItsHearts(string tag, int hearts, GameState state)
@@ -115,6 +103,37 @@ public class RunAfterTests : EngineTest
         Hit(tag);
         Assert.Equal(hearts, RunnerPlayer.hearts.Count(h => h.activeSelf));
         Assert.Equal(state, Sys.CurrentState);
+    }
+
+    [Fact]
+    public void MissingTheJumpOverWaterCostsAllHearts()
+    {
+        StartRun();
+        MapUpdate.Instance.MeterCurrentRun = 900;   // the roads built from here on are layout 2's, with water
+        Assert.True(Play(() => !Normal, 120, jumpWater: false));
+        Assert.Equal(GameState.QueryRevive, Sys.CurrentState);
+        Assert.Equal("99", Sys.LostHPAnim.GetComponentInChildren<UILabel>().text);
+        Assert.Equal(0, RunnerPlayer.hearts.Count(h => h.activeSelf));
+    }
+
+    [Fact]
+    public void EachRoadHoldsOneBoxAndOneMagnetAndABoxPaysOnce()
+    {
+        StartRun();
+        var roads = new System.Collections.Generic.HashSet<Straight>();
+        int boxes = 0;
+        Assert.True(Play(() =>
+        {
+            Assert.InRange(DataManager.SaveEatBaoxiangCount_Ach - boxes, 0, 1);
+            boxes = DataManager.SaveEatBaoxiangCount_Ach;
+            foreach (Straight road in MapUpdate.Instance.ActiveGameObjects.Select(g => g.GetComponent<Straight>()).Where(s => s != null))
+            {
+                roads.Add(road);
+                Assert.True(road.GetComponentsInChildren<Transform>().Count(t => t.tag == "BAOXIANG") <= 1);
+                Assert.True(road.GetComponentsInChildren<Transform>().Count(t => t.tag == "CITIE") <= 1);
+            }
+            return roads.Count >= 10 && boxes > 0;
+        }, 150));
     }
 
     [Fact]

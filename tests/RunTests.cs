@@ -90,21 +90,14 @@ public class RunTests : EngineTest
     public void SwipeAtATwoWayJunctionTurnsThatWay()
     {
         StartRun();
-        var wanted = new System.Collections.Generic.Queue<(string swipe, int turn)>(new[] { ("right", 90), ("left", 270) });
-        // The junctions are drawn at random: 20 without two two-way ones is a 1 in 600 chance.
-        for (int junctions = 0; junctions < 20 && wanted.Count > 0; junctions++)
+        foreach ((string swipe, int turn) in new[] { ("right", 90), ("left", 270) })
         {
-            // the runner keeps to the middle, where small barriers cost hearts
-            RunnerPlayer.BloodNum = 5;
-            Assert.True(RunUntil(() => RunnerPlayer.enableDirection, 30), junctions + " " + Sys.CurrentState);
+            Assert.True(Play(() => RunnerPlayer.enableDirection && MapUpdate.Instance.go_NexeLeftRoad != null && MapUpdate.Instance.go_NextRightRoad != null, 200));
             int heading = Mathf.RoundToInt(Runner.eulerAngles.y);
-            bool twoWay = MapUpdate.Instance.go_NexeLeftRoad != null && MapUpdate.Instance.go_NextRightRoad != null;
-            (string swipe, int turn) = twoWay ? wanted.Dequeue() : (OpenWay(), -1);
             Do("swipe " + swipe);
             Do("wait 1");
-            if (twoWay) Assert.Equal((heading + turn) % 360, Mathf.RoundToInt(Runner.eulerAngles.y) % 360);
+            Assert.Equal((heading + turn) % 360, Mathf.RoundToInt(Runner.eulerAngles.y));
         }
-        Assert.Empty(wanted);
     }
 
     [Fact]

@@ -58,18 +58,16 @@ public class TutorialTests : EngineTest
     }
 
     [Fact]
-    public void LosingAllHeartsInTheTutorialStartsANewGame()
+    public void TiltingIntoABrokenEdgeInTheTutorialStartsANewGame()
     {
         StartFirstRun();
+        Do("tilt -0.5");   // along the left edge, broken on the tilt road
         Assert.True(RunUntil(() => Sys.CurrentState == GameState.Normal, 10));
-        GameObject water = new GameObject("Water");
-        water.tag = "WATER";
-        Collider collider = water.AddComponent<BoxCollider>();
-
-        RunnerPlayer.SendMessage("OnTriggerEnter", collider);
-        EngineHost.Frame();
+        while (RunUntil(() => Sys.CurrentState != GameState.Normal, 30) && Sys.CurrentState == GameState.Beginner)
+            Do("swipe " + Swipes[Hint()]);
 
         Assert.Equal(GameState.PrepareRun, Sys.CurrentState);
+        Assert.Equal("99", Sys.LostHPAnim.GetComponentInChildren<UILabel>().text);
         Assert.False(Sys.QueryReviveUI.activeSelf);
         Assert.True(DataManager.IsBeginner);
     }
