@@ -9,7 +9,7 @@ public class MenuEvent : MonoBehaviour
     public static event delegate_MenuEvent ClickEvent;
     public MenuEventState EventState;
     public Camera MenuCamera;
-    public float Depth = 10f;
+    private const float Depth = 10f;
     private CharacterController Pointer;
 
     void Update()

@@ -35,7 +35,7 @@ Post("PlayersArchive", form =>
     string nickname = form["nickname"];
     if (string.IsNullOrWhiteSpace(nickname)) return Fail(0);
     if (players.Values.Any(p => p.Nickname == nickname)) return Fail(2);
-    var player = new Player { Id = (players.Count + 1).ToString(), Nickname = nickname, Imei = form["imei"], ClaimedPeriod = -1 };
+    var player = new Player { Id = (players.Count + 1).ToString(), Nickname = nickname, ClaimedPeriod = -1 };
     players[player.Id] = player;
     return new JsonObject { ["status"] = 1, ["id"] = player.Id }.ToJsonString();
 });
@@ -92,7 +92,7 @@ app.Run();
 
 class Player
 {
-    public string Id, Nickname, Imei;
+    public string Id, Nickname;
     public int Fraction;
     public long ClaimedPeriod;
 }

@@ -57,7 +57,6 @@ namespace UnityEngine
             if (this.clip == null) this.clip = clip;
         }
         public bool isPlaying => states.Any(s => s.enabled);
-        public bool IsPlaying(string name) => this[name]?.enabled == true;
         // Plays the named clip from where it is (a stopped clip is at its start) and stops the others.
         public bool Play(string animation)
         {
@@ -74,7 +73,6 @@ namespace UnityEngine
             return Play(states.First(s => s.clip == clip).name);
         }
         public void Stop() { foreach (var s in states) { s.enabled = false; s.time = 0; } }
-        public void Stop(string name) { var s = this[name]; if (s != null) { s.enabled = false; s.time = 0; } }
 
         internal void Tick(float dt)
         {

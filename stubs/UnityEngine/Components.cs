@@ -84,7 +84,6 @@ namespace UnityEngine
         public bool enabled = true;
         Material shared;
         [NonSerialized] bool own;
-        public Material sharedMaterial { get => shared; set { shared = value; own = false; } }
         // As in Unity, reading `material` gives this renderer its own copy of the shared material.
         public Material material
         {
@@ -111,7 +110,6 @@ namespace UnityEngine
     {
         Mesh shared;
         [NonSerialized] bool own;
-        public Mesh sharedMesh { get => shared; set { shared = value; own = false; } }
         public Mesh mesh
         {
             get
@@ -202,7 +200,5 @@ namespace UnityEngine
         public bool isPlaying => playing && (loop || clip == null || clip.length <= 0 || Time.realtimeSinceStartup - started < clip.length);
         public void Play() { playing = clip != null; started = Time.realtimeSinceStartup; }
         public void Stop() => playing = false;
-        public void Pause() => playing = false;
-        public void PlayOneShot(AudioClip clip, float volumeScale = 1f) { }
     }
 }

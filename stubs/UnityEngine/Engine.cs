@@ -94,34 +94,30 @@ namespace UnityEngine
     {
         internal static Touch[] touchList = new Touch[0];
         internal static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
-        internal static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>(), tapped = new HashSet<KeyCode>();
-        internal static bool mouse, mouseDown, mouseUp;
+        internal static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), tapped = new HashSet<KeyCode>();
+        internal static bool mouseDown, mouseUp;
         public static int touchCount => touchList.Length;
-        public static Touch[] touches => touchList.ToArray();
         public static Touch GetTouch(int index) => touchList[index];
         public static Vector3 mousePosition { get; internal set; }
         public static Vector3 acceleration { get; internal set; }
         public static float GetAxis(string axisName) => axes.TryGetValue(axisName, out var v) ? v : 0f;
-        public static bool GetKey(KeyCode key) => held.Contains(key);
         public static bool GetKeyDown(KeyCode key) => down.Contains(key);
-        public static bool GetKeyUp(KeyCode key) => up.Contains(key);
-        public static bool GetMouseButton(int button) => button == 0 && mouse;
         public static bool GetMouseButtonDown(int button) => button == 0 && mouseDown;
         public static bool GetMouseButtonUp(int button) => button == 0 && mouseUp;
 
         // As on a device: a touch that began becomes stationary, an ended one goes away.
         internal static void EndFrame()
         {
-            down.Clear(); up.Clear(); mouseDown = mouseUp = false;
-            foreach (var k in tapped) { held.Remove(k); up.Add(k); }   // a tapped key is released next frame
+            down.Clear(); mouseDown = mouseUp = false;
+            foreach (var k in tapped) held.Remove(k);   // a tapped key is released next frame
             tapped.Clear();
             touchList = touchList.Where(t => t.phase != TouchPhase.Ended && t.phase != TouchPhase.Canceled)
                 .Select(t => { t.phase = TouchPhase.Stationary; t.deltaPosition = Vector2.zero; return t; }).ToArray();
         }
         internal static void Reset()
         {
-            touchList = new Touch[0]; axes.Clear(); held.Clear(); down.Clear(); up.Clear(); tapped.Clear();
-            mouse = mouseDown = mouseUp = false; mousePosition = acceleration = Vector3.zero;
+            touchList = new Touch[0]; axes.Clear(); held.Clear(); down.Clear(); tapped.Clear();
+            mouseDown = mouseUp = false; mousePosition = acceleration = Vector3.zero;
         }
     }
 
@@ -147,13 +143,10 @@ namespace UnityEngine
         static void Set(string key, string type, string value) { Data[key] = new[] { type, value }; Save(); }
         static string Get(string key, string type) => Data.TryGetValue(key, out var v) && v.Length == 2 && v[0] == type ? v[1] : null;
         public static void SetInt(string key, int value) => Set(key, "int", value.ToString(CultureInfo.InvariantCulture));
-        public static void SetFloat(string key, float value) => Set(key, "float", value.ToString("R", CultureInfo.InvariantCulture));
         public static void SetString(string key, string value) => Set(key, "string", value ?? "");
         public static int GetInt(string key, int defaultValue = 0) => Get(key, "int") is string s ? int.Parse(s, CultureInfo.InvariantCulture) : defaultValue;
-        public static float GetFloat(string key, float defaultValue = 0f) => Get(key, "float") is string s ? float.Parse(s, CultureInfo.InvariantCulture) : defaultValue;
         public static string GetString(string key, string defaultValue = "") => Get(key, "string") ?? defaultValue;
         public static bool HasKey(string key) => Data.ContainsKey(key);
-        public static void DeleteKey(string key) { if (Data.Remove(key)) Save(); }
         public static void DeleteAll() { Data.Clear(); Save(); }
         public static void Save()
         {

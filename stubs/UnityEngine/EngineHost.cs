@@ -53,41 +53,22 @@ namespace UnityEngine
         public static GameObject NewPrefab(string name) => new GameObject(name) { prefab = true };
 
         public static void SetTouches(params Touch[] touches) => Input.touchList = touches.ToArray();
-        public static void SetMouse(Vector3 position, bool pressed)
-        {
-            Input.mousePosition = position;
-            if (pressed && !Input.mouse) Input.mouseDown = true;
-            if (!pressed && Input.mouse) Input.mouseUp = true;
-            Input.mouse = pressed;
-        }
         public static void SetAcceleration(Vector3 acceleration) => Input.acceleration = acceleration;
-        public static void SetAxis(string axisName, float value) => Input.axes[axisName] = value;
         public static void SetKey(KeyCode key, bool pressed)
         {
             if (pressed && Input.held.Add(key)) Input.down.Add(key);
-            if (!pressed && Input.held.Remove(key)) Input.up.Add(key);
+            if (!pressed) Input.held.Remove(key);
         }
-        // A tap: GetKeyDown/GetKey during the next frame, GetKeyUp in the frame after.
+        // A tap: GetKeyDown during the next frame.
         public static void PressKey(KeyCode key) { SetKey(key, true); Input.tapped.Add(key); }
 
-        // UnitySendMessage from the host: delivered at once to the named active object.
-        public static void SendMessageTo(string objectName, string method, string arg) => Loop.Deliver(objectName, method, arg);
-        // The app goes to the background (true) or comes back (false).
-        public static void Pause(bool paused)
-        {
-            foreach (var mb in Loop.behaviours.ToArray()) if (!mb.destroyed && mb.gameObject.activeInHierarchy) Loop.Message(mb, "OnApplicationPause", paused);
-            foreach (var mb in Loop.behaviours.ToArray()) if (!mb.destroyed && mb.gameObject.activeInHierarchy) Loop.Message(mb, "OnApplicationFocus", !paused);
-        }
-
         public static bool HasQuit { get; private set; }
-        public static event Action OnQuit;
         // Sends OnApplicationQuit to every behaviour (also called at the end of the frame in which the game called Application.Quit).
         public static void Quit()
         {
             if (HasQuit) return;
             HasQuit = true;
             foreach (var mb in Loop.behaviours.ToArray()) if (!mb.destroyed && mb.gameObject.activeInHierarchy) Loop.Message(mb, "OnApplicationQuit");
-            OnQuit?.Invoke();
         }
     }
 }

@@ -17,16 +17,10 @@ namespace UnityEngine
             var r = Loop.Invoke(this, methodName, value, out _) as IEnumerator;
             return r == null ? null : Loop.Start(this, r, methodName);
         }
-        public void StopCoroutine(string methodName) { foreach (var c in Loop.routines.Where(c => c.owner == this && c.method == methodName)) c.done = true; }
-        public void StopAllCoroutines() => Loop.StopRoutines(this);
 
         public void Invoke(string methodName, float time) => Loop.invokes.Add(new Loop.Call { owner = this, method = methodName, due = Time.time + time });
         public void InvokeRepeating(string methodName, float time, float repeatRate) =>
             Loop.invokes.Add(new Loop.Call { owner = this, method = methodName, due = Time.time + time, rate = repeatRate });
-        public void CancelInvoke() => Loop.invokes.RemoveAll(c => c.owner == this);
-        public void CancelInvoke(string methodName) => Loop.invokes.RemoveAll(c => c.owner == this && c.method == methodName);
-        public bool IsInvoking(string methodName) => Loop.invokes.Any(c => c.owner == this && c.method == methodName);
-        public bool IsInvoking() => Loop.invokes.Any(c => c.owner == this);
 
         public static void print(object message) => Debug.Log(message);
     }

@@ -143,13 +143,9 @@ namespace UnityEngine
         public Animation animation => GetComponent<Animation>();
         public Renderer renderer => GetComponent<Renderer>();
         public Collider collider => GetComponent<Collider>();
-        public AudioSource audio => GetComponent<AudioSource>();
         public Light light => GetComponent<Light>();
         public Camera camera => GetComponent<Camera>();
-        public GUITexture guiTexture => GetComponent<GUITexture>();
         public GUIText guiText => GetComponent<GUIText>();
-        public ParticleEmitter particleEmitter => GetComponent<ParticleEmitter>();
-        public ParticleSystem particleSystem => GetComponent<ParticleSystem>();
         public Rigidbody rigidbody => GetComponent<Rigidbody>();
     }
 
@@ -172,13 +168,9 @@ namespace UnityEngine
         public Animation animation => go.animation;
         public Renderer renderer => go.renderer;
         public Collider collider => go.collider;
-        public AudioSource audio => go.audio;
         public Light light => go.light;
         public Camera camera => go.camera;
-        public GUITexture guiTexture => go.guiTexture;
         public GUIText guiText => go.guiText;
-        public ParticleEmitter particleEmitter => go.particleEmitter;
-        public ParticleSystem particleSystem => go.particleSystem;
         public Rigidbody rigidbody => go.rigidbody;
     }
 

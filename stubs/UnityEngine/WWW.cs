@@ -18,7 +18,7 @@ namespace UnityEngine
         public void AddField(string fieldName, int i) => AddField(fieldName, i.ToString());
     }
 
-    public sealed class WWW : IDisposable
+    public sealed class WWW
     {
         static readonly HttpClient client = new HttpClient();
         volatile bool done;
@@ -39,12 +39,10 @@ namespace UnityEngine
                 finally { done = true; }
             });
         }
-        public bool isDone => done;
         internal bool Wait() { request.Wait(TimeSpan.FromSeconds(30)); return done; }
         public float progress => done ? 1f : 0f;
         public string error => done ? failure : null;
         public string text => done ? body ?? "" : "";
-        public void Dispose() { }
         public static string EscapeURL(string s) => WebUtility.UrlEncode(s);
         public static string UnEscapeURL(string s) => WebUtility.UrlDecode(s);
     }
