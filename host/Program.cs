@@ -62,7 +62,7 @@ namespace Host
                 case "tap": Tap(Find(w[1]), w[2], w.Length > 3 ? Find(w[3]) : null); break;
                 case "type": Find(w[1]).GetComponent<UIInput>().value = w.Length > 2 ? line.Split(' ', 3, StringSplitOptions.RemoveEmptyEntries)[2] : ""; break;
                 case "swipe": Swipe(w[1]); break;
-                case "touch": Touch(TouchPhase.Began, new Vector2(Number(w[1]), Number(w[2]))); Touch(TouchPhase.Ended, new Vector2(Number(w[1]), Number(w[2]))); break;
+                case "touch": Press(new Vector2(Number(w[1]), Number(w[2]))); break;
                 case "tilt": EngineHost.SetAcceleration(new Vector3(Number(w[1]), 0, 0)); break;
                 case "key": Key(w[1]); break;
                 case "show": Console.Write(Show()); break;
@@ -130,6 +130,13 @@ namespace Host
             Touch(TouchPhase.Began, at);
             for (int i = 1; i <= 3; i++) Touch(TouchPhase.Moved, at + step * i);
             Touch(TouchPhase.Ended, at + step * 3);
+        }
+
+        /// <summary>One finger down at a pixel for a frame and lifted the next (the 3D buttons).</summary>
+        static void Press(Vector2 at)
+        {
+            Touch(TouchPhase.Began, at);
+            Touch(TouchPhase.Ended, at);
         }
 
         static void Touch(TouchPhase phase, Vector2 position)

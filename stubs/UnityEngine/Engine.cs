@@ -93,31 +93,27 @@ namespace UnityEngine
     public static class Input
     {
         internal static Touch[] touchList = new Touch[0];
-        internal static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
-        internal static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), tapped = new HashSet<KeyCode>();
-        internal static bool mouseDown, mouseUp;
+        internal static readonly HashSet<KeyCode> down = new HashSet<KeyCode>();
         public static int touchCount => touchList.Length;
         public static Touch GetTouch(int index) => touchList[index];
-        public static Vector3 mousePosition { get; internal set; }
+        // The phone has no mouse, keyboard axes or joystick: the host gives touches and tilt only.
+        public static Vector3 mousePosition => Vector3.zero;
         public static Vector3 acceleration { get; internal set; }
-        public static float GetAxis(string axisName) => axes.TryGetValue(axisName, out var v) ? v : 0f;
+        public static float GetAxis(string axisName) => 0f;
         public static bool GetKeyDown(KeyCode key) => down.Contains(key);
-        public static bool GetMouseButtonDown(int button) => button == 0 && mouseDown;
-        public static bool GetMouseButtonUp(int button) => button == 0 && mouseUp;
+        public static bool GetMouseButtonDown(int button) => false;
+        public static bool GetMouseButtonUp(int button) => false;
 
         // As on a device: a touch that began becomes stationary, an ended one goes away.
         internal static void EndFrame()
         {
-            down.Clear(); mouseDown = mouseUp = false;
-            foreach (var k in tapped) held.Remove(k);   // a tapped key is released next frame
-            tapped.Clear();
+            down.Clear();
             touchList = touchList.Where(t => t.phase != TouchPhase.Ended && t.phase != TouchPhase.Canceled)
                 .Select(t => { t.phase = TouchPhase.Stationary; t.deltaPosition = Vector2.zero; return t; }).ToArray();
         }
         internal static void Reset()
         {
-            touchList = new Touch[0]; axes.Clear(); held.Clear(); down.Clear(); tapped.Clear();
-            mouseDown = mouseUp = false; mousePosition = acceleration = Vector3.zero;
+            touchList = new Touch[0]; down.Clear(); acceleration = Vector3.zero;
         }
     }
 

@@ -54,13 +54,8 @@ namespace UnityEngine
 
         public static void SetTouches(params Touch[] touches) => Input.touchList = touches.ToArray();
         public static void SetAcceleration(Vector3 acceleration) => Input.acceleration = acceleration;
-        public static void SetKey(KeyCode key, bool pressed)
-        {
-            if (pressed && Input.held.Add(key)) Input.down.Add(key);
-            if (!pressed) Input.held.Remove(key);
-        }
         // A tap: GetKeyDown during the next frame.
-        public static void PressKey(KeyCode key) { SetKey(key, true); Input.tapped.Add(key); }
+        public static void PressKey(KeyCode key) => Input.down.Add(key);
 
         public static bool HasQuit { get; private set; }
         // Sends OnApplicationQuit to every behaviour (also called at the end of the frame in which the game called Application.Quit).
