@@ -442,9 +442,8 @@ public class ConfigManager
             {
                 Opt_GameObject ogo = ostr.Coins[i];
 
-                // Coins are built by hand rather than through De_TransferGOGameObjectToLogicalGO,
-                // so only the tag and local transform are restored, and no BoxCollider is added
-                // even when isBoxCollider is set.
+                // Coins are built by hand rather than through De_TransferGOGameObjectToLogicalGO:
+                // the tag, the local transform and, when one was recorded, the BoxCollider.
                 GameObject CoinChild = new GameObject();
                 CoinChild.AddComponent(typeof(Coin));
                 Coin coin = CoinChild.GetComponent<Coin>();
@@ -458,6 +457,11 @@ public class ConfigManager
                 // The tag must exist in the project's tag list, because Unity throws when an
                 // unknown tag is assigned.
                 CoinChild.tag = ogo.Tag;
+                if (ogo.isBoxCollider)
+                {
+                    CoinChild.AddComponent(typeof(BoxCollider));
+                    CoinChild.GetComponent<BoxCollider>().isTrigger = ogo.BoxColliderTriger;
+                }
 
                 straight.Coins.Add(coin);
             }

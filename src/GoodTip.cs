@@ -14,9 +14,8 @@ public class GoodTip : MonoBehaviour
     void Start()
     {
         Vector3 topPos = LookAtCamera.ScreenToWorldPoint(new Vector3(0f, Screen.height, 7));
-        // The position is set 1000 units above the world height of the screen's top edge at depth
-        // 7, which puts it far out of view.
-        top = topPos.y + 1000f;
+        // The position follows the world height of the screen's top edge at depth 7.
+        top = topPos.y;
         transform.localPosition = new Vector3(0f, top + Height / 2, 7);//执行两次
     }
 

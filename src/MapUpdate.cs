@@ -179,7 +179,11 @@ public class MapUpdate : MonoBehaviour {
         go_Pool.FreeGameObject(go_CurrentTurn);
         go_Pool.FreeGameObject(go_NextTurn);
         ActiveGameObjects.Clear();
-        FreeInVisibleStraight();
+        while (go_ExpiredRoads.Count > 0)
+        {
+            CleanExpriredGOCurrentTime = -1;
+            FreeInVisibleStraight();
+        }
         go_ExpiredRoads.Clear();
 
         CurrentScenceType = ScenceType.ShiQiao;

@@ -29,6 +29,7 @@ public class PlayersData_Load : MonoBehaviour
 		PlayersData = RankManager.PlayersData;
 		Players = new GameObject[PlayersData.Count];
 		ChallengeBtn = new UIButton[PlayersData.Count];
+		currentPositon = 11;
 		
 		for(int I = 0; I < PlayersData.Count; I++)
 		{

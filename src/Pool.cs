@@ -269,8 +269,9 @@ public class Pool
         {
             DictionaryEntry de = (DictionaryEntry)ide.Current;
             ArrayList list = (ArrayList)de.Value;
-            foreach (GameObject t in list)
-                UnityEngine.Object.Destroy(t);
+            foreach (object t in list)
+                if (t is GameObject)
+                    UnityEngine.Object.Destroy((GameObject)t);
         }
         Container = new Hashtable();
     }

@@ -69,9 +69,10 @@ public class SeeSucessAnim : MonoBehaviour {
         ShakeFrame--;
         if (ShakeFrame == 0)
         {
-            this.MyPos.x += Random.Range(-0.5f,0.5f);
-            this.MyPos.z += Random.Range(-0.5f,0.5f);
-            this.transform.localPosition = MyPos;
+            Vector3 shakePos = this.MyPos;
+            shakePos.x += Random.Range(-0.5f,0.5f);
+            shakePos.z += Random.Range(-0.5f,0.5f);
+            this.transform.localPosition = shakePos;
             ShakeFrame = 1;
         }
 	}

@@ -25,6 +25,7 @@ public class Statistics2d : Statistics {
 
     List<GUITexture> CachedGUIs;
     List<GUITexture> CurrentGUIs;
+    float ScoreTime;
 	
     
     // Use this for initialization
@@ -38,7 +39,8 @@ public class Statistics2d : Statistics {
 	
 	// Update is called once per frame
 	void Update () {
-        CurrentScore = (int)(CurrentScore + Time.smoothDeltaTime * 100);
+        ScoreTime += Time.smoothDeltaTime * 100;
+        CurrentScore = (int)ScoreTime;
 
         ClearCurrentGUIs();
         SetGoldUIs();

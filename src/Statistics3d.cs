@@ -43,8 +43,8 @@ public class Statistics3d : Statistics {
     Vector3 posLeft_Gold;
 
 
-    List<GameObject> CurrentNumbers;
-    List<GameObject> CachedNumbers;
+    List<GameObject> CurrentNumbers = new List<GameObject>();
+    List<GameObject> CachedNumbers = new List<GameObject>();
     Shader NumberShader;
 
 
@@ -53,6 +53,7 @@ public class Statistics3d : Statistics {
     void Start()
     {
         Instance = this;
+        NumberShader = Shader.Find("Unlit/Transparent");
     }
 
     /// <summary>
@@ -102,7 +103,7 @@ public class Statistics3d : Statistics {
             startPos = GO_DistanceMiddle.transform.localPosition.x - GO_DistanceMiddle.transform.localScale.x / 2;
         }
 
-        DrawNumbers(CurrentMeter, startPos, posRight.y + 0.005f);
+        DrawNumbers(CurrentMeter, startPos, posRight.y + 0.005f, Go_ScoreNumberParent);
     }
 
     /// <summary>
@@ -167,7 +168,7 @@ public class Statistics3d : Statistics {
             startPos = GO_GoldMiddle.transform.localPosition.x - GO_GoldMiddle.transform.localScale.x / 2 + 0.06f;
         }
 
-        DrawNumbers(CurrentGoldCount, startPos, posRight_Gold.y - 0.008f);
+        DrawNumbers(CurrentGoldCount, startPos, posRight_Gold.y - 0.008f, Go_GoldNumberParent);
     }
 
     /// <summary>
@@ -175,6 +176,13 @@ public class Statistics3d : Statistics {
     /// </summary>
     void SetGoldBackground()
     {
+        scaleRight_Gold = GO_GoldRight.transform.localScale;
+        posRight_Gold = GO_GoldRight.transform.localPosition;
+        scaleMiddle_Gold = GO_GoldMiddle.transform.localScale;
+        posmiddle_Gold = GO_GoldMiddle.transform.localPosition;
+        scaleLeft_Gold = GO_GoldLeft.transform.localScale;
+        posLeft_Gold = GO_GoldLeft.transform.localPosition;
+
         int length = GetNumberLength(CurrentGoldCount);
         if (length - 3 > 0)
         {
@@ -218,14 +226,15 @@ public class Statistics3d : Statistics {
     /// <param name="number"></param>
     /// <param name="startx"></param>
     /// <param name="starty"></param>
-    void DrawNumbers(int number, float startx, float starty)
+    /// <param name="numberParent"></param>
+    void DrawNumbers(int number, float startx, float starty, GameObject numberParent)
     {
         List<int> list = GetNumbers(number);
         for (int i = 0; i < list.Count; i++)
         {
             int numberIndex = list[i];
             GameObject numberIns = GetNumberGameObject();
-            numberIns.transform.parent = Go_ScoreNumberParent.transform;
+            numberIns.transform.parent = numberParent.transform;
             numberIns.transform.localScale = new Vector3(ScoreMiddleScale, ScoreMiddleScale, 0);
             numberIns.renderer.material.mainTexture = CommonFuns.LoadTexture2D("Digital/" + numberIndex);
             numberIns.renderer.material.shader = NumberShader;

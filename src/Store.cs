@@ -20,7 +20,8 @@ public class Store : MonoBehaviour
 	}
 	public void Reset()
 	{
-		StoreControl.Instance.reset();		
+		if(StoreControl.Instance)
+			StoreControl.Instance.reset();
 	}
 	private void HandleDataMgrEvent_GoldChanged(int newGoldCount)
 	{

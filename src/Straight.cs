@@ -107,7 +107,7 @@ public class Straight : MonoBehaviour
 	{
 		RoadUnitConfig config = RoadUnitConfig.Instance;
 		// 不要每个都进行协程, 感觉这样太浪费时间了
-		int lenadd = RoadInfos.Count / 5;
+		int lenadd = Math.Max(1, RoadInfos.Count / 5);
 		
 		if(StraightLength <= 50)
 		{

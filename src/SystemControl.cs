@@ -1431,6 +1431,7 @@ public class SystemControl : MonoBehaviour
         else
         {
             LoadMainMenu();
+            RankManager.Instance.ChallengeMode = false;
         }
 
         ChallengePieceAnim.SetActive(false);//隐藏完成页面的礼花粒子

@@ -21,7 +21,7 @@ public class Task_Monday_1 : TaskMsgBase {
 		IsGetReward = false;
 		IsFinished = false;
 		IsAddUp = false;
-		TargetCount = 100;
+		TargetCount = 1000;
 		RewardGoldCount = 500;
 		RewardDrugCount = 0;
 		TaskName = "单局搜集1000枚金币";

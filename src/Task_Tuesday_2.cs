@@ -30,7 +30,7 @@ public class Task_Tuesday_2 : TaskMsgBase {
 
     public override void TaskFinishedFunc(Player player)
     {
-        if (TargetCount <= player.MeterCount && player.TaskCoinCount >= 200)
+        if (player.MeterCount <= TargetCount && player.TaskCoinCount >= 200)
         {
             IsFinished = true;
             SaveBoolValue("TaskSaveData.IsFinished" + ID, IsFinished);

@@ -27,7 +27,7 @@ public class TaskandAchManager : MonoBehaviour {
         bool IsFirstPlay = DataManager.IsActived;
         string DayOfWeek = null;
         string SaveDay = DateTime.Now.Day.ToString();
-        if (IsFirstPlay && SaveDay != DataManager.SaveDate)
+        if (IsFirstPlay && (SaveDay != DataManager.SaveDate || DataManager.SaveDayOfWeek == DateTime.Now.DayOfWeek.ToString()))
         {
             DayOfWeek = DateTime.Now.DayOfWeek.ToString();
         }

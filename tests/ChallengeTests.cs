@@ -136,6 +136,11 @@ public class ChallengeTests : EngineTest, IDisposable
 
         Assert.Equal("3", Text("myOrder"));
         Assert.Equal("1 老王 500米 True|2 阿强 30米 True|3 小明 0米 False", Rows());
+
+        Player("大刘", 600);
+        Do("tap SystemControl CloseChallengeUI");
+        Challenge(0);
+        Assert.Equal("1 大刘 600米 True|2 老王 500米 True|3 阿强 30米 True|4 小明 0米 False", Rows());
     }
 
     [Fact]
@@ -194,6 +199,11 @@ public class ChallengeTests : EngineTest, IDisposable
         Do("tap ChallengeGameOverUI CloseChallengeGameSuccess");
         Assert.True(Sys.MainUI.activeSelf);
         Assert.False(Sys.ChallengeUI.activeSelf);
+
+        Do("tap SystemControl DoStartGame");    // a normal game after it ends as one
+        Assert.True(RunUntil(() => Sys.CurrentState == GameState.Normal, 10));
+        Do("tap SystemControl GameFail");
+        Assert.Equal(GameState.GameFail, Sys.CurrentState);
     }
 
     [Fact]

@@ -30,6 +30,7 @@ public class LayoutTests : EngineTest
         straight.FloorBarriers = new List<GameObject> { Piece(road, "SMALLBARRIER", new Vector3(1, 0, 20), true, true) };
         straight.PlayerRevivePosition = new List<GameObject> { Piece(road, "Untagged", new Vector3(0, 1, -40), false, false) };
         straight.ShiQiao_DuanCen = new List<GameObject>();
+        straight.Coins = new List<Coin> { Piece(road, "Untagged", new Vector3(0, 1, 10), true, true).AddComponent<Coin>() };
 
         GameObject root = new GameObject("Layouts");
         ScenceCfg cfg = root.AddComponent<ScenceCfg>();
@@ -69,6 +70,23 @@ public class LayoutTests : EngineTest
         Assert.True(barrier.GetComponent<BoxCollider>().isTrigger);
         Assert.Equal(new Vector3(1, 0, 20), barrier.transform.localPosition);
         Assert.Null(Assert.Single(s.PlayerRevivePosition).GetComponent<BoxCollider>());
+        Assert.True(Assert.Single(s.Coins).GetComponent<BoxCollider>().isTrigger);
+    }
+
+    [Fact]
+    public void ALongRoadOfFewPiecesLoadsThemAllAndIsReset()
+    {
+        Host.Program.Start(true);
+        GameObject template = new GameObject("Road");
+        template.SetActive(false);
+        Straight prefab = template.AddComponent<Straight>();
+        prefab.StraightLength = 95;
+        prefab.FloorBarriers = new List<GameObject> { Piece(template, "Untagged", Vector3.zero, true, false), Piece(template, "SMALLBARRIER", new Vector3(1, 0, 20), true, true) };
+
+        Straight road = RoadUnitConfig.Instance.GetRoad(template, false).GetComponent<Straight>();
+        Host.Program.Command("wait 0.5");
+        Assert.Equal(2, road.ChildrensComponent.Count);
+        Assert.False(road.Actived);
     }
 
     [Fact]

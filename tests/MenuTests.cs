@@ -115,6 +115,28 @@ public class MenuTests : EngineTest
     }
 
     [Fact]
+    public void CoinTasksNeedTheirCountWithinTheirDistance()
+    {
+        Program.Start(true);
+        TaskMsgBase thousand = Find("Task1").AddComponent<Task_Monday_1>();
+        TaskMsgBase within500 = Find("Task2").AddComponent<Task_Tuesday_2>();
+        thousand.Init();
+        within500.Init();
+        RunnerPlayer.TaskCoinCount = 200;
+        RunnerPlayer.MeterCount = 600;
+        thousand.TaskFinishedFunc(RunnerPlayer);
+        within500.TaskFinishedFunc(RunnerPlayer);
+        Assert.False(thousand.IsFinished || within500.IsFinished);
+
+        RunnerPlayer.MeterCount = 400;
+        within500.TaskFinishedFunc(RunnerPlayer);
+        Assert.True(within500.IsFinished);
+        RunnerPlayer.TaskCoinCount = 1000;
+        thousand.TaskFinishedFunc(RunnerPlayer);
+        Assert.True(thousand.IsFinished);
+    }
+
+    [Fact]
     public void TaskSetFollowsTheDayAndActivationAndResetsWhenItChanges()
     {
         Program.Start(true);
@@ -133,6 +155,11 @@ public class MenuTests : EngineTest
         Assert.Equal(day, DataManager.SaveDayOfWeek);
         Assert.NotNull(Find("Task1").GetComponent("Task_" + day + "_1"));
         Assert.Equal(0, DataManager.SaveMeterCount);
+
+        DataManager.SaveMeterCount = 40;
+        Relaunch();    // the same day: the same set and its progress
+        Assert.Equal(day, DataManager.SaveDayOfWeek);
+        Assert.Equal(40, RunnerPlayer.SaveMeterCount);
     }
 
     [Fact]

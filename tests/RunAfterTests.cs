@@ -197,6 +197,9 @@ public class RunAfterTests : EngineTest
         StartRun();
         MapUpdate.Instance.MeterCurrentRun = 1600;
         Assert.True(RunUntil(() => Sys.GameTip_NewRecord.activeSelf, 1));
+        Do("wait 0.1");
+        GoodTip tip = Sys.GameTip_NewRecord.GetComponent<GoodTip>();
+        Assert.InRange(tip.LookAtCamera.WorldToScreenPoint(tip.transform.position).y, 0, Screen.height + 0.5f);
         Hit("WATER");
         Assert.True(Took(() => Sys.GameFailUI.activeSelf, 10, 13));   // the revive question ran out
         int record = Stats.CurrentMeter;
@@ -215,6 +218,22 @@ public class RunAfterTests : EngineTest
         Assert.True(Sys.CurrentState == GameState.Menu && Sys.MainUI.activeSelf && !Sys.GameFailUI.activeSelf);
         Assert.False(Runner.gameObject.activeSelf || Sys.CatcherLeft.activeSelf);
         Assert.Equal(0, Stats.CurrentMeter + Stats.CurrentGoldCount + MapUpdate.Instance.GetCurrentMetersRun());
+    }
+
+    [Fact]
+    public void ANewGameReturnsEveryPassedRoadAndCleansThePool()
+    {
+        StartRun();
+        MapUpdate map = MapUpdate.Instance;
+        map.CleanExpired = false;    // passed roads wait for the new game
+        Assert.True(Play(() => map.go_ExpiredRoads.Count >= 2, 60));
+        GameObject[] passed = map.go_ExpiredRoads.ToArray();
+        Pool.GetInstance().FreeObject("PLAIN", new object());
+
+        Do("tap SystemControl LoadNewGame");
+        Do("wait 1");
+        Assert.All(passed, go => Assert.True(!go || !go.activeSelf || go == map.go_CurrentTurn || go == map.go_NextTurn));
+        Assert.Equal(0, Pool.GetInstance().CheckPoolObjCount("PLAIN"));
     }
 
     [Fact]
