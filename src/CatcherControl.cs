@@ -82,7 +82,7 @@ public class CatcherControl : MonoBehaviour {
 
 		if (bJump)
 		{
-			if (Model.animation.name != "jump")
+			if (!Model.animation.IsPlaying("jump"))
 			{
 				Model.animation.Play("jump");
 			}

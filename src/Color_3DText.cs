@@ -7,6 +7,6 @@ public class Color_3DText : MonoBehaviour
 	void Start () 
 	{
 		TextMesh tm = GetComponent<TextMesh>();
-		tm.font.material.color = FontColor;
+		tm.renderer.material.color = FontColor;
 	}
 }

@@ -100,9 +100,15 @@ public class ConfigManager
         // The reader consumes the stream in the order the Serialize methods wrote it. Read is
         // handed an empty Opt_ScenceConfigs to fill and return, which is why the result is cast.
         DataModel.Reader r = new DataModel.Reader(stream);
-        // This overwrites Configs, so a Save after Read writes the loaded layouts.
-        Configs = (Opt_ScenceConfigs)r.Read(new Opt_ScenceConfigs());
-        r.Close();
+        try
+        {
+            // This overwrites Configs, so a Save after Read writes the loaded layouts.
+            Configs = (Opt_ScenceConfigs)r.Read(new Opt_ScenceConfigs());
+        }
+        finally
+        {
+            r.Close();
+        }
 
         // Creates one new root GameObject per stored layout, returned in stored order.
         GameObject[] parents = new GameObject[Configs.Configs.Length];
@@ -124,10 +130,16 @@ public class ConfigManager
     {
         //新建文件
         DataModel.Writer w = new DataModel.Writer(SaveFilePath);
-        // Writes the whole Configs tree in one call; the nested Serialize methods decide the field
-        // order.
-        w.Write(Configs);
-        w.Close();
+        try
+        {
+            // Writes the whole Configs tree in one call; the nested Serialize methods decide the
+            // field order.
+            w.Write(Configs);
+        }
+        finally
+        {
+            w.Close();
+        }
     }
 
     private Opt_ScenceConfig TransferGOScenceToLogicalScence(ScenceCfg cfg)

@@ -209,6 +209,11 @@ public class Pool
         if (pooltype != null)
         {
             ArrayList list = (ArrayList)Container[pooltype.Type];
+            if (list == null)
+            {
+                list = new ArrayList();
+                Container[pooltype.Type] = list;
+            }
             gameobject.SetActive(false);
             try
             {

@@ -120,16 +120,17 @@ public class PrineRix
 
     /// <summary>
     /// Sends a charge request to the kootga module. The six arguments become JSON fields of the
-    /// same names, and the two amounts go through double.ToString, so every value sent is a string.
+    /// same names, and the two amounts go through double.ToString with the invariant culture, so
+    /// every value sent is a string.
     /// </summary>
     public void OnChargeRequest(string orderId,string iapId,double currencyAmount,string currencyType,double virtualCurrencyAmount,string paymentType)
     {
         JSON json = new JSON();
         json["orderId"] = orderId;
         json["iapId"] = iapId;
-        json["currencyAmount"] = currencyAmount.ToString();
+        json["currencyAmount"] = currencyAmount.ToString(System.Globalization.CultureInfo.InvariantCulture);
         json["currencyType"] = currencyType;
-        json["virtualCurrencyAmount"] = virtualCurrencyAmount.ToString();
+        json["virtualCurrencyAmount"] = virtualCurrencyAmount.ToString(System.Globalization.CultureInfo.InvariantCulture);
         json["paymentType"] = paymentType;
         // The JSON is built and serialized before the test check in every analytics method, so
         // serialization still runs when nothing is sent.
@@ -412,6 +413,8 @@ public class PrineRix
         AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
         AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
         string iscontrol = jo.Call<string>("Operator", "koosysmodule", "getmusiccontrol", "", "");
+        jc.Dispose();
+        jo.Dispose();
         // Only the exact string "0" turns music off; "1" and any other answer, such as an empty
         // string, turn it on.
         if (iscontrol.Equals("1"))

@@ -67,8 +67,8 @@ public class ScenceCfg : MonoBehaviour {
 		if(previousindex == nt)
 		{
 			nt = Random.Range(0,len);
-			previousindex = nt;
 		}
+		previousindex = nt;
 		return (ScenceType)EnableTypes[nt];
 	}
 	

@@ -106,8 +106,8 @@ public class ShuyeControl : MonoBehaviour {
 		rotationZ = UnityEngine.Random.Range(-40.0f,60.0f);
 		velocityX = UnityEngine.Random.Range(2,4);
 		velocityY = UnityEngine.Random.Range(2,4);
-        accelerationX = UnityEngine.Random.Range(-1, 1);
-        accelerationY = UnityEngine.Random.Range(0, 1);
+        accelerationX = UnityEngine.Random.Range(-1f, 1f);
+        accelerationY = UnityEngine.Random.Range(0f, 1f);
         scale = UnityEngine.Random.Range(-0.2f, 0.2f);
 	}
 }

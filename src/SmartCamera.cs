@@ -72,6 +72,7 @@ public class SmartCamera :  MonoBehaviour {
 		transform.position = StartPosition;
 		transform.eulerAngles = StartAngle;
 		CurrentState = CameraState.Normal;
+		changedx = 0;
 	}
 
 

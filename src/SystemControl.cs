@@ -272,7 +272,7 @@ public class SystemControl : MonoBehaviour
     void OnApplicationQuit()
     {
         Debug.Log("--------OnApplicationQuit----------");
-        int timeThisTime = (int)Mathf.Floor(Time.time);
+        int timeThisTime = (int)Mathf.Floor(Time.time) - lastTime;
         PrineRix.Intance().TordevikDataOnEvent("login", DataManager.LoginTimes.ToString(), timeThisTime.ToString());
     }
 

@@ -169,6 +169,9 @@ public class TaskandAchManager : MonoBehaviour {
 
         obj.IsGetReward = obj.LoadBoolValue(RewardKey + obj.ID);
         obj.IsFinished = obj.LoadBoolValue(FinishKey + obj.ID);
-        obj.TaskFinishedFunc(player);
+        if (!obj.IsFinished)
+        {
+            obj.TaskFinishedFunc(player);
+        }
     }
 }

@@ -57,6 +57,7 @@ namespace UnityEngine
             if (this.clip == null) this.clip = clip;
         }
         public bool isPlaying => states.Any(s => s.enabled);
+        public bool IsPlaying(string name) => this[name]?.enabled == true;
         // Plays the named clip from where it is (a stopped clip is at its start) and stops the others.
         public bool Play(string animation)
         {
