@@ -84,7 +84,7 @@ public class LayoutTests : EngineTest
         prefab.FloorBarriers = new List<GameObject> { Piece(template, "Untagged", Vector3.zero, true, false), Piece(template, "SMALLBARRIER", new Vector3(1, 0, 20), true, true) };
 
         Straight road = RoadUnitConfig.Instance.GetRoad(template, false).GetComponent<Straight>();
-        Host.Program.Command("wait 0.5");
+        Do("wait 0.5");
         Assert.Equal(2, road.ChildrensComponent.Count);
         Assert.False(road.Actived);
     }
