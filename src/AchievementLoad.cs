@@ -63,12 +63,12 @@ public class AchievementLoad : MonoBehaviour
             TaskUISprite[i] = task.GetUIStateToggleBtn(obj.transform, "UnFinish");
 
             //奖励个数
-            GameObject obj2 = obj.transform.Find("x").gameObject;
-            RewardCount[i] = task.GetUIlabel(obj2.transform, "rewardnums");
+            GameObject rewardGroup = obj.transform.Find("x").gameObject;
+            RewardCount[i] = task.GetUIlabel(rewardGroup.transform, "rewardnums");
 
-            GameObject obj3 = (GameObject)obj.transform.Find("per").gameObject;
-            TargetCount[i] = task.GetUIlabel(obj3.transform, "targetCount");
-            CurrentCount[i] = task.GetUIlabel(obj3.transform, "currentCount");
+            GameObject progressGroup = obj.transform.Find("per").gameObject;
+            TargetCount[i] = task.GetUIlabel(progressGroup.transform, "targetCount");
+            CurrentCount[i] = task.GetUIlabel(progressGroup.transform, "currentCount");
         }
         
 	

@@ -13,7 +13,7 @@ public class ChallengeUI_Controller : MonoBehaviour {
 
 	public GameObject ChallengeTop;
 
-	private UnityEngine.GameObject RemindDot;
+	private GameObject RemindDot;
 
 	private UILabel Clock;
 
@@ -60,7 +60,7 @@ public class ChallengeUI_Controller : MonoBehaviour {
 	void Update () {
 		if (RankManager.Instance.ClockTime != null)
 		{
-			Clock.text = RankManager.Instance.ClockTime.ToString();
+			Clock.text = RankManager.Instance.ClockTime;
 		}
 
 		ChallengeTimes.text = DataManager.ChallengeTimes.ToString();

@@ -19,7 +19,7 @@ public class FarScence : MonoBehaviour {
 	void Start () {
 		// The turn handler is subscribed here, so PlayerControlIns and transfarscence must already
 		// be assigned when Start runs.
-		offset = ((Material)(transfarscence.renderer.material)).GetTextureOffset("_MainTex");
+		offset = transfarscence.renderer.material.GetTextureOffset("_MainTex");
 		PlayerControlIns.Event_ChangeDirection += HandlePlayerControlInsEvent_ChangeDirection;
 	}
 
@@ -39,7 +39,7 @@ public class FarScence : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		if (this.xDis != 0) {
-			offset = ((Material)(this.transfarscence.renderer.material)).GetTextureOffset("_MainTex");
+			offset = this.transfarscence.renderer.material.GetTextureOffset("_MainTex");
 			// Step size grows with time since the game started: at 100 s it is 0.04, so a 0.1
 			// shift ends in three frames. The last step can move the offset slightly past the
 			// pending amount.

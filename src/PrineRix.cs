@@ -22,21 +22,21 @@ public class PrineRix
 	/// The single shared object, created lazily by Intance; the private constructor leaves no other
 	/// way to make one.
 	/// </summary>
-	static PrineRix tordevik;
+	static PrineRix instance;
 
 	private PrineRix ()
 	{
 	}
 
 	/// <summary>
-	/// Returns the same object on every call and builds it only while tordevik is still null.
+	/// Returns the same object on every call and builds it only while instance is still null.
 	/// </summary>
 	public static PrineRix Intance ()
 	{
-		if (tordevik == null) {
-			tordevik = new PrineRix ();
+		if (instance == null) {
+			instance = new PrineRix ();
 		}
-		return tordevik;
+		return instance;
 	}
 	
 	/// <summary>

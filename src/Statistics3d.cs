@@ -269,7 +269,7 @@ public class Statistics3d : Statistics {
                 }
                 else
                 {
-                    sameMeter = (int)PlayerIns.DifficultyMeters[difficultyMediator];
+                    sameMeter = PlayerIns.DifficultyMeters[difficultyMediator];
                     temMeter -= sameMeter;
                 }
             }

@@ -193,17 +193,17 @@ public class SystemControl : MonoBehaviour
         if (daoshu == 1)
         {
             DaoShu[0].SetActive(true);
-            DaoShu[0].gameObject.transform.localScale = new Vector3(0f, 0f, 0f);
+            DaoShu[0].transform.localScale = new Vector3(0f, 0f, 0f);
         }
         else if (daoshu == 2)
         {
             DaoShu[1].SetActive(true);
-            DaoShu[1].gameObject.transform.localScale = new Vector3(0f, 0f, 0f);
+            DaoShu[1].transform.localScale = new Vector3(0f, 0f, 0f);
         }
         else if (daoshu == 3)
         {
             DaoShu[2].SetActive(true);
-            DaoShu[2].gameObject.transform.localScale = new Vector3(0f, 0f, 0f);
+            DaoShu[2].transform.localScale = new Vector3(0f, 0f, 0f);
         }
     }
     private void SetCurrentDaoShu(int daoshu, float CurrentRemainTime)
@@ -223,7 +223,7 @@ public class SystemControl : MonoBehaviour
             scale = 0f;
         }
         DaoShu[daoshu - 1].SetActive(true);
-        DaoShu[daoshu - 1].gameObject.transform.localScale = new Vector3(scale, scale, scale);
+        DaoShu[daoshu - 1].transform.localScale = new Vector3(scale, scale, scale);
 
     }
     private void EventPlayerFallDown()
