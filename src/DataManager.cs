@@ -528,8 +528,7 @@ public class DataManager
     {
         get
         {
-            int count = GetSavedInt(Key_TotalDrugCount);
-            return count;
+            return GetSavedInt(Key_TotalDrugCount);
         }
         set
         {
@@ -549,12 +548,12 @@ public class DataManager
     {
         get
         {
-            int temp = GetSavedInt(Key_MaxRecord);
+            int record = GetSavedInt(Key_MaxRecord);
             // The read value never goes below 500, while the stored one stays raw. Saved 320 reads
             // 500, saved 812 reads 812, and a missing key reads 500.
-            if (temp <= 500)
-                temp = 500;
-            return temp;
+            if (record <= 500)
+                record = 500;
+            return record;
         }
 
         set
@@ -729,8 +728,8 @@ public class DataManager
     {
         get
         {
-            int isBegin = GetSavedInt(Key_IsFirstChallenge );
-            if (isBegin == 1)
+            int isFirstChallenge = GetSavedInt(Key_IsFirstChallenge );
+            if (isFirstChallenge == 1)
             {
                 return true;
             }

@@ -43,8 +43,8 @@ public class GameFail : MonoBehaviour
 	        CurrentMaterial.SetColor("_TintColor", CurrentColor);
 	        // Scale mirrors alpha: at alpha 0.25 the scale is 1.75, and it reaches 1 when the
 	        // badge is fully opaque.
-	        float num = 2f - CurrentColor.a;
-            CurrentGo.transform.localScale = new Vector3(num, num, num);
+	        float scale = 2f - CurrentColor.a;
+            CurrentGo.transform.localScale = new Vector3(scale, scale, scale);
 	    }
 	}
 
@@ -82,13 +82,13 @@ public class GameFail : MonoBehaviour
 
         ShowChengHao = true;
         int index = 0;
-        GameObject temp = ChengHaos[index];
-        temp.SetActive(true);
-        CurrentGo = temp;
-        CurrentMaterial = temp.renderer.material;
+        GameObject badge = ChengHaos[index];
+        badge.SetActive(true);
+        CurrentGo = badge;
+        CurrentMaterial = badge.renderer.material;
         CurrentColor = CurrentMaterial.GetColor("_TintColor");
         CurrentColor.a = 0f;
         CurrentMaterial.SetColor("_TintColor", CurrentColor);
-        temp.transform.localScale = new Vector3(2,2,2);
+        badge.transform.localScale = new Vector3(2,2,2);
     }
 }

@@ -10,7 +10,7 @@ public class LightEffect : MonoBehaviour {
 	
 	
 	
-	private int flag=0;
+	private int direction=0;
 	bool animstart;
 	
 	void Start()
@@ -26,7 +26,7 @@ public class LightEffect : MonoBehaviour {
 			currentinterval-=Time.smoothDeltaTime;
 			if(currentinterval<=0)
 			{
-				flag=1;
+				direction=1;
 				currentinterval=interval;
 				animstart = true;
 			}
@@ -34,10 +34,10 @@ public class LightEffect : MonoBehaviour {
 		
 		if(animstart)
 		{
-			light.intensity+=Time.smoothDeltaTime*flag*5;
+			light.intensity+=Time.smoothDeltaTime*direction*5;
 			if(light.intensity>=maxIntensity)
 			{
-				flag=-1;
+				direction=-1;
 			}
 			else if(light.intensity<=0)
 			{

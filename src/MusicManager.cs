@@ -67,9 +67,9 @@ public class MusicManager : MonoBehaviour {
 		AudioSource_Background = background.GetComponent(typeof(AudioSource)) as AudioSource;
 		AudioSource_Background.volume = 0.5f;
 		
-		GameObject cg = new GameObject();
-		cg.AddComponent(typeof(AudioSource));
-		AudioSource_CiTie = cg.GetComponent(typeof(AudioSource)) as AudioSource;
+		GameObject ciTie = new GameObject();
+		ciTie.AddComponent(typeof(AudioSource));
+		AudioSource_CiTie = ciTie.GetComponent(typeof(AudioSource)) as AudioSource;
 		
 	}
 	

@@ -43,9 +43,9 @@ public class NumberShow : MonoBehaviour {
 	{
 		if(CurrentNumbers != null)
 		{
-			foreach(NumberList cl in CurrentNumbers)
+			foreach(NumberList nl in CurrentNumbers)
 			{
-				foreach(GameObject go in cl.Numbers)
+				foreach(GameObject go in nl.Numbers)
 				{
 					go.SetActive(false);
 				}
@@ -103,17 +103,17 @@ public class NumberShow : MonoBehaviour {
 		for(int i = 0;i<numbers.Count;i++)
 		{
 			int n = numbers[i];
-			GameObject no = GetNumberGameObject(n);
-			no.transform.parent = goparent.transform;
-			no.transform.localScale = 
+			GameObject digit = GetNumberGameObject(n);
+			digit.transform.parent = goparent.transform;
+			digit.transform.localScale = 
 				new Vector3(NumberWidth * currentZoom,NumberHeight * currentZoom,0.0001f);
-			Vector3 dt = no.transform.localPosition;
+			Vector3 position = digit.transform.localPosition;
 			// 数字的坐标
-			dt.x = startx + i * NumberInterval * currentZoom;
-			dt.y = starty;
-			dt.z = -0.02f;
-			no.transform.localPosition = dt;
-			no.transform.localEulerAngles = Vector3.zero;
+			position.x = startx + i * NumberInterval * currentZoom;
+			position.y = starty;
+			position.z = -0.02f;
+			digit.transform.localPosition = position;
+			digit.transform.localEulerAngles = Vector3.zero;
 		}
 	}
 	

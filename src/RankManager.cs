@@ -139,8 +139,7 @@ public class RankManager : MonoBehaviour
     {
         //将这一局的所得的积分上传服务器，返回是否成功
         Dictionary<string, string> post = new Dictionary<string, string>();
-        string UserID = DataManager.UserID;
-        post.Add("id", UserID);
+        post.Add("id", DataManager.UserID);
         post.Add("fraction", fraction.ToString());
         StartCoroutine(POST(HttpConfigs.Instance.UpdateChallengeFraction, post));
         businessType = BusinessType.uplodFraction;
@@ -180,8 +179,7 @@ public class RankManager : MonoBehaviour
     {
         //取得数据记录
         Dictionary<string, string> post = new Dictionary<string, string>();
-        string UserID = DataManager.UserID;
-        post.Add("id", UserID);
+        post.Add("id", DataManager.UserID);
         post.Add("count", PlayerCount.ToString());
         StartCoroutine(POST(HttpConfigs.Instance.UpdateChallengeTop, post));
 
@@ -216,7 +214,7 @@ public class RankManager : MonoBehaviour
     /// <returns>玩家数据列表</returns>
     public List<ItemData> ParsePlayerData(JSON js)
     {
-        bool IsSuccessInsert = false;
+        bool userInList = false;
         int _order = js.ToInt("order");
         int _fraction = js.ToInt("fraction");
         int _minute = js.ToInt("minute");
@@ -229,7 +227,7 @@ public class RankManager : MonoBehaviour
             DataManager.UserName,
             _fraction,
             _order);
-        List<ItemData> temp = new List<ItemData>();
+        List<ItemData> players = new List<ItemData>();
 
         //遍历每一个玩家
         foreach (JSON player_js in js.ToArray<JSON>("players"))
@@ -240,36 +238,35 @@ public class RankManager : MonoBehaviour
             int _player_order = player_js.ToInt("order");
 
             ItemData item = new ItemData(_player_id, _player_nickName, _player_fraction, _player_order);
-            temp.Add(item);
+            players.Add(item);
         }
-        BubbleSort(temp, temp.Count);
-        for (int i = 0; i < temp.Count; i++)
+        BubbleSort(players, players.Count);
+        for (int i = 0; i < players.Count; i++)
         {
             int positionIndex = i + 1;
             //设置玩家的排名
-            temp[i].position = positionIndex;
+            players[i].position = positionIndex;
 
             //查找当前玩家
-            string _UserId =  DataManager.UserID;
-            if (temp[i].UserId == _UserId)
+            if (players[i].UserId == DataManager.UserID)
             {
                 userItemData.position = positionIndex;
-                IsSuccessInsert = true;
+                userInList = true;
             }
         }
         //如果用户不在列表之中将玩家插入列表尾部
-        if (!IsSuccessInsert)
+        if (!userInList)
         {
-            temp.Add(userItemData);
+            players.Add(userItemData);
         }
 
-        return temp;
+        return players;
     }
     void BubbleSort(List<ItemData> A, int N)//冒泡排序
     {
         for (int i = 0; i < N - 1; i++)
         {
-            bool flag = false;
+            bool swapped = false;
             for (int j = 1; j < N - i; j++)
             {
                 if ((A[j].order < A[j - 1].order))
@@ -277,10 +274,10 @@ public class RankManager : MonoBehaviour
                     ItemData temp = A[j - 1];
                     A[j - 1] = A[j];
                     A[j] = temp;
-                    flag = true;
+                    swapped = true;
                 }
             }
-            if (!flag)
+            if (!swapped)
                 return;
         }
     }
@@ -291,8 +288,7 @@ public class RankManager : MonoBehaviour
     public void ChallengeReward()
     {
         Dictionary<string, string> post = new Dictionary<string, string>();
-        string UserID = DataManager.UserID;
-        post.Add("id", UserID);
+        post.Add("id", DataManager.UserID);
         StartCoroutine(POST(HttpConfigs.Instance.ChallengeReward, post));
 
         businessType = BusinessType.challengeReward;
@@ -369,8 +365,7 @@ public class RankManager : MonoBehaviour
     public void PlayersLottery()
     {
         Dictionary<string, string> post = new Dictionary<string, string>();
-        string UserID = DataManager.UserID;
-        post.Add("id", UserID);
+        post.Add("id", DataManager.UserID);
         StartCoroutine(POST(HttpConfigs.Instance.PlayersLottery, post));
         businessType = BusinessType.playersLottery;
     }

@@ -28,8 +28,7 @@ public class Statistics : MonoBehaviour {
     /// <returns></returns>
     public int GetNumberLength(int number)
     {
-        string str = number.ToString();
-        return str.Length;
+        return number.ToString().Length;
     }
 
 

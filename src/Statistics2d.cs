@@ -102,9 +102,9 @@ public class Statistics2d : Statistics {
         rightRect.y = guiHeight - UI_Gold_PadTop - rightRect.height;
         UI_GoldRight.pixelInset = rightRect;
 
-        int metter = GetNumberLength(CurrentGoldCount);
+        int digitCount = GetNumberLength(CurrentGoldCount);
         Rect linkRect = UI_GoldLink.pixelInset;
-        linkRect.width = (metter - 1) * UI_Score_LinkWidth;
+        linkRect.width = (digitCount - 1) * UI_Score_LinkWidth;
         linkRect.x = rightRect.x - linkRect.width;
         linkRect.y = rightRect.y;
         UI_GoldLink.pixelInset = linkRect;
@@ -127,11 +127,11 @@ public class Statistics2d : Statistics {
         rightRect.y = guiHeight - UI_Score_PadTop - rightRect.height;
         UI_ScoreRight.pixelInset = rightRect;
 
-        int metter = GetNumberLength(CurrentScore);
+        int digitCount = GetNumberLength(CurrentScore);
         Rect linkRect = UI_ScoreLink.pixelInset;
-        if(metter > 4)
+        if(digitCount > 4)
         {
-            linkRect.width = (metter - 4) * UI_Score_LinkWidth;
+            linkRect.width = (digitCount - 4) * UI_Score_LinkWidth;
         }
         else
         {
@@ -147,11 +147,11 @@ public class Statistics2d : Statistics {
         UI_ScoreLeft.pixelInset = leftRect;
 
         int pad=28;
-        if (metter == 1)
+        if (digitCount == 1)
             pad = 53;
-        else if (metter == 2)
+        else if (digitCount == 2)
             pad = 42;
-        else if (metter == 3)
+        else if (digitCount == 3)
             pad = 34;
         else 
             pad = 26;
