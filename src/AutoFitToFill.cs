@@ -23,9 +23,9 @@ public class AutoFitToFill : MonoBehaviour {
 			ScreenRight.y = Screen.height;
 			// The z of this screen point is the object's distance from the camera, and copying it
 			// into both points makes ScreenToWorldPoint land in the object's plane.
-			Vector3 tv3 = TargetCamera.WorldToScreenPoint(transform.position);
-			ScreenLeft.z = tv3.z;
-			ScreenRight.z = tv3.z;
+			Vector3 screenPoint = TargetCamera.WorldToScreenPoint(transform.position);
+			ScreenLeft.z = screenPoint.z;
+			ScreenRight.z = screenPoint.z;
 			ScreenLeft = TargetCamera.ScreenToWorldPoint(ScreenLeft);
 			ScreenRight = TargetCamera.ScreenToWorldPoint(ScreenRight);
 			Vector3 scale;
@@ -42,9 +42,9 @@ public class AutoFitToFill : MonoBehaviour {
 			ScreenRight.x = Screen.width;
 			ScreenLeft.y = Screen.height / 2;
 			ScreenRight.y = Screen.height / 2;
-			Vector3 tv3 = TargetCamera.WorldToScreenPoint(transform.position);
-			ScreenLeft.z = tv3.z;
-			ScreenRight.z = tv3.z;
+			Vector3 screenPoint = TargetCamera.WorldToScreenPoint(transform.position);
+			ScreenLeft.z = screenPoint.z;
+			ScreenRight.z = screenPoint.z;
 			ScreenLeft = TargetCamera.ScreenToWorldPoint(ScreenLeft);
 			ScreenRight = TargetCamera.ScreenToWorldPoint(ScreenRight);
 			Vector3 scale;

@@ -11,8 +11,8 @@ public class BaoXiang : MonoBehaviour
 	{
 		if(StoreMgrIns==null)
 			StoreMgrIns = StoreManager.GetInstance();
-		int GoldCount,BevelCount;
-		StoreMgrIns.GetBaoXiangInfo(out BevelCount,out  GoldCount);
+		int GoldCount,probability;
+		StoreMgrIns.GetBaoXiangInfo(out probability,out  GoldCount);
 		return GoldCount;
 	}
 }

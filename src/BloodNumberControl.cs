@@ -12,8 +12,7 @@ public class BloodNumberControl : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        float ft = Time.deltaTime * 2.0f;
-        transform.Translate(0.0f, ft, 0.0f);
+        transform.Translate(0.0f, Time.deltaTime * 2.0f, 0.0f);
         col = gameObject.renderer.material.color;
         if (col.a <= 0.0f)
         {

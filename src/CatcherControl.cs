@@ -41,8 +41,8 @@ public class CatcherControl : MonoBehaviour {
 	void Update () {
 		bJump = PlayerControl.bJump;
 		
-		float retValue = Vector3.Distance(transform.position,PlayerControl.gameObject.transform.position);
-		if (retValue > 6)
+		float distanceToPlayer = Vector3.Distance(transform.position,PlayerControl.gameObject.transform.position);
+		if (distanceToPlayer > 6)
 		{
 			Recatch(0.3f);
 		

@@ -53,9 +53,9 @@ public class ChallengeUIManger : MonoBehaviour {
 
 		int Hour = DateTime.Now.Hour;
 		
-		int step = 4;
+		int resetHour = 4;
 		
-		if( Hour >= step && DataManager.IsUpdateChallengeTimes)
+		if( Hour >= resetHour && DataManager.IsUpdateChallengeTimes)
 		{
 
 			DataManager.ChallengeTimes = 5;

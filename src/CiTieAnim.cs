@@ -31,7 +31,7 @@ public class CiTieAnim : MonoBehaviour
 		CurrentZoom = 1.0f;
 		ZoomDir = 1.0f;	
 	}
-	void Update11()
+	void Animate()
 	{
 		if(!Player.CiTieAction)
 		{
@@ -60,7 +60,7 @@ public class CiTieAnim : MonoBehaviour
 	
 	void LateUpdate()
 	{
-		Update11();
+		Animate();
 	}
 	
 	void Relocation()

@@ -644,8 +644,7 @@ public class MapUpdate : MonoBehaviour {
         RoadUnitConfig config = GetConfig();
         if (go != null)
         {
-            GameObject go_T = config.GetRoad(go, false);
-            return go_T;
+            return config.GetRoad(go, false);
         }
         return null;
     }

@@ -63,13 +63,13 @@ public class ScenceCfg : MonoBehaviour {
 	public ScenceType GetNextScenceType()
 	{
 		int len = EnableTypes.Count;
-		int nt = Random.Range(0,len);
-		if(previousindex == nt)
+		int index = Random.Range(0,len);
+		if(previousindex == index)
 		{
-			nt = Random.Range(0,len);
+			index = Random.Range(0,len);
 		}
-		previousindex = nt;
-		return (ScenceType)EnableTypes[nt];
+		previousindex = index;
+		return (ScenceType)EnableTypes[index];
 	}
 	
 	

@@ -97,8 +97,7 @@ public class StoreControl : MonoBehaviour
 				// The level check above leaves a lack of gold as the only reason BuyLevel can fail
 				// here, so the buy-gold form is offered.
 				musicManager.PlayBuyItemFalse();
-                SystemControl sysControl = SystemControl.Instance;
-				sysControl.ShowBuyGoldDirectForm();
+				SystemControl.Instance.ShowBuyGoldDirectForm();
 			}
 		}else
 		{

@@ -246,16 +246,16 @@ public class SystemControl : MonoBehaviour
         }
     }
     #region unity functions    
-    void OnApplicationFocus(bool flag)
+    void OnApplicationFocus(bool hasFocus)
     {
         if (Application.platform == RuntimePlatform.Android && CurrentState == GameState.Normal)
         {
             PauseGame();
         }
     }
-    void OnApplicationPause(bool flag)
+    void OnApplicationPause(bool pauseStatus)
     {
-        if (flag)
+        if (pauseStatus)
         {
             int timeThisTime = (int)Mathf.Floor(Time.time) - lastTime;
             lastTime = (int)Mathf.Floor(Time.time);
@@ -925,12 +925,12 @@ public class SystemControl : MonoBehaviour
 	}
     public void Revive()
     {
-        int re = DataManager.DrugCount;
-        Debug.Log("Current Drug Count is" + re);
-        if (re > 0)
+        int drugCount = DataManager.DrugCount;
+        Debug.Log("Current Drug Count is" + drugCount);
+        if (drugCount > 0)
         {
-            re--;
-            DataManager.DrugCount = re;
+            drugCount--;
+            DataManager.DrugCount = drugCount;
             ReviveSuccess();
         }
         else
@@ -991,8 +991,8 @@ public class SystemControl : MonoBehaviour
             return;
         }
 
-        int re = GetCurrentDrugCount();
-        if (re > 0)
+        int drugCount = GetCurrentDrugCount();
+        if (drugCount > 0)
         {
             if (CurrentState != GameState.QueryRevive)
             {
@@ -1309,19 +1309,19 @@ public class SystemControl : MonoBehaviour
 
     private void PlayBtnAnim(Transform btntr, string str)//播放按钮动画
     {
-        UITweener[] uitls = btntr.gameObject.GetComponents<UITweener>();
-        if (uitls.Length > 0)
+        UITweener[] tweeners = btntr.gameObject.GetComponents<UITweener>();
+        if (tweeners.Length > 0)
         {
-            for (int i = 0; i < uitls.Length; i++)
+            for (int i = 0; i < tweeners.Length; i++)
             {
-                uitls[i].enabled = true;
+                tweeners[i].enabled = true;
                 if (str == "PlayForward")
                 {
-                    uitls[i].PlayForward();
+                    tweeners[i].PlayForward();
                 }
                 else if (str == "PlayReverse")
                 {
-                    uitls[i].PlayReverse();
+                    tweeners[i].PlayReverse();
                 }
             }
         }

@@ -29,22 +29,22 @@ public class TaskMsgBase : MonoBehaviour {
 	void Update () {
 	}
 
-	public UIButton GetUIButton(Transform obj, string ComponentName)
+	public UIButton GetUIButton(Transform parent, string childName)
 	{
-		var tempObj = obj.Find (ComponentName);
-		return (UIButton)tempObj.GetComponent ("UIButton");
+		var child = parent.Find (childName);
+		return (UIButton)child.GetComponent ("UIButton");
 	}
 
-	public UISprite GetUIStateToggleBtn(Transform obj, string ComponentName)
+	public UISprite GetUIStateToggleBtn(Transform parent, string childName)
 	{
-		var tempObj = obj.Find (ComponentName);
-		return (UISprite)tempObj.GetComponent ("UISprite");
+		var child = parent.Find (childName);
+		return (UISprite)child.GetComponent ("UISprite");
 	}
 
-	public UILabel GetUIlabel(Transform obj, string ComponentName)
+	public UILabel GetUIlabel(Transform parent, string childName)
 	{
-		var tempObj = obj.Find (ComponentName);
-		return (UILabel)tempObj.GetComponent ("UILabel");
+		var child = parent.Find (childName);
+		return (UILabel)child.GetComponent ("UILabel");
 	}
 
 	protected Player GetPlayer()

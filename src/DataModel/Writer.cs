@@ -72,7 +72,7 @@ namespace DataModel
 				stream.Write((sbyte)-1);
 				return;
 			}
-			else if (data.Length == string.Empty.Length)
+			else if (data.Length == 0)
 			{
 				stream.Write((sbyte)0);
 				return;
