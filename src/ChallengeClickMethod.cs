@@ -34,9 +34,9 @@ public class ChallengeClickMethod : MonoBehaviour {
 	/// <param name="label">玩家输入框</param>
 	public void CheckNameAvailable(UIInput label)
 	{
-		if (label.value.ToString() != string.Empty)
+		if (label.value != string.Empty)
 		{
-			DataManager.UserName = label.value.ToString();
+			DataManager.UserName = label.value;
 			RankManager.Instance.InitPlayerID();
 		}
 		else { 

@@ -12,9 +12,9 @@ public class CiTie : MonoBehaviour
 	{
 		if(StoreMgrIns==null)
 			StoreMgrIns = StoreManager.GetInstance();
-		int Time=0,Bevel=0,Probability=0;
-		StoreMgrIns.GetCiTieInfo(out Time,out Probability,out Bevel);
+		int Time=0,Multiple=0,Probability=0;
+		StoreMgrIns.GetCiTieInfo(out Time,out Probability,out Multiple);
 		otime = Time;
-		omultiple = Bevel;
+		omultiple = Multiple;
 	}
 }

@@ -25,8 +25,7 @@ public class CommonFuns
 		//检查指定的图片纹理是否已经加载进内存
 		if (null != CacheTextures[file])
 		{
-			Texture2D temp = CacheTextures[file] as Texture2D;
-			return temp;
+			return CacheTextures[file] as Texture2D;
 		}
 
 		//加载图片
@@ -43,8 +42,7 @@ public class CommonFuns
     //求得指定数字的长度（3->1的长度为1,150的长度为3
     public static int GetNumberLength(int number)
     {
-        string s = number.ToString();
-        return s.Length;
+        return number.ToString().Length;
     }
 
     //将一个数字中的每一位提取出来（如：130 -> [1,3,0]
@@ -52,12 +50,12 @@ public class CommonFuns
     {
         string s = number.ToString();
         char[] c =s.ToCharArray();
-        List<int> l = new List<int>();
-        foreach (var i in c)
+        List<int> digits = new List<int>();
+        foreach (var ch in c)
         {
-            l.Add(int.Parse(i.ToString()));
+            digits.Add(int.Parse(ch.ToString()));
         }
-        return l;
+        return digits;
     }
     #endregion
 

@@ -67,26 +67,26 @@ public class Fore : MonoBehaviour
             {
 
                 offset = transfarscence.renderer.material.GetTextureOffset("_MainTex");
-                // The step grows with the time since start. At Time.time 100, num is 0.02, so a
+                // The step grows with the time since start. At Time.time 100, step is 0.02, so a
                 // 0.05 budget runs down as 0.03, 0.01 and then 0, which takes three frames.
-                float num = Time.time / 5000;
+                float step = Time.time / 5000;
                 if (xDis > 0)
                 {
-                    xDis -= num;
+                    xDis -= step;
                     if (xDis < 0)
                     {
                         xDis = 0;
                     }
-                    offset.x -= num;
+                    offset.x -= step;
                 }
                 else
                 {
-                    xDis += num;
+                    xDis += step;
                     if (xDis > 0)
                     {
                         xDis = 0;
                     }
-                    offset.x += num;
+                    offset.x += step;
                 }
                 transfarscence.renderer.material.SetTextureOffset("_MainTex", offset);
             }

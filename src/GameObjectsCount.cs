@@ -16,9 +16,6 @@ public class GameObjectsCount : MonoBehaviour
 
     void Update()
     {
-        UnityEngine.Object[] objs;
-        objs = FindObjectsOfType(typeof(GameObject));
-
-        text.text = objs.Length.ToString();
+        text.text = FindObjectsOfType(typeof(GameObject)).Length.ToString();
     }
 }

@@ -144,10 +144,10 @@ public class PlayerControl : MonoBehaviour
 
     string GetRandomJump()
     {
-        // The integer Random.Range excludes its upper bound, so ii is 1 to 7: "jump" is picked 1
+        // The integer Random.Range excludes its upper bound, so roll is 1 to 7: "jump" is picked 1
         // time in 7 and "jump2" 6 times in 7.
-        int ii =  Random.Range(1, 8);
-        if (ii == 1)
+        int roll =  Random.Range(1, 8);
+        if (roll == 1)
         {
             return "jump";
         }
@@ -344,17 +344,17 @@ public class PlayerControl : MonoBehaviour
         // In test builds this shows the raw steering value that doLeftRightMove reads.
         if (AppConfigs.IsTest)
         {
-            float l = 0f;
+            float steer = 0f;
             if (Application.platform == RuntimePlatform.WindowsEditor || Application.platform == RuntimePlatform.OSXEditor
               || Application.platform == RuntimePlatform.WindowsPlayer || Application.platform == RuntimePlatform.OSXPlayer)
             {
-                l = Input.GetAxis("Horizontal");
+                steer = Input.GetAxis("Horizontal");
             }
             else
             {
-                l = Input.acceleration.x;
+                steer = Input.acceleration.x;
             }
-            GUI.Label(new Rect(0f, 0f, 300f, 300f), l.ToString());
+            GUI.Label(new Rect(0f, 0f, 300f, 300f), steer.ToString());
         }
     }
 
@@ -376,27 +376,27 @@ public class PlayerControl : MonoBehaviour
         
         // Desktop editors and players read the Horizontal axis; every other platform reads the
         // accelerometer's x.
-        float l = 0f;
+        float steer = 0f;
         if (Application.platform == RuntimePlatform.WindowsEditor || Application.platform == RuntimePlatform.OSXEditor
             || Application.platform == RuntimePlatform.WindowsPlayer || Application.platform == RuntimePlatform.OSXPlayer)
         {
-            l = Input.GetAxis("Horizontal");
+            steer = Input.GetAxis("Horizontal");
         }
         else
         {
-            l = Input.acceleration.x;
+            steer = Input.acceleration.x;
         }
 
-        // Values within ±0.005 are a dead zone. The step is along the runner's local right: l 0.5,
+        // Values within ±0.005 are a dead zone. The step is along the runner's local right: steer 0.5,
         // SideSpeed 15 and a 0.02 s frame move the runner 0.15 units.
-        if (l > 0.005f)
+        if (steer > 0.005f)
         {
-            Vector3 direction = base.transform.TransformDirection(Vector3.right) * Time.smoothDeltaTime * l * SideSpeed;
+            Vector3 direction = base.transform.TransformDirection(Vector3.right) * Time.smoothDeltaTime * steer * SideSpeed;
             base.transform.position += direction;
         }
-        else if (l < -0.005f)
+        else if (steer < -0.005f)
         {
-            Vector3 direction = base.transform.TransformDirection(Vector3.right) * Time.smoothDeltaTime * l * SideSpeed;
+            Vector3 direction = base.transform.TransformDirection(Vector3.right) * Time.smoothDeltaTime * steer * SideSpeed;
             base.transform.position += direction;
         }
 
@@ -425,7 +425,7 @@ public class PlayerControl : MonoBehaviour
             // TurnPosition.x 10 and limit 1.2; steering left at x 8.5 snaps x to 8.8.
             Vector3 playerPos = base.transform.position;
             
-            if (l < 0)
+            if (steer < 0)
             {
                 Vector3 forward = base.transform.TransformDirection(Vector3.forward);
                 if (forward == Vector3.forward)
@@ -461,7 +461,7 @@ public class PlayerControl : MonoBehaviour
                     }
                 }
             }
-            else if (l > 0)
+            else if (steer > 0)
             {
                 Vector3 forward = base.transform.TransformDirection(Vector3.forward);
                 if (forward == Vector3.forward)
@@ -557,16 +557,16 @@ public class PlayerControl : MonoBehaviour
 					{
 						if (this.CurrentAnim.name == "tang")
 						{
-							Vector3 vctr = this.pCollierCtrl.center;
-							vctr.y = this.pCollier_Normal_CenterY;
-							this.pCollierCtrl.center = vctr;
+							Vector3 center = this.pCollierCtrl.center;
+							center.y = this.pCollier_Normal_CenterY;
+							this.pCollierCtrl.center = center;
 							this.pCollierCtrl.height = this.pCollier_Normal_Height;
 							this.pCollierCtrl.radius = this.pCollier_Normal_Radius;
 						}
 						bJump = true;
-						string str = GetRandomJump();
-						Model.animation.Play(str);
-						CurrentAnim = Model.animation[str];
+						string jumpClip = GetRandomJump();
+						Model.animation.Play(jumpClip);
+						CurrentAnim = Model.animation[jumpClip];
 						MusicMangerIns.PlayJump();
 						// Clearing the buffer and the gesture queue stops the same swipe from
 						// firing again on a later frame.
@@ -599,9 +599,9 @@ public class PlayerControl : MonoBehaviour
 					{
 						this.Model.animation.Play("tang");
 						this.CurrentAnim = this.Model.animation["tang"];
-						Vector3 vctr2 = this.pCollierCtrl.center;
-						vctr2.y = this.pCollier_Tang_CenterY;
-						this.pCollierCtrl.center = vctr2;
+						Vector3 center = this.pCollierCtrl.center;
+						center.y = this.pCollier_Tang_CenterY;
+						this.pCollierCtrl.center = center;
 						this.pCollierCtrl.height = this.pCollier_Tang_Height;
 						this.pCollierCtrl.radius = this.pCollier_Tang_Radius;
 						MusicMangerIns.PlaySlide();
@@ -847,25 +847,25 @@ public class PlayerControl : MonoBehaviour
             return;
         }
 
-        Vector3 tempVector = this.Player.transform.TransformDirection(Vector3.forward);
+        Vector3 forward = this.Player.transform.TransformDirection(Vector3.forward);
         Vector3 pMotorMovementVelocity = this.pMotor.movement.velocity;
         Vector3 pMotorMovementVelocityBak = this.pMotor.movement.velocity;
-        if (tempVector == Vector3.forward)
+        if (forward == Vector3.forward)
         {
 			pMotorMovementVelocity.z = Mathf.Abs(pMotorMovementVelocityBak.x);
             pMotorMovementVelocity.x = 0f;
         }
-        else if (tempVector == Vector3.back)
+        else if (forward == Vector3.back)
         {
 			pMotorMovementVelocity.z = -Mathf.Abs(pMotorMovementVelocityBak.x);
             pMotorMovementVelocity.x = 0f;
         }
-        else if (tempVector == Vector3.right)
+        else if (forward == Vector3.right)
         {
 			pMotorMovementVelocity.x = Mathf.Abs(pMotorMovementVelocityBak.z);
             pMotorMovementVelocity.z = 0f;
         }
-        else if (tempVector == Vector3.left)
+        else if (forward == Vector3.left)
         {
 			pMotorMovementVelocity.x = -Mathf.Abs(pMotorMovementVelocityBak.z);
             pMotorMovementVelocity.z = 0f;

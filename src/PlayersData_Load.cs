@@ -69,24 +69,22 @@ public class PlayersData_Load : MonoBehaviour
 			SetBtnListEnable(ChallengeBtn, false);
 		
 	}
-	private void SetBtnListEnable(UIButton[] btnList, bool flag)
+	private void SetBtnListEnable(UIButton[] btnList, bool isEnabled)
 	{
 		foreach(UIButton btn in btnList)
-			btn.isEnabled = flag;
+			btn.isEnabled = isEnabled;
 	}
 	
 	private UIButton GetButton(GameObject parent, string compoName)
 	{
 		Transform trans = parent.transform.Find(compoName);
-		UIButton btn = trans.GetComponent<UIButton>();
-		return btn;
+		return trans.GetComponent<UIButton>();
 	}
 	
 	private UILabel GetLabel(GameObject parent, string compoName)
 	{
 		Transform trans = parent.transform.Find(compoName);
-		UILabel label = trans.GetComponent<UILabel>();
-		return label;
+		return trans.GetComponent<UILabel>();
 	}
 	private void InstantiateGameObject(GameObject parent, GameObject child, float x, float y, float z)
 	{

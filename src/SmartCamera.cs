@@ -131,8 +131,7 @@ public class SmartCamera :  MonoBehaviour {
 			CalculateParameter(1.0f,gameObject,StartAimPos);
 		}else if (CurrentState == CameraState.MoveToAim)
 		{
-			bool _b = MoveToAim(gameObject,StartAimPos);
-			if(_b)
+			if(MoveToAim(gameObject,StartAimPos))
 			{
 				CurrentState = CameraState.LookAt;
 			}
@@ -234,12 +233,12 @@ public class SmartCamera :  MonoBehaviour {
 	{
 		if (ShakeTime > 0)
 		{
-			float _yrnd = Random.Range(-0.1f, 0.1f);
+			float jitter = Random.Range(-0.1f, 0.1f);
 			
 			Vector3 p = transform.position;
-			p.x += _yrnd;
-			p.y+= _yrnd;
-			p.z+= _yrnd;
+			p.x += jitter;
+			p.y+= jitter;
+			p.z+= jitter;
 
 			transform.position = p;
 

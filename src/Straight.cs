@@ -107,7 +107,7 @@ public class Straight : MonoBehaviour
 	{
 		RoadUnitConfig config = RoadUnitConfig.Instance;
 		// 不要每个都进行协程, 感觉这样太浪费时间了
-		int lenadd = Math.Max(1, RoadInfos.Count / 5);
+		int batchSize = Math.Max(1, RoadInfos.Count / 5);
 		
 		if(StraightLength <= 50)
 		{
@@ -125,7 +125,7 @@ public class Straight : MonoBehaviour
 			{
 				GameObject gobj = config.InitGameObject(this,RoadInfos[i]);
 				ChildrensComponent.Add(gobj);
-				if(i % lenadd == 0)
+				if(i % batchSize == 0)
 				{
 					yield return new WaitForSeconds(0.02f);
 				}
