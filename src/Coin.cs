@@ -39,27 +39,27 @@ public class Coin : MonoBehaviour
 		return true;
 	}
 	bool CheckPointWithPlane(float a,float b,float linea,float lineb,float lineoffseta,float lineoffsetb){
-		int flag = 0;
+		int hits = 0;
 		if(CheckPointWithPerpendicularLine(a,CoinRadius,linea,lineoffseta)){
-			flag ++;
+			hits ++;
 		}
 		if(CheckPointWithPerpendicularLine(b,CoinRadius,lineb,lineoffsetb)){
-			flag ++ ;
+			hits ++ ;
 		}
-		if(flag <= 1){
+		if(hits <= 1){
 			return false;
 		}
 		return true;
 	}
 	bool CheckCoinWithPlayer(Vector3 coinPos,Vector3 plyPos){
-		int flag = 0;
+		int hits = 0;
 		if(CheckPointWithPlane(coinPos.x,coinPos.y,plyPos.x,plyPos.y,NormalPlayerXHalf,NormalPlayerYHalf))
-			flag ++;
+			hits ++;
 		if(CheckPointWithPlane(coinPos.y,coinPos.z,plyPos.y,plyPos.z,NormalPlayerYHalf,NormalPlayerZHalf))
-			flag ++;
+			hits ++;
 		if(CheckPointWithPlane(coinPos.z,coinPos.x,plyPos.z,plyPos.x,NormalPlayerZHalf,NormalPlayerXHalf))
-			flag ++;
-		if(flag <= 1){
+			hits ++;
+		if(hits <= 1){
 			return false;
 		}
 		return true;
@@ -102,8 +102,7 @@ public class Coin : MonoBehaviour
 		
 		if(attactByCiTie)
 		{
-			Vector3 dir = Vector3.MoveTowards(transform.position,SystemControlIns.Trans_Player.transform.position,2.0f);
-			transform.position = dir;
+			transform.position = Vector3.MoveTowards(transform.position,SystemControlIns.Trans_Player.transform.position,2.0f);
 		}
 		
     }

@@ -14,7 +14,7 @@ public class GestureTriger : MonoBehaviour
 
     private const float ClearGestureTimeInterval = 0.4f;
 
-    private float ClearGestureTime = 0.4f;
+    private float ClearGestureTime = ClearGestureTimeInterval;
 
     bool isPressed = false;
     float touchInterval = 0.0f;
@@ -38,8 +38,7 @@ public class GestureTriger : MonoBehaviour
             BeginnerUpdate();
         }
 
-        GameState localCurrentState = localSystemControl.CurrentState;
-        if (localCurrentState == GameState.Normal)
+        if (localSystemControl.CurrentState == GameState.Normal)
         {
             DoGesture(); 
         }

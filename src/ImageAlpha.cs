@@ -7,7 +7,7 @@ using UnityEngine;
 public class ImageAlpha : MonoBehaviour {
 	private float currentAlpha;
 	
-	int flag=1;
+	int fadeDirection=1;
 	
 	// Use this for initialization
 	void Start () {
@@ -18,15 +18,15 @@ public class ImageAlpha : MonoBehaviour {
 	void Update () {
 		if(SystemControl.Instance.CurrentState == GameState.QueryGotoStore)
 		{
-			currentAlpha += Time.deltaTime*flag;
+			currentAlpha += Time.deltaTime*fadeDirection;
 			if(currentAlpha>1.0f)
 			{
 				currentAlpha = 1.0f;
-				flag = -1;
+				fadeDirection = -1;
 			}else if(currentAlpha<0.0f)
 			{
 				currentAlpha = 0.0f;
-				flag=1;
+				fadeDirection=1;
 			}
 			SetGameObjectAlpha(gameObject, currentAlpha);
 		}

@@ -115,7 +115,7 @@ public class Player : MonoBehaviour
     public GameObject[] model;
 
     private int flashnum = 0;
-    private bool isflash;
+    private bool flashDone;
     private float flashtime=0;
 
     public Vector3 StartPosition = Vector3.zero;
@@ -260,7 +260,7 @@ public class Player : MonoBehaviour
         }
         ResetHearts(BloodNum);
 
-        if (!isflash)
+        if (!flashDone)
         {
             flashtime += Time.deltaTime;
             if(flashnum>0&&flashtime>0.15f)
@@ -281,7 +281,7 @@ public class Player : MonoBehaviour
             }
             if (flashnum == 0)
             {
-                isflash = true;
+                flashDone = true;
             }
 
         }
@@ -378,9 +378,9 @@ public class Player : MonoBehaviour
             else
             {
                 StoreManager storeManager = StoreManager.GetInstance();
-                int CurBloodNum = storeManager.getXueLianginfo();
+                int maxBloodNum = storeManager.getXueLianginfo();
 
-                if (CurBloodNum >= 10)
+                if (maxBloodNum >= 10)
                     this.SystemControlCmp.QuereRevive();
                 else if (LostValue == Player.DieHP)  //是由于掉入冷水或者狼血清扣血从1变成0
                     this.SystemControlCmp.QuereRevive();
@@ -402,7 +402,7 @@ public class Player : MonoBehaviour
         }
 
         //开启扣血闪烁
-        isflash=false;
+        flashDone=false;
         flashnum = 4;
        
         

@@ -94,8 +94,7 @@ public class Pool
             return obj;
         }  
         //如果没有这个鸡就杀鸡取卵  
-        object instance=Activator.CreateInstance(classtype);  
-        return instance;  
+        return Activator.CreateInstance(classtype);  
     }  
     #endregion
     #region 根据类型获取一个游戏对象  
@@ -105,7 +104,7 @@ public class Pool
     /// </summary>
     /// <param name="type">类型</param>
     /// <param name="goprefab">游戏对象</param>
-    /// <param name="position">坐标</param>
+    /// <param name="pos">坐标</param>
     /// <param name="rotation">角度</param>
     /// <returns>The game object.</returns>
     public GameObject GetGameObject(string type,GameObject  goprefab, Vector3 pos, Vector3 rotation)  
@@ -120,7 +119,7 @@ public class Pool
     /// </summary>
     /// <param name="type">类型</param>
     /// <param name="goprefab">游戏对象</param>
-    /// <param name="position">坐标</param>
+    /// <param name="pos">坐标</param>
     /// <param name="rotation">角度</param>
     /// <returns>The game object.</returns>
     public GameObject GetGameObjectInactive(string type,GameObject  goprefab, Vector3 pos, Vector3 rotation)  
@@ -166,7 +165,7 @@ public class Pool
             PoolType typeobj = obj.GetComponent<PoolType>();
             typeobj.Type = type;
         }
-        //根据isvisible的值决定是否显示  
+        //根据active的值决定是否显示  
         if (active == true && obj.activeSelf == false)
         {
             obj.SetActive(true);

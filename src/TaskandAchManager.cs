@@ -54,18 +54,18 @@ public class TaskandAchManager : MonoBehaviour {
             string TaskName = "Task_" + DayOfWeek + "_" + (i + 1);
             TaskList[i].AddComponent(TaskName);
 
-            TaskMsgBase TaskPrefab = (TaskMsgBase)TaskList[i].transform.GetComponent(TaskName);
-            TaskPrefab.Init();
+            TaskMsgBase task = (TaskMsgBase)TaskList[i].transform.GetComponent(TaskName);
+            task.Init();
 
             if (DataManager.SaveDayOfWeek != DayOfWeek)
             {
-                ResetTaskState(TaskPrefab);
+                ResetTaskState(task);
             }
             else
             {
-                LoadTaskState(TaskPrefab, "Tasks");
+                LoadTaskState(task, "Tasks");
             }
-            TaskMsg[i] = TaskPrefab;
+            TaskMsg[i] = task;
         }
 
         if (DataManager.SaveDayOfWeek != DayOfWeek)
@@ -152,11 +152,11 @@ public class TaskandAchManager : MonoBehaviour {
          obj.SaveBoolValue("TaskSaveData.IsFinished" + obj.ID, obj.IsFinished);
     }
 
-    private void LoadTaskState(TaskMsgBase obj, string str)
+    private void LoadTaskState(TaskMsgBase obj, string listName)
     {
         string RewardKey = null;
         string FinishKey = null;
-        if (str == "Tasks")
+        if (listName == "Tasks")
         {
             RewardKey = "TaskSaveData.IsGetReward";
             FinishKey = "TaskSaveData.IsFinished";

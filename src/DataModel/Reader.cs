@@ -72,32 +72,32 @@ namespace DataModel
 		
 		public byte[] ReadBytes()
 		{
-			int type = stream.ReadInt32();
-			if (type == -1)
+			int length = stream.ReadInt32();
+			if (length == -1)
 			{
 				return null;
 			}
-			else if (type < 0 || type > MaxFieldSize)
+			else if (length < 0 || length > MaxFieldSize)
 			{
 				throw new SerializationException();
 			}
-			return stream.ReadBytes(type);
+			return stream.ReadBytes(length);
 		}
 		
 		public string[] ReadStrings()
 		{
-			int type = stream.ReadInt32();
-			if (type == -1)
+			int length = stream.ReadInt32();
+			if (length == -1)
 			{
 				return null;
 			}
-			else if (type < 0 || type > MaxFieldSize)
+			else if (length < 0 || length > MaxFieldSize)
 			{
 				throw new SerializationException();
 			}
 			
-			string[] strs = new string[type];
-			for (int i = 0; i < type; ++i)
+			string[] strs = new string[length];
+			for (int i = 0; i < length; ++i)
 			{
 				strs[i] = ReadString();
 			}
