@@ -768,8 +768,7 @@ public class ConfigManager
         if (ogo.isBoxCollider)
         {
             go.AddComponent(typeof(BoxCollider));
-            BoxCollider clider = go.GetComponent<BoxCollider>();
-            clider.isTrigger = ogo.BoxColliderTriger;
+            go.GetComponent<BoxCollider>().isTrigger = ogo.BoxColliderTriger;
         }
         return go;
     }

@@ -72,8 +72,7 @@ public class GameUIControl : MonoBehaviour
 
     public void UpdateDrugCount()
     {
-        int dragCount = DataManager.DrugCount;
-        DragCount.text = dragCount.ToString();
+        DragCount.text = DataManager.DrugCount.ToString();
     }
 
     public void ShowTaskFinishTips(string taskName)

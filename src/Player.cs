@@ -784,9 +784,7 @@ public class Player : MonoBehaviour
 
 	public bool IsLieDown()
 	{
-		PlayerControl playerCnt_ = GetPlayerControl();
-		string name_ = playerCnt_.GetCurrentAnimName();
-		if( name_ == "tang" )
+		if( GetPlayerControl().GetCurrentAnimName() == "tang" )
 			return true;
 		return false;
 	}
@@ -807,8 +805,7 @@ public class Player : MonoBehaviour
 
 	GameObject GetModel()
 	{
-		PlayerControl playerCnt_ = GetPlayerControl();
-		return playerCnt_.Model;
+		return GetPlayerControl().Model;
 	}
 
 	public float GetMaxSpeed()

@@ -20,7 +20,7 @@ public class TaskandAchManager : MonoBehaviour {
     public Player player;
     public TaskMsgBase[] AchievementList;
     public GameObject[] TaskList;
-    private TaskMsgBase[] TaskMsg;
+    private TaskMsgBase[] Tasks;
 
     private void InitTask()
     {
@@ -48,7 +48,7 @@ public class TaskandAchManager : MonoBehaviour {
         }
             
 
-        TaskMsg = new TaskMsgBase[4];
+        Tasks = new TaskMsgBase[4];
         for (int i = 0; i < TaskList.Length; i++)
 		{
             string TaskName = "Task_" + DayOfWeek + "_" + (i + 1);
@@ -65,7 +65,7 @@ public class TaskandAchManager : MonoBehaviour {
             {
                 LoadTaskState(task, "Tasks");
             }
-            TaskMsg[i] = task;
+            Tasks[i] = task;
         }
 
         if (DataManager.SaveDayOfWeek != DayOfWeek)
@@ -77,9 +77,9 @@ public class TaskandAchManager : MonoBehaviour {
 
     private void UpdateTask()
     {
-        for (int i = 0; i < TaskMsg.Length; i++)
+        for (int i = 0; i < Tasks.Length; i++)
         {
-            TaskMsgBase TaskObj = TaskMsg[i];
+            TaskMsgBase TaskObj = Tasks[i];
             if (!TaskObj.IsFinished)
             {
                 TaskObj.TaskFinishedFunc(player);
